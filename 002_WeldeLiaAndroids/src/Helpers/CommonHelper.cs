@@ -1,0 +1,462 @@
+using Android.App;
+using Android.Graphics;
+using RadialProgress;
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using Android.Runtime;
+using WeldeLia.Androids.Helpers.Database;
+using WeldeLia.Androids.Model;
+using File = Java.IO.File;
+using Path = System.IO.Path;
+using Android.Widget;
+using Android.OS;
+using Java.IO;
+using Environment = System.Environment;
+using Directory = System.IO.Directory;
+using File1 = System.IO.File;
+
+namespace WeldeLia.Androids.Helpers
+{
+	/// <summary>
+	/// Process-wide state shared by every screen: the queues, lists and flags here are plain static
+	/// fields with no locking, so all reads and writes are expected on one thread.
+	/// </summary>
+	public class CommonHelper
+	{
+		public static Model.AdsModel AdsModelWeldeLia = new Model.AdsModel();
+    
+		public static VersionModel VersionModelWeldeLia = new VersionModel();
+		public static Queue<StoryDetailModel> QueueStoryToDownloading = new Queue<StoryDetailModel>();
+   
+		public static Queue<ChapterDetailModel> QueueChapterToDownloading = new Queue<ChapterDetailModel>();
+		public static List<TruyenTheoDoiModel> FollowingStories = new List<TruyenTheoDoiModel>();
+		public static List<BookmarkModel> BookmarkStories = new List<BookmarkModel>();
+		public static List<HistoryModel> CurrentHistoryStories = new List<HistoryModel>();
+		public static CancellationTokenSource CancellationTokenSource;
+		public static SettingGeneralModel SettingGeneral = new SettingGeneralModel(isActive: true);
+		public static List<StoryTypeModel> TypeStories = new List<StoryTypeModel>();
+		public static bool IsTimeoutSession = false;
+		public static bool IsShowMessageFixVNPTNetwork = true;
+		public static bool IsShowSkipAds = true;
+		public static bool IsLastestVersion = true;
+		public static bool Is3GVNPT = false;
+		public static bool IsConnetedInternet = true;
+		public static bool IsTabletDevice = false;
+		/// <summary>
+		/// Cleared by CancelDownloadsHandler; every download loop checks it before each item and
+		/// returns false when it is false.
+		/// </summary>
+		public static bool IsDownloading = false;
+		public static bool IsUserStayinStatus = true;
+		public static UserInfo UserInfo;
+
+		/// <summary>
+		/// Returns null instead of throwing when the download fails or is cancelled, so callers
+		/// must null-check the result.
+		/// </summary>
+		public static async Task<byte[]> DownloadDataTaskAsync(string address, CancellationToken cancellationToken)
+		{
+			byte[] byteses = null;
+			var w = new WebClient();
+			// Cancelling the token calls CancelAsync on the WebClient, which makes the pending
+			// await throw; the empty catch turns that into a null result.
+			cancellationToken.Register(w.CancelAsync);
+			try
+			{
+				byteses = await w.DownloadDataTaskAsync(address);
+			}
+			catch
+			{
+			}
+			return byteses;
+		}
+
+		/// <summary>
+		/// Any failure while fetching yields null rather than an exception.
+		/// </summary>
+		public static async Task<byte[]> GetImageData(string imageUrl)
+		{
+			byte[] data = null;
+			try
+			{
+				var dbHelper = new WebClientHelper();
+				data = await dbHelper.RetrieveByte(imageUrl);
+			}
+			catch (Exception)
+			{ }
+
+
+			return data;
+		}
+
+
+		/// <summary>
+		/// Only followed stories with IsShowActivityIndecator set are processed; each chapter is
+		/// saved as "&lt;ChapNumber&gt;.jpg" under that story's MongoId folder.
+		/// </summary>
+		public static async Task<bool> DownloadAllImagesToOfflineFolderFromQueue()
+		{
+			try
+			{
+				var downloadXmlHelper = new DownloadXmlHelper();
+				foreach (var truyenTheoDoiModel in CommonHelper.FollowingStories)
+				{
+					if (!truyenTheoDoiModel.IsShowActivityIndecator)
+						continue;
+
+					if (IsDownloading == false)
+						return false;
+
+					var lstChap = await downloadXmlHelper.GetAllChapterByName(truyenTheoDoiModel.NameK);
+					foreach (var chapterDetailModel in lstChap)
+					{
+						if (IsDownloading == false)
+							return false;
+
+						// An image already on disk is skipped, so a rerun resumes where a
+						// cancelled run stopped.
+						var path = Path.Combine(GetPathPersonalFolder("Offline Stories/" + truyenTheoDoiModel.MongoId + "/storyimage/"), $"{chapterDetailModel.ChapNumber}.jpg");
+						if (!File1.Exists(path))
+						{
+
+							var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
+							if (data != null)
+							{
+								await BitmapHelper.SaveImageFromByteArray(path, data);
+							}
+						}
+						// Second attempt through DownloadHelper when the byte download returned
+						// null or saving failed; the folder is created first so the file can be
+						// written.
+						if (!File1.Exists(path))
+						{
+							var folder = GetPathPersonalFolder("Offline Stories/" + truyenTheoDoiModel.MongoId + "/storyimage");
+							if (!Directory.Exists(folder))
+							{
+								Directory.CreateDirectory(folder);
+							}
+							var bitmapGetMoreImageFromUrl = await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, path);
+						}
+					}
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Same two-step download as the offline version, but into a caller-given folder; returns
+		/// false on cancel or on any exception, true once every item was tried.
+		/// </summary>
+		public static async Task<bool> DownloadAllImagesToCachedFolderFromQueue(List<ChapterDetailModel> lst, string path)
+		{
+			try
+			{
+				foreach (var chapterDetailModel in lst)
+				{
+					if (IsDownloading == false)
+						return false;
+
+					var absolutePath = Path.Combine(path, $"{chapterDetailModel.ChapNumber}.jpg");
+					if (!File1.Exists(absolutePath))
+					{
+
+						var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
+						if (data != null)
+						{
+							await BitmapHelper.SaveImageFromByteArray(absolutePath, data);
+						}
+					}
+					if (!File1.Exists(absolutePath))
+					{
+						var folder = GetPathPersonalFolder("Offline Stories/" + chapterDetailModel.StoryName + "/storyimage");
+						if (!Directory.Exists(folder))
+						{
+							Directory.CreateDirectory(folder);
+						}
+						var bitmapGetMoreImageFromUrl =
+							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
+					}
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The progress bar parameter is never touched here.
+		/// </summary>
+		public static async Task<bool> DownloadAllImagesToOfflineLocal(List<ChapterDetailModel> lst, string path, string urlStoryImage, RadialProgressView progressBar = null)
+		{
+			try
+			{
+				foreach (var chapterDetailModel in lst)
+				{
+					if (IsDownloading == false)
+						return false;
+
+					var absolutePath = Path.Combine(path, $"{chapterDetailModel.ChapNumber}.jpg");
+					if (!File1.Exists(absolutePath))
+					{
+
+						var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
+						if (data != null)
+						{
+							await BitmapHelper.SaveImageFromByteArray(absolutePath, data);
+						}
+						// A fresh download skips the fallback below; the fallback only runs when
+						// the file already exists on entry, where the existence check that follows
+						// is false.
+						continue;
+					}
+
+					if (!File1.Exists(absolutePath))
+					{
+						var folder = GetPathPersonalFolder("Offline Stories/" + chapterDetailModel.StoryName + "/storyimage");
+						if (!Directory.Exists(folder))
+						{
+							Directory.CreateDirectory(folder);
+						}
+						var bitmapGetMoreImageFromUrl =
+							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
+						if (!File1.Exists(absolutePath))
+						{
+							var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
+							if (data != null)
+							{
+								await BitmapHelper.SaveImageFromByteArray(absolutePath, data);
+							}
+						}
+					}
+				}
+				return true;
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// Does nothing when no token source was created; otherwise it cancels pending downloads
+		/// and stops the loops through IsDownloading.
+		/// </summary>
+		public static void CancelDownloadsHandler()
+		{
+			try
+			{
+				if (CancellationTokenSource != null)
+				{
+					CancellationTokenSource.Cancel();
+					IsDownloading = false;
+				}
+			}
+			catch (Exception ex)
+			{
+
+			}
+		}
+
+		/// <summary>
+		/// Creates the subfolder under the personal folder on first use, so callers can write into
+		/// the returned path at once.
+		/// </summary>
+		public static string GetPathPersonalFolder(string folder= "Library")
+		{
+			var documentsPath =
+				Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+
+			if (!System.IO.Directory.Exists(documentsPath + "/" + folder))
+			{
+				System.IO.Directory.CreateDirectory(documentsPath + "/" + folder);
+			}
+
+			var docFolder = System.IO.Path.Combine(documentsPath, folder);
+
+			return docFolder;//your personnal path
+		}
+
+		#region Rounded Corner
+
+		/// <summary>
+		/// Crops to the shorter side before rounding: a 300x500 bitmap gives a 300x300 result.
+		/// </summary>
+		public static Bitmap GetRoundedBitmap(Bitmap bitmap, int pixels, Android.Graphics.Color color)
+		{
+			var output = bitmap;
+			var outputWidth = 0;
+			var outputHeight = 0;
+
+			outputWidth = output.Width;
+			outputHeight = output.Height;
+
+			// make sure that our rounded corner is scaled appropriately
+			if (outputWidth <= outputHeight)
+			{
+				outputHeight = outputWidth;
+			}
+			else
+			{
+				outputWidth = outputHeight;
+			}
+
+			// Rgb565 has no alpha channel, so the cleared corners end up black rather than
+			// transparent.
+			var _finalBitmap = Bitmap.CreateBitmap(outputWidth, outputHeight, Bitmap.Config.Rgb565);
+			var _canvas = new Canvas(_finalBitmap);
+			var _paint = new Paint();
+			var rect = new Rect(0, 0, outputWidth, outputHeight);
+			var rectF = new RectF(rect);
+			var roundPx = pixels;
+
+			_paint.AntiAlias = true;
+			_canvas.DrawARGB(0, 0, 0, 0);
+			_paint.Color = color;
+			_canvas.DrawRoundRect(rectF, roundPx, roundPx, _paint);
+
+			// SrcIn keeps source pixels only where the rounded rectangle was drawn, which clips
+			// the bitmap to that shape.
+			_paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.SrcIn));
+			_canvas.DrawBitmap(output, rect, rect, _paint);
+
+			return _finalBitmap;
+		}
+
+		#endregion 
+		#region region ImageHandler new
+
+		/// <summary>
+		/// The first decode reads only the bounds; the second decodes pixels with the chosen sample
+		/// size. Returns null on any failure.
+		/// </summary>
+		public static async Task<Bitmap> DecodeFromByArrayAsync(byte[] data, int offset, int length, int _inSampleSize = 1,
+			int reqHeight = 1208, int reqWidth = 800)
+		{
+			try
+			{
+				var options = new BitmapFactory.Options
+				{
+					InPreferredConfig = Bitmap.Config.Argb8888,
+					InJustDecodeBounds = true,
+					InDither = false,
+					InPurgeable = true,
+					InInputShareable = true
+				};
+
+				BitmapFactory.DecodeByteArray(data, offset, length, options);
+				var rHeight = options.OutHeight;
+				var rWidth = options.OutWidth;
+
+				// Very large images are halved outright; otherwise the size is computed against
+				// the image's own dimensions, which always gives 1.
+				if (options.OutHeight >= 3000 || options.OutWidth >= 2500)
+				{
+					options.InSampleSize = 2;
+				}
+				else
+				{
+					options.InSampleSize = CalculateSampleSize(options, rHeight, rWidth);
+				}
+				// An explicit sample size above 1 overrides both choices above.
+				if (_inSampleSize > 1)
+				{
+					options.InSampleSize = _inSampleSize;
+				}
+
+
+
+				options.InJustDecodeBounds = false;
+				var _bitmap = await BitmapFactory.DecodeByteArrayAsync(data, offset, length, options);
+
+				return _bitmap;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
+		public static async Task<Bitmap> DecodeFromFileAsync(string fileName, int _inSampleSize = 1,
+			int reqHeight = 1028, int reqWidth = 800)
+		{
+			try
+			{
+				var options = new BitmapFactory.Options
+				{
+					InPreferredConfig = Bitmap.Config.Argb8888,
+					InJustDecodeBounds = true,
+					InDither = false,
+					InPurgeable = true,
+					InInputShareable = true
+				};
+
+				BitmapFactory.DecodeFile(fileName, options);
+				var rHeight = options.OutHeight;
+				var rWidth = options.OutWidth;
+
+
+				if (options.OutHeight >= 3000 || options.OutWidth >= 3000)
+				{
+					options.InSampleSize = 2;
+				}
+				else
+				{
+					options.InSampleSize = CalculateSampleSize(options, rHeight, rWidth);
+				}
+				// Here the caller's value wins only when it is above 2, unlike the byte-array
+				// variant, which uses above 1.
+				if (_inSampleSize > 2)
+				{
+					options.InSampleSize = _inSampleSize;
+				}
+				options.InJustDecodeBounds = false;
+				var _bitmap = await BitmapFactory.DecodeFileAsync(fileName, options);
+
+				return _bitmap;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
+
+
+		/// <summary>
+		/// Doubles the factor while both halved sides stay above the limits: 4000x3000 against
+		/// 1000x800 gives 2 and then 4, and stops there because 1000 is not above 1000.
+		/// </summary>
+		public static int CalculateSampleSize(BitmapFactory.Options options, int rHeight,
+			int rWidth)
+		{
+			var height = options.OutHeight;
+			var width = options.OutWidth;
+			var inSampleSize = 1;
+
+			if (height > rHeight || width > rWidth)
+			{
+				var halfHeight = height/2;
+				var halfWidth = width/2;
+
+				while ((halfHeight/inSampleSize) > rHeight && (halfWidth/inSampleSize) > rWidth)
+				{
+					inSampleSize *= 2;
+				}
+			}
+
+			return inSampleSize;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,496 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Collections.Generic;
+using WeldeLia.Androids.Model;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace WeldeLia.Androids.Helpers
+{
+	public class DownloadXmlHelper : BaseClass
+	{
+		#region Mobile
+		public DownloadXmlHelper()
+		{
+
+		}
+		/// <summary>
+		/// All list downloads return null when the response is empty. Network errors from the web
+		/// client propagate to the caller.
+		/// </summary>
+		public async Task<List<StoryModel>> BeginDownloadingForHomeItems(string url, bool isLoadAll = false, string type = "0", string iPageSize = "120", string iPage = "1")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryModel> items = null;
+
+				// Type "0" requests recently updated stories and any other type requests new
+				// stories. Both are made by rewriting the getTopStory method name in the URL, so
+				// the URL must contain "getTopStory" for either to take effect.
+				var urlSearch = (type == "0" ? url.Replace("getTopStory", "getNewStoryUpdate") : url.Replace("getTopStory", "getNewStory")).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForHomeItems(iString);
+				}
+
+				return items;
+			}
+		}
+		public async Task<List<StoryModel>> BeginDownloadingForGetStoryByStatus(string url, string iIsFull = "1", string iPageSize = "120", string iPage = "1")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryModel> items = null;
+
+				var urlSearch = url.Replace("[iIsFull]", iIsFull).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForHomeItems(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<List<StoryTypeModel>> BeginDownloadingItemsForGetAllCategory(string url)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryTypeModel> items = null;
+
+				var urlSearch = url;
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForGetAllCategory(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<List<StoryModel>> BeginDownloadingForGetStoryInCategory(string url, string sCategoryID = "0", string sPageSize = "120", string sPage = "1")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryModel> items = null;
+
+				var urlSearch = url.Replace("[SCategoryID]", sCategoryID).Replace("[SPageSize]", sPageSize).Replace("[SPage]", sPage);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForHomeItems(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<List<ChapterDetailModel>> BeginDownloadingItemsForGetDetailChapter(string url, string mongoId)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<ChapterDetailModel> items = null;
+
+				var urlSearch = url.Replace("[MongoId]", mongoId);
+				// The chapter body is fetched as raw bytes and decoded as UTF-8 explicitly,
+				// independent of how the string download would pick an encoding. An empty response
+				// gives "" and skips parsing. A null result from DownloadDataTaskAsync would throw
+				// on data.Length.
+				var data = await webClient.DownloadDataTaskAsync(urlSearch);
+				var iString = Encoding.UTF8.GetString(data, 0, data.Length);
+
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForChapterDetail(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<ChapterDetailModel> BeginDownloadingItemsForGetDetailChapterByNameK(string url, string sNameK)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				ChapterDetailModel item = null;
+
+				// The NameK value is appended to the end of the URL rather than substituted for a
+				// placeholder, so url must end where the key belongs.
+				var urlSearch = url + sNameK;
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					item = parser.ParseSoapXmlForChapterDetailByLink(iString);
+				}
+
+				return item;
+			}
+		}
+
+		public async Task<List<StoryDetailModel>> BeginDownloadingItemsForDescription(string url, string mongoId)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryDetailModel> items = null;
+
+				var urlSearch = url.Replace("[MongoId]", mongoId);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForStoryDetail(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<bool> SetItemsForFollowStoryServer(string url, string sStoryID, string sUserID, string status)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				var urlSearch = url.Replace("[SStoryID]", sStoryID).Replace("[SUserID]", sUserID).Replace("[Status]", status);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					return parser.ParseSoapXmlToBoolean(iString);
+				}
+
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// The default page size of 10000 with page 1 is meant to return every followed story in a
+		/// single request.
+		/// </summary>
+		public async Task<List<TruyenTheoDoiModel>> GetFollowItemsFromServer(string url, string sUser, string iPageSize = "10000", string iPage = "1")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<TruyenTheoDoiModel> items = null;
+
+				var urlSearch = url.Replace("[SUser]", sUser).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlFixed(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<bool> UpdateStatusFollowStoryToServer(string updateUrl, string sUserName, string sStoryID)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				// The story ID fills the [SCHotTruyen] placeholder.
+				var updateTheo = updateUrl.Replace("[SUserName]", sUserName).Replace("[SCHotTruyen]", sStoryID);
+				var iStringFollow = await webClient.DownloadStringTaskAsync(updateTheo);
+
+				if (!string.IsNullOrEmpty(iStringFollow))
+				{
+					return parser.ParseSoapXmlToBoolean(iStringFollow);
+				}
+
+				return false;
+			}
+		}
+
+		public List<StoryModel> GetItemsForFollowStoryFromLocal()
+		{
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+
+			// Returns null both when the file is missing and when reading or parsing it fails, so
+			// callers cannot tell the two cases apart.
+			try
+			{
+				if (File.Exists(followFile))
+				{
+					using (var parser = new XmlParser())
+						return parser.ParseSoapXmlForHomeItems(followFile, true);
+				}
+			}
+			catch
+			{
+				return null;
+			}
+			finally
+			{ }
+
+			return null;
+		}
+
+		/// <summary>
+		/// Returns true when the file does not exist, because there is nothing to remove. Returns
+		/// false only when an exception is thrown.
+		/// </summary>
+		public bool RemoveItemForFollowStoryLocal(StoryModel gridItemsForHomePage)
+		{
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			try
+			{
+				if (File.Exists(followFile))
+				{
+
+					using (var parser = new XmlParser())
+					{
+						parser.RemoveFromSoapXmlForFollowStory(followFile, gridItemsForHomePage);
+					}
+				}
+			}
+			catch
+			{
+				return false;
+			}
+
+			return true;
+		}
+
+		public bool SetItemForFollowStoryLocal(StoryModel storyModelItem)
+		{
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			try
+			{
+				// Seeds the file with an envelope shaped like a getTopStory response, so the same
+				// home-items parser can read it back. The empty Story element acts as a
+				// placeholder inside ListStories.
+				if (!File.Exists(followFile))
+				{
+					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories><Story></Story></ListStories><StoryLinkImageSmall>http://admin.weldelia.example/Pictures/Truyen/Small</StoryLinkImageSmall><StoryLinkImageLarge>http://admin.weldelia.example/Pictures/Truyen/Large</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+					File.WriteAllText(followFile, xml2, Encoding.UTF8);
+				}
+
+				using (var parser = new XmlParser())
+				{
+					parser.SetSoapXmlForFollowStory(followFile, storyModelItem);
+				}
+			}
+			catch
+			{
+				return false;
+			}
+
+			return true;
+		}
+
+		public bool SetAllItemsForFollowStoryLocal(List<StoryModel> allStoryModelItemsForHomePage)
+		{
+			// A null or empty list leaves the file untouched and still returns true.
+			if (allStoryModelItemsForHomePage != null && allStoryModelItemsForHomePage.Count > 0)
+			{
+				var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+
+				try
+				{
+					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories>";
+					// The image base paths are taken from the first item only. This assumes every
+					// story in the list shares the same Small and Large image roots.
+					var xml3 = $"</ListStories><StoryLinkImageSmall>{allStoryModelItemsForHomePage[0].StoryLinkImageSmall}</StoryLinkImageSmall><StoryLinkImageLarge>{allStoryModelItemsForHomePage[0].StoryLinkImageLarge}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+
+					var xml = xml2;
+
+					foreach (var story in allStoryModelItemsForHomePage)
+					{
+						if (story.StoryName != null)
+						{
+							// Names and titles are written into the XML unescaped, so "&", "'" and
+							// '"' are rewritten or dropped to keep the file well-formed. "&&" is
+							// replaced before "&" so it becomes a single "and" instead of
+							// "andand". This edits the caller's StoryModel objects in place. "<"
+							// and ">" are not handled.
+							if (story.StoryName.Contains("&"))
+							{
+								story.StoryName = story.StoryName.Replace("&&", "and").Replace("&", "and");
+							}
+							if (story.StoryName.Contains("'"))
+							{
+								story.StoryName = story.StoryName.Replace("'", string.Empty);
+							}
+							if (story.StoryName.Contains("\""))
+							{
+								story.StoryName = story.StoryName.Replace("\"", string.Empty);
+							}
+						}
+						if (story.StoryTitleLastChap != null)
+						{
+							if (story.StoryTitleLastChap.Contains("&"))
+							{
+								story.StoryTitleLastChap = story.StoryTitleLastChap.Replace("&&", "and").Replace("&", "and");
+							}
+							if (story.StoryTitleLastChap.Contains("'"))
+							{
+								story.StoryTitleLastChap = story.StoryTitleLastChap.Replace("'", string.Empty);
+							}
+							if (story.StoryTitleLastChap.Contains("\""))
+							{
+								story.StoryTitleLastChap = story.StoryTitleLastChap.Replace("\"", string.Empty);
+							}
+						}
+
+						// Null LastChapterId and StoryView are written as "0". IsFull is written
+						// as "1" only when it is exactly true, so both false and null become "0".
+						xml += $"<Story><MongoId>{story.MongoId}</MongoId><StoryName>{story.StoryName}</StoryName><StoryImage>{story.StoryImage}</StoryImage><StoryUpdateTime>{story.StoryUpdateTime}</StoryUpdateTime><IsFull>{(story.IsFull == true ? "1" : "0")}</IsFull><StoryTitleLastChap>{story.StoryTitleLastChap}</StoryTitleLastChap><LastChapterId>{story.LastChapterId ?? "0"}</LastChapterId><NameKLastChap>{story.NameKLastChap}</NameKLastChap><StoryView>{story.StoryView ?? "0"}</StoryView></Story>";
+					}
+
+					xml += xml3;
+					// Overwrites the whole follow file with the given list, replacing any stories
+					// previously stored there.
+					System.IO.File.WriteAllText(followFile, xml, Encoding.UTF8);
+				}
+				catch (Exception)
+				{
+					return false;
+				}
+			}
+
+			return true;
+		}
+		public async Task<List<CommentModel>> BeginDownloadingItemsForComment(string url, string sChapID, string iPageSize = "1000", string iPage = "1")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<CommentModel> items = null;
+
+				var urlSearch = url.Replace("[SChapID]", sChapID).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForComment(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<string> PostCommentToServer(string postUrl, string sUserID, string sIDPost, string sPostName, string sUserName, string sContent, string sIDParent)
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				string iString = null;
+
+				// A blank parent ID is sent as "0", which the request treats as a comment with no
+				// parent.
+				if (string.IsNullOrWhiteSpace(sIDParent))
+				{
+					sIDParent = "0";
+				}
+
+				// Every value is substituted into the URL without URL-encoding. A content string
+				// containing "&", "#" or "?" therefore changes the query that the server receives.
+				var urlReplacedSaved = postUrl.Replace("[SUserID]", sUserID).Replace("[SIDPost]", sIDPost).Replace("[SPostName]", sPostName).Replace("[SUserName]", sUserName).Replace("[SContent]", sContent).Replace("[SIDParent]", sIDParent);
+				var temp = await webClient.DownloadStringTaskAsync(urlReplacedSaved);
+				
+				// Returns the raw server response unparsed. An empty string is passed through, and
+				// only null stays null.
+				if (temp != null)
+				{
+					iString = temp;
+				}
+
+				return iString;
+			}
+		}
+
+		public async Task<List<NotifyModel>> BeginDownloadingItemsForGetNotificationByUser(string url, string userID, string iPage = "1", string iPageSize = "10000")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<NotifyModel> items = null;
+
+				// The userID argument fills the [SUserName] placeholder.
+				var urlSearch = url.Replace("[SUserName]", userID).Replace("[iPage]", iPage).Replace("[iPageSize]", iPageSize);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				
+				if (!string.IsNullOrEmpty(iString))
+				{
+					items = parser.ParseSoapXmlForNotifications(iString);
+				}
+
+				return items;
+			}
+		}
+
+		public async Task<List<StoryModel>> BeginDownloadingForSearchItems(string url, string keySearch = "weldelia")
+		{
+			using (var webClient = new WebClientHelper())
+			using (var parser = new XmlParser())
+			{
+				List<StoryModel> items = null;
+
+				var urlSearch = url.Replace("[KeyWords]", keySearch);
+				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				if (!string.IsNullOrEmpty(iString))
+				{
+					// Matches when the upper-cased name or last-chapter title contains the key as
+					// typed, the key with accents stripped, or the key with spaces removed. For
+					// the space-free comparison both sides are stripped, so "ONEPIECE" matches
+					// "One Piece". Accent stripping applies only to the key, so an accented key
+					// still finds an unaccented title, but not the other way round. A null
+					// StoryName or StoryTitleLastChap in the parsed list throws here.
+					items = parser.ParseSoapXmlForHomeItems(iString).Where(m =>
+																	m.StoryName.ToUpper().Contains(keySearch.ToUpper())
+																	|| m.StoryName.ToUpper().Contains(RemoveDiacritics(keySearch.ToUpper()))
+																	|| m.StoryName.ToUpper().Contains(keySearch.ToUpper().Replace(" ", string.Empty))
+																	|| m.StoryName.ToUpper().Contains(keySearch.ToUpper().Replace(" ", string.Empty))
+																	|| m.StoryName.ToUpper().Replace(" ", string.Empty).Contains(keySearch.ToUpper().Replace(" ", string.Empty))
+																	|| m.StoryName.ToUpper().Replace(" ", string.Empty).Contains(keySearch.ToUpper().Replace(" ", string.Empty))
+																	|| m.StoryTitleLastChap.ToUpper().Contains(keySearch.ToUpper())
+																	|| m.StoryTitleLastChap.ToUpper().Contains(RemoveDiacritics(keySearch.ToUpper()))
+																	).ToList();
+				}
+				return items;
+			}
+		}
+		/// <summary>
+		/// Decomposes to Form D so that each accent becomes a separate combining mark. It then
+		/// drops the NonSpacingMark characters and recomposes. For example, "É" becomes "E"
+		/// followed by U+0301, and only the "E" is kept. Letters with no decomposition, such as
+		/// "Đ", pass through unchanged.
+		/// </summary>
+		private string RemoveDiacritics(string text)
+		{
+			var normalizedString = text.Normalize(NormalizationForm.FormD);
+			var stringBuilder = new StringBuilder();
+
+			foreach (var c in normalizedString)
+			{
+				var unicodeCategory = CharUnicodeInfo.GetUnicodeCategory(c);
+				if (unicodeCategory != UnicodeCategory.NonSpacingMark)
+				{
+					stringBuilder.Append(c);
+				}
+			}
+
+			return stringBuilder.ToString().Normalize(NormalizationForm.FormC);
+		}
+		#endregion
+	}
+}
