@@ -16,14 +16,13 @@ using Android.Provider;
 using Android.Preferences;
 using Android.Support.V4.Content;
 using WeldeLia.Androids.Extension;
-using UrlImageViewHelper;
+using Koush;
 using WeldeLia.Androids.Helpers;
 using Android.Views.InputMethods;
 using System.Text.RegularExpressions;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using Com.Facebook.Ads;
-using DialogPanel;
 using Android.Support.V4.View;
 using System.Threading;
 using System.Threading.Tasks;
@@ -1505,7 +1504,7 @@ namespace WeldeLia.Androids
                 {
                     // The image is loaded at screen width. The callback toggles the retry button
                     // on whether a bitmap came back.
-                    UrlImageViewHelper.UrlImageViewHelper.SetUrlDrawable(imageView, imageUrl, "errorSizeImage.jpg", new OptimalBitmapDisplayer(widthScreen, false, false, (loadedBitmap) =>
+                    UrlImageViewHelper.SetUrlDrawable(imageView, imageUrl, "errorSizeImage.jpg", new OptimalBitmapDisplayer(widthScreen, false, false, (loadedBitmap) =>
                     {
                         if (loadedBitmap != null)
                         {

@@ -11,7 +11,6 @@ using SlidingMenu;
 using System.Collections.Generic;
 using WeldeLia.Androids.Model;
 using WeldeLia.Androids.Helpers;
-using WeldeLia.Library;
 
 namespace WeldeLia.Androids
 {
@@ -162,24 +161,14 @@ namespace WeldeLia.Androids
 
 		private async void InitData()
 		{
-			// Fetches page 1, with up to 50 comments for this chapter, newest first. Type "1" and
-			// status "0" are sent as given.
-			var data  = await new DownloadXmlHelper(this).DownloadXML<ReportListComment>(URLWSHelper.URL_COMMENT,
-				new Dictionary<string, string>{
-					{URLHelper.PARAM_STATUS,"0"},
-					{URLHelper.PARAM_KEYWORD,chapterId},
-					{URLHelper.PARAM_TYPE,"1"},
-					{URLHelper.PARAM_SESSION,CommonHelper.SessionUsername},
-					{URLHelper.PARAM_PAGE_INDEX,"1"},
-					{URLHelper.PARAM_PAGE_SIZE,"50"},
-					{URLHelper.PARAM_SORT_KEY,"CommentDatePost"},
-					{URLHelper.PARAM_SORT_ORDER,"desc"}
-				});
-			// The adapter is replaced on the UI thread. If data comes back null this throws, and
-			// async void does not catch it.
+			// Fetches page 1, with up to 50 comments for this chapter; the service sends them
+			// newest first.
+			var data  = await new DownloadXmlHelper().BeginDownloadingItemsForComment(ConstHelper.UrlApiWeldeLiaGetListComment, chapterId, "50", "1");
+			// The adapter is replaced on the UI thread; a null list shows its empty row. A failed
+			// download throws, and async void does not catch it.
 			RunOnUiThread(() =>
 			{
-					listview.Adapter = new CommentAdapter(this,data.ListItems,storyName,chapterId,chapterName);
+					listview.Adapter = new CommentAdapter(this,data,storyName,chapterId,chapterName);
 			});
 		}
 	}

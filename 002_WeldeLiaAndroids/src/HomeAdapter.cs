@@ -9,7 +9,6 @@ using Android.Content;
 using System.Linq;
 using WeldeLia.Androids.Helpers;
 using Android.Graphics;
-using WeldeLia.Library;
 using Android.Content.PM;
 
 namespace WeldeLia.Androids

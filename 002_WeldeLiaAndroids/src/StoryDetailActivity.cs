@@ -23,8 +23,8 @@ namespace WeldeLia.Androids
 	using WeldeLia.Androids.Model;
 
 	using SlidingMenu;
+	using Resource = WeldeLia.Resource;
 
-	using UrlImageViewHelper;
 
 	/// <summary>The StoryDetailActivity class.</summary>
 	[Activity(MainLauncher = false, Theme = "@style/WeldeLia.Theme", ConfigurationChanges = ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
@@ -640,6 +640,17 @@ namespace WeldeLia.Androids
 			catch
 			{
 				return null;
+			}
+		}
+
+		/// <summary>
+		/// Saves the followed stories to the followed-stories file on the phone.
+		/// </summary>
+		private void SaveFollowingStories()
+		{
+			using (var xmlParser = new XmlParser())
+			{
+				xmlParser.WriteXmlForReadingFollowStory(CommonHelper.XmlReadingFollowFilePath, CommonHelper.FollowingStories);
 			}
 		}
 

@@ -1,4 +1,5 @@
 using Android.App;
+using Android.Content;
 using Android.Graphics;
 using RadialProgress;
 using System;
@@ -7,7 +8,6 @@ using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
 using Android.Runtime;
-using WeldeLia.Androids.Helpers.Database;
 using WeldeLia.Androids.Model;
 using File = Java.IO.File;
 using Path = System.IO.Path;
@@ -52,6 +52,82 @@ namespace WeldeLia.Androids.Helpers
 		public static bool IsDownloading = false;
 		public static bool IsUserStayinStatus = true;
 		public static UserInfo UserInfo;
+		public static DownloadXmlHelper DownloadXmlHelper = new DownloadXmlHelper();
+		/// <summary>
+		/// Time-out setting for service calls, as text; the menu sets it to "0" before loading the
+		/// categories. Nothing reads it yet.
+		/// </summary>
+		public static string TimeOutService;
+
+		/// <summary>
+		/// The one file on the phone that holds the followed stories.
+		/// </summary>
+		public static string XmlReadingFollowFilePath
+		{
+			get { return Path.Combine(GetPathPersonalFolder("Library"), ConstHelper.FOLLOW_STORY_XML_FILE); }
+		}
+
+		public static string ApiDownloadCate
+		{
+			get { return ConstHelper.UrlApiWeldeLiaGetAllCategory; }
+		}
+
+		/// <summary>
+		/// Asks a yes/no question; the task gives true for "Đồng ý", false for "Bỏ qua" or when the
+		/// dialog is cancelled.
+		/// </summary>
+		public static Task<bool> ShowQuestionDialog(Context context, string title, string message)
+		{
+			var answer = new TaskCompletionSource<bool>();
+			var dialog = new AlertDialog.Builder(context).SetTitle(title).SetMessage(message)
+				.SetPositiveButton("Đồng ý", (sender, e) => answer.TrySetResult(true))
+				.SetNegativeButton("Bỏ qua", (sender, e) => answer.TrySetResult(false))
+				.Create();
+			dialog.CancelEvent += (sender, e) => answer.TrySetResult(false);
+			dialog.Show();
+			return answer.Task;
+		}
+
+		public static void ShowToast(Context context, string message, ToastLength length)
+		{
+			Toast.MakeText(context, message, length).Show();
+		}
+
+		/// <summary>
+		/// Logged in, the service is told the story is followed; logged out, nothing is sent and
+		/// the follow state stays on the phone.
+		/// </summary>
+		public static Task<bool> AddPushForFollowingStory(string storyId)
+		{
+			return SetFollowStateOnServer(storyId, "1");
+		}
+
+		/// <summary>
+		/// Logged in, the service is told the story is no longer followed; logged out, nothing is
+		/// sent.
+		/// </summary>
+		public static Task<bool> RemovePushForFollowingStory(string storyId)
+		{
+			return SetFollowStateOnServer(storyId, "0");
+		}
+
+		/// <summary>
+		/// False when logged out or when the service call fails.
+		/// </summary>
+		private static async Task<bool> SetFollowStateOnServer(string storyId, string status)
+		{
+			if (UserInfo == null)
+				return false;
+
+			try
+			{
+				return await DownloadXmlHelper.SetItemsForFollowStoryServer(ConstHelper.UrlApiWeldeLiaTheoDoiTruyen, storyId, UserInfo.UserId, status);
+			}
+			catch (Exception)
+			{
+				return false;
+			}
+		}
 
 		/// <summary>
 		/// Returns null instead of throwing when the download fails or is cancelled, so callers

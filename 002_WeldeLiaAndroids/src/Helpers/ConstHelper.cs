@@ -20,8 +20,13 @@ namespace WeldeLia.Androids.Helpers
 
 		public const string QUEN_MAT_KHAU = URL_WELDELIA + "quenmatkhau" + URL_EXTENSION;
 		public const string DANG_KY = URL_WELDELIA + "dangky" + URL_EXTENSION;
-		public const string UPDATE_VERSION = "http://api.comicreader.example/updateversion_pro.xml";
-		public const string ADMOBS_SERVICE = "http://api.comicreader.example/admodserviceweldelia.xml";
+		/// <summary>
+		/// The service's root address: the WELDELIA_SERVICE_ROOT setting, else the address the code names.
+		/// </summary>
+		public static readonly string ServiceRoot = System.Environment.GetEnvironmentVariable("WELDELIA_SERVICE_ROOT") ?? "http://api.comicreader.example/";
+
+		public static readonly string UPDATE_VERSION = ServiceRoot + "updateversion_pro.xml";
+		public static readonly string ADMOBS_SERVICE = ServiceRoot + "admodserviceweldelia.xml";
 		/// <summary>
 		/// File names of the local XML stores for followed stories, bookmarks, settings, login info
 		/// and menu categories.
@@ -35,23 +40,24 @@ namespace WeldeLia.Androids.Helpers
 		#region Services
 
 		/// <summary>
-		/// All service calls target one endpoint and pick the operation with the op query value.
+		/// All service calls target one endpoint and pick the operation with the op query value;
+		/// the bracketed placeholders are filled in by DownloadXmlHelper.
 		/// </summary>
-		public static readonly string UrlApiWeldeLiaGetTopStory = "http://api.comicreader.example/services.asmx?op=getTopStory";
-		public static readonly string UrlApiWeldeLiaGetStoryByStatus = "http://api.comicreader.example/services.asmx?op=GetStoryByStatus";
-		public static readonly string UrlApiWeldeLiaGetDetailStory = "http://api.comicreader.example/services.asmx?op=GetDetailStory";
-		public static readonly string UrlApiWeldeLiaGetChapByNameK = "http://api.comicreader.example/services.asmx?op=GetChapByNameK";
-		public static readonly string UrlApiWeldeLiaUpdateTruyenTheoDoiStatus = "http://api.comicreader.example/services.asmx?op=UpdateTruyenTheoDoiStatus";
-		public static readonly string UrlApiWeldeLiaGetNotificationByUser = "http://api.comicreader.example/services.asmx?op=getNotificationByUser";
-		public static readonly string UrlApiWeldeLiaGetLogin = "http://api.comicreader.example/services.asmx?op=UserLogin";
-		public static readonly string UrlApiWeldeLiaGetDetailChapter = "http://api.comicreader.example/services.asmx?op=GetDetailChapter";
-		public static readonly string UrlApiWeldeLiaTheoDoiTruyen = "http://api.comicreader.example/services.asmx?op=TheoDoiTruyen";
-		public static readonly string UrlApiWeldeLiagetTruyenTheoDoi = "http://api.comicreader.example/services.asmx?op=getTruyenTheoDoi";
-		public static readonly string UrlApiWeldeLiaGetListComment = "http://api.comicreader.example/services.asmx?op=GetListComment";
-		public static readonly string UrlApiWeldeLiaGetPostComment = "http://api.comicreader.example/services.asmx?op=PostComment";
-		public static readonly string UrlApiWeldeLiaFindStoryByKeyword = "http://api.comicreader.example/services.asmx?op=findStoryByKeyword";
-		public static readonly string UrlApiWeldeLiaGetAllCategory = "http://api.comicreader.example/services.asmx?op=GetAllCategory";
-		public static readonly string UrlApiWeldeLiaGetStoryInCategory = "http://api.comicreader.example/services.asmx?op=GetStoryInCategory";
+		public static readonly string UrlApiWeldeLiaGetTopStory = ServiceRoot + "services.asmx?op=getTopStory&iPageSize=[iPageSize]&iPage=[iPage]";
+		public static readonly string UrlApiWeldeLiaGetStoryByStatus = ServiceRoot + "services.asmx?op=GetStoryByStatus&iIsFull=[iIsFull]&iPageSize=[iPageSize]&iPage=[iPage]";
+		public static readonly string UrlApiWeldeLiaGetDetailStory = ServiceRoot + "services.asmx?op=GetDetailStory&MongoId=[MongoId]";
+		public static readonly string UrlApiWeldeLiaGetChapByNameK = ServiceRoot + "services.asmx?op=GetChapByNameK&sNameK=";
+		public static readonly string UrlApiWeldeLiaUpdateTruyenTheoDoiStatus = ServiceRoot + "services.asmx?op=UpdateTruyenTheoDoiStatus&SUserName=[SUserName]&SCHotTruyen=[SCHotTruyen]";
+		public static readonly string UrlApiWeldeLiaGetNotificationByUser = ServiceRoot + "services.asmx?op=getNotificationByUser&SUserName=[SUserName]&iPage=[iPage]&iPageSize=[iPageSize]";
+		public static readonly string UrlApiWeldeLiaGetLogin = ServiceRoot + "services.asmx?op=UserLogin";
+		public static readonly string UrlApiWeldeLiaGetDetailChapter = ServiceRoot + "services.asmx?op=GetDetailChapter&MongoId=[MongoId]";
+		public static readonly string UrlApiWeldeLiaTheoDoiTruyen = ServiceRoot + "services.asmx?op=TheoDoiTruyen&SStoryID=[SStoryID]&SUserID=[SUserID]&Status=[Status]";
+		public static readonly string UrlApiWeldeLiagetTruyenTheoDoi = ServiceRoot + "services.asmx?op=getTruyenTheoDoi&SUser=[SUser]&iPageSize=[iPageSize]&iPage=[iPage]";
+		public static readonly string UrlApiWeldeLiaGetListComment = ServiceRoot + "services.asmx?op=GetListComment&SChapID=[SChapID]&iPageSize=[iPageSize]&iPage=[iPage]";
+		public static readonly string UrlApiWeldeLiaGetPostComment = ServiceRoot + "services.asmx?op=PostComment&SUserID=[SUserID]&SIDPost=[SIDPost]&SPostName=[SPostName]&SUserName=[SUserName]&SContent=[SContent]&SIDParent=[SIDParent]";
+		public static readonly string UrlApiWeldeLiaFindStoryByKeyword = ServiceRoot + "services.asmx?op=findStoryByKeyword&KeyWords=[KeyWords]";
+		public static readonly string UrlApiWeldeLiaGetAllCategory = ServiceRoot + "services.asmx?op=GetAllCategory";
+		public static readonly string UrlApiWeldeLiaGetStoryInCategory = ServiceRoot + "services.asmx?op=GetStoryInCategory&SCategoryID=[SCategoryID]&SPageSize=[SPageSize]&SPage=[SPage]";
 
 
 		#endregion

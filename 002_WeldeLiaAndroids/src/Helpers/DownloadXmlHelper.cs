@@ -35,7 +35,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString);
+					items = parser.ParseSoapXmlForHomeItems(iString, false);
 				}
 
 				return items;
@@ -53,7 +53,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString);
+					items = parser.ParseSoapXmlForHomeItems(iString, false);
 				}
 
 				return items;
@@ -72,7 +72,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForGetAllCategory(iString);
+					items = parser.ParseSoapXmlItemsForGetAllCategory(iString);
 				}
 
 				return items;
@@ -91,7 +91,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString);
+					items = parser.ParseSoapXmlForHomeItems(iString, false);
 				}
 
 				return items;
@@ -115,7 +115,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForChapterDetail(iString);
+					items = parser.ParseSoapXmlItemsForGetDetailChapter(iString, false);
 				}
 
 				return items;
@@ -136,7 +136,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					item = parser.ParseSoapXmlForChapterDetailByLink(iString);
+					item = parser.ParseSoapXmlItemsForGetDetailChapterByNamK(iString, false);
 				}
 
 				return item;
@@ -155,11 +155,124 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForStoryDetail(iString);
+					items = parser.ParseSoapXmlForDescriptionItems(iString, false);
 				}
 
 				return items;
 			}
+		}
+
+		public Task<List<StoryDetailModel>> DownloadListStoryDetail(string storyId)
+		{
+			return BeginDownloadingItemsForDescription(ConstHelper.UrlApiWeldeLiaGetDetailStory, storyId);
+		}
+
+		/// <summary>
+		/// Downloads the categories and keeps them at savePath. When the service gives none or the
+		/// download fails, the categories already kept at path are returned (empty if none).
+		/// </summary>
+		public async Task<List<StoryTypeModel>> DownloadListStoryTypeFromService(string url, string savePath, string path)
+		{
+			using (var parser = new XmlParser())
+			{
+				try
+				{
+					var items = await BeginDownloadingItemsForGetAllCategory(url);
+					if (items != null && items.Count > 0)
+					{
+						parser.WriteXmlForMenuCategory(savePath, items);
+						return items;
+					}
+				}
+				catch
+				{
+				}
+
+				return parser.GetXmlForMenuCategory(path);
+			}
+		}
+
+		/// <summary>
+		/// The last chapter loaded, given back instead of a new download when the caller asks to
+		/// check for existing data.
+		/// </summary>
+		private ChapterModel loadedChapter;
+
+		/// <summary>
+		/// Returns null when the chapter answer gives no pages. The answer names no story, so
+		/// StoryId stays null.
+		/// </summary>
+		public async Task<ChapterModel> LoadChapterDetail(string chapterId, ChapterType type, bool needCheckingExisting = false)
+		{
+			if (needCheckingExisting && loadedChapter != null && loadedChapter.MongoId == chapterId)
+			{
+				return loadedChapter;
+			}
+
+			var pages = await BeginDownloadingItemsForGetDetailChapter(ConstHelper.UrlApiWeldeLiaGetDetailChapter, chapterId);
+			if (pages == null)
+			{
+				return null;
+			}
+
+			// Online pages have no file on the phone, so ImagePath carries the page address; the
+			// reader orders the pages by it.
+			foreach (var page in pages)
+			{
+				page.ImagePath = page.ImageUrl;
+			}
+
+			loadedChapter = new ChapterModel
+			{
+				MongoId = chapterId,
+				Name = pages.Count > 0 ? pages[0].ChapTitle : string.Empty,
+				ChapterDetailItems = pages
+			};
+			return loadedChapter;
+		}
+
+		/// <summary>
+		/// The story as a one-item list (empty when there is no id or the service does not know
+		/// the story); StoryDetailWithImage also fills the story's picture.
+		/// </summary>
+		public async Task<List<StoryModel>> LoadStoryDetail(string storyId, StoryType type)
+		{
+			var result = new List<StoryModel>();
+			if (string.IsNullOrEmpty(storyId))
+			{
+				return result;
+			}
+
+			var details = await DownloadListStoryDetail(storyId);
+			if (details == null || details.Count == 0 || string.IsNullOrEmpty(details[0].StoryName))
+			{
+				return result;
+			}
+
+			var story = new StoryModel { MongoId = storyId, Name = details[0].StoryName };
+			if (type == StoryType.StoryDetailWithImage)
+			{
+				story.StoryImage = details[0].StoryImage;
+				story.StoryLinkImageSmall = details[0].StoryLinkImageSmall;
+				story.StoryLinkImageLarge = details[0].StoryLinkImageLarge;
+			}
+			result.Add(story);
+			return result;
+		}
+
+		/// <summary>
+		/// The pages of the chapter with this NameK: the chapter is looked up by NameK, then its
+		/// pages are downloaded. Returns null when the chapter is not found.
+		/// </summary>
+		public async Task<List<ChapterDetailModel>> GetAllChapterByName(string nameK)
+		{
+			var chapter = await BeginDownloadingItemsForGetDetailChapterByNameK(ConstHelper.UrlApiWeldeLiaGetChapByNameK, nameK);
+			if (chapter == null || string.IsNullOrEmpty(chapter.MongoId))
+			{
+				return null;
+			}
+
+			return await BeginDownloadingItemsForGetDetailChapter(ConstHelper.UrlApiWeldeLiaGetDetailChapter, chapter.MongoId);
 		}
 
 		public async Task<bool> SetItemsForFollowStoryServer(string url, string sStoryID, string sUserID, string status)
@@ -172,7 +285,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					return parser.ParseSoapXmlToBoolean(iString);
+					return parser.ParseSoapXmlForTheoDoiTruyen(iString, false);
 				}
 
 				return false;
@@ -195,7 +308,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlFixed(iString);
+					items = parser.ParseSoapXmlForGetTruyenTheoDoi(iString, false);
 				}
 
 				return items;
@@ -213,7 +326,7 @@ namespace WeldeLia.Androids.Helpers
 
 				if (!string.IsNullOrEmpty(iStringFollow))
 				{
-					return parser.ParseSoapXmlToBoolean(iStringFollow);
+					return parser.ParseSoapXmlForUpdateStatusFollowStory(iStringFollow, false);
 				}
 
 				return false;
@@ -381,7 +494,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForComment(iString);
+					items = parser.ParseSoapXmlItemsForComment(iString, false);
 				}
 
 				return items;
@@ -431,7 +544,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(iString))
 				{
-					items = parser.ParseSoapXmlForNotifications(iString);
+					items = parser.ParseSoapXmlItemsForGetNotificationByUser(iString, false);
 				}
 
 				return items;
@@ -455,7 +568,7 @@ namespace WeldeLia.Androids.Helpers
 					// "One Piece". Accent stripping applies only to the key, so an accented key
 					// still finds an unaccented title, but not the other way round. A null
 					// StoryName or StoryTitleLastChap in the parsed list throws here.
-					items = parser.ParseSoapXmlForHomeItems(iString).Where(m =>
+					items = parser.ParseSoapXmlForHomeItems(iString, false).Where(m =>
 																	m.StoryName.ToUpper().Contains(keySearch.ToUpper())
 																	|| m.StoryName.ToUpper().Contains(RemoveDiacritics(keySearch.ToUpper()))
 																	|| m.StoryName.ToUpper().Contains(keySearch.ToUpper().Replace(" ", string.Empty))
@@ -492,5 +605,16 @@ namespace WeldeLia.Androids.Helpers
 			return stringBuilder.ToString().Normalize(NormalizationForm.FormC);
 		}
 		#endregion
+	}
+
+	public enum ChapterType
+	{
+		ChapterDetail
+	}
+
+	public enum StoryType
+	{
+		StoryDetail,
+		StoryDetailWithImage
 	}
 }

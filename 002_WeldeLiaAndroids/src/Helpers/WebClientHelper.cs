@@ -85,6 +85,14 @@ namespace WeldeLia.Androids.Helpers
             }
         }
 
+        /// <summary>
+        /// Downloads the bytes at the address.
+        /// </summary>
+        public Task<byte[]> RetrieveByte(string url)
+        {
+            return DownloadDataTaskAsync(url);
+        }
+
         private static byte[] ReadFully(Stream input)
         {
             using (var memoryStream = new MemoryStream())

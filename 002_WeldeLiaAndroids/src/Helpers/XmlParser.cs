@@ -7,7 +7,6 @@ using System.IO;
 
 using WeldeLia.Androids.Model;
 using WeldeLia.Androids.Helpers;
-using WeldeLia.Androids.Drawable;
 
 namespace WeldeLia.Androids.Helpers{
     public class XmlParser : BaseClass
@@ -1247,6 +1246,125 @@ namespace WeldeLia.Androids.Helpers{
             }
 
             return result;
+        }
+        #endregion
+
+        #region Handling elements for following mode
+
+        /// <summary>
+        /// Ghi danh sách truyện theo dõi vào file xml trên máy
+        /// </summary>
+        /// <returns><c>true</c>, if the file was written, <c>false</c> otherwise.</returns>
+        /// <param name="path">Path.</param>
+        /// <param name="infos">Infos.</param>
+        public Boolean WriteXmlForReadingFollowStory(string path, List<TruyenTheoDoiModel> infos)
+        {
+            // A null list (the file could not be read) leaves the file as it is; an empty list is
+            // written as a file with no story.
+            if (infos == null)
+                return false;
+
+            XmlDocument doc = new XmlDocument();
+
+            // Bắt lỗi
+            try
+            {
+                XmlNode rootNode = doc.AppendChild(doc.CreateElement("allfollow", "http://weldelia.com/"));
+                doc.InsertBefore(doc.CreateXmlDeclaration("1.0", "utf-8", null), rootNode);
+
+                foreach (TruyenTheoDoiModel item in infos)
+                {
+                    XmlNode followNode = rootNode.AppendChild(doc.CreateElement("follow", "http://weldelia.com/"));
+                    AppendFollowField(followNode, "StoryMongoID", item.StoryMongoID);
+                    AppendFollowField(followNode, "StoryName", item.StoryName);
+                    AppendFollowField(followNode, "StoryImage", item.StoryImage);
+                    AppendFollowField(followNode, "StoryTitleLastChap", item.StoryTitleLastChap);
+                    AppendFollowField(followNode, "StoryNameKLastChap", item.StoryNameKLastChap);
+                    AppendFollowField(followNode, "UrlImageSmall", item.UrlImageSmall);
+                    AppendFollowField(followNode, "UrlImageLarge", item.UrlImageLarge);
+                    AppendFollowField(followNode, "Status", item.Status.ToString());
+                    AppendFollowField(followNode, "SoLanXem", item.SoLanXem.ToString());
+                    AppendFollowField(followNode, "StoryUpdateTime", XmlConvert.ToString(item.StoryUpdateTime, XmlDateTimeSerializationMode.RoundtripKind));
+                }
+
+                doc.Save(path);
+
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+            finally
+            {
+                doc = null;
+
+                GC.GetTotalMemory(false);
+                GC.Collect();
+                GC.GetTotalMemory(true);
+            }
+        }
+
+        private static void AppendFollowField(XmlNode followNode, string name, string value)
+        {
+            XmlNode fieldNode = followNode.AppendChild(followNode.OwnerDocument.CreateElement(name, "http://weldelia.com/"));
+
+            // An empty value stays an empty element, which reads back as an empty string.
+            if (!string.IsNullOrEmpty(value))
+                fieldNode.InnerText = value;
+        }
+
+        /// <summary>
+        /// Lấy danh sách truyện theo dõi từ file xml trên máy
+        /// </summary>
+        /// <returns>The followed stories; empty when the file does not exist, null when it cannot be read.</returns>
+        /// <param name="path">Path.</param>
+        public List<TruyenTheoDoiModel> ReadXmlForReadingFollowStory(string path)
+        {
+            var result = new List<TruyenTheoDoiModel>();
+
+            if (!File.Exists(path))
+                return result;
+
+            XmlDocument doc = new XmlDocument();
+            XmlNamespaceManager ns = new XmlNamespaceManager(doc.NameTable);
+
+            try
+            {
+                doc.Load(path);
+                ns.AddNamespace("gtsr", "http://weldelia.com/");
+
+                foreach (XmlNode xNode in doc.SelectNodes("//gtsr:follow", ns))
+                {
+                    result.Add(new TruyenTheoDoiModel
+                    {
+                        StoryMongoID = xNode["StoryMongoID"] != null ? xNode["StoryMongoID"].InnerText : string.Empty,
+                        StoryName = xNode["StoryName"] != null ? xNode["StoryName"].InnerText : string.Empty,
+                        StoryImage = xNode["StoryImage"] != null ? xNode["StoryImage"].InnerText : string.Empty,
+                        StoryTitleLastChap = xNode["StoryTitleLastChap"] != null ? xNode["StoryTitleLastChap"].InnerText : string.Empty,
+                        StoryNameKLastChap = xNode["StoryNameKLastChap"] != null ? xNode["StoryNameKLastChap"].InnerText : string.Empty,
+                        UrlImageSmall = xNode["UrlImageSmall"] != null ? xNode["UrlImageSmall"].InnerText : string.Empty,
+                        UrlImageLarge = xNode["UrlImageLarge"] != null ? xNode["UrlImageLarge"].InnerText : string.Empty,
+                        Status = xNode["Status"] != null ? Convert.ToInt32(xNode["Status"].InnerText) : 0,
+                        SoLanXem = xNode["SoLanXem"] != null ? Convert.ToInt32(xNode["SoLanXem"].InnerText) : 0,
+                        StoryUpdateTime = xNode["StoryUpdateTime"] != null ? XmlConvert.ToDateTime(xNode["StoryUpdateTime"].InnerText, XmlDateTimeSerializationMode.RoundtripKind) : DateTime.Now
+                    });
+                }
+
+                return result;
+            }
+            catch
+            {
+                return null;
+            }
+            finally
+            {
+                doc = null;
+                ns = null;
+                GC.GetTotalMemory(false);
+                GC.Collect();
+                GC.GetTotalMemory(true);
+            }
         }
         #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using WeldeLia.Library;
 
 namespace WeldeLia.Androids.Model
 {

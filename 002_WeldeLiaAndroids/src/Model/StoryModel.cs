@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace WeldeLia.Androids.Model
 {
@@ -33,6 +34,16 @@ namespace WeldeLia.Androids.Model
 
 		public  string StoryLinkImageLarge { get; set; }
 		public DateTime StoryUpdateTime { get; set; }
+
+		/// <summary>
+		/// Names the screens use for the fields above; XmlSerializer skips them.
+		/// </summary>
+		[XmlIgnore] public string Name { get { return StoryName; } set { StoryName = value; } }
+		[XmlIgnore] public string Image { get { return StoryImage; } set { StoryImage = value; } }
+		[XmlIgnore] public string UpdatedChapter { get { return StoryTitleLastChap; } set { StoryTitleLastChap = value; } }
+		[XmlIgnore] public string StoryLastestChapterURL { get { return NameKLastChap; } set { NameKLastChap = value; } }
+		[XmlIgnore] public string StoryDetailURL { get { return MongoId; } set { MongoId = value; } }
+		[XmlIgnore] public string Status { get { return IsFull ? "Đã hoàn thành" : "Đang tiến hành"; } }
 
 		#endregion
 		public override void Dispose(bool disposing)

@@ -1,5 +1,5 @@
 using System;
-using WeldeLia.Library;
+using System.Xml.Serialization;
 
 namespace WeldeLia.Androids.Model
 {
@@ -8,6 +8,12 @@ namespace WeldeLia.Androids.Model
 	/// </summary>
 	public class TruyenTheoDoiModel:BaseClass
 	{
+		/// <summary>
+		/// Stories with this set are taken by CommonHelper's offline download loop. A public field,
+		/// not a property, as on StoryModel.
+		/// </summary>
+		public bool IsShowActivityIndecator = true;
+
 		public TruyenTheoDoiModel ()
 		{
 		}
@@ -24,6 +30,18 @@ namespace WeldeLia.Androids.Model
 		public string	UrlImageSmall			{ get; set; }
 		public string	UrlImageLarge			{ get; set; }
 		public int TotalRow 					{ get; set; }
+		/// <summary>
+		/// Visit count, raised by the reader and kept in the follow file.
+		/// </summary>
+		public int SoLanXem 					{ get; set; }
+		/// <summary>
+		/// Names the screens use for the fields above; XmlSerializer skips them.
+		/// </summary>
+		[XmlIgnore] public string StoryChapterLasted { get { return StoryTitleLastChap; } set { StoryTitleLastChap = value; } }
+		[XmlIgnore] public string StoryUrlDetailLasted { get { return StoryNameKLastChap; } set { StoryNameKLastChap = value; } }
+		[XmlIgnore] public string NameK { get { return StoryNameKLastChap; } set { StoryNameKLastChap = value; } }
+		[XmlIgnore] public string StoryUrlDetail { get { return StoryMongoID; } set { StoryMongoID = value; } }
+		[XmlIgnore] public string MongoId { get { return StoryMongoID; } set { StoryMongoID = value; } }
 		/// <summary>
 		/// There is nothing of its own to release, so disposal is passed straight to BaseClass.
 		/// </summary>

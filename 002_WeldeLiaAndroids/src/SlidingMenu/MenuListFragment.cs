@@ -26,6 +26,7 @@ namespace SlidingMenu
 {
     public class MenuListFragment : Android.Support.V4.App.Fragment
     {
+        private class Resource : WeldeLia.Resource { }
         private ExpandableListView listView;
         private static MenuExpandableListAdapter adapter;
         private EventHandler loginSucceedHandler;

@@ -80,6 +80,15 @@ namespace WeldeLia {
 			// aapt resource value: 0x7f040008
 			public const int slide_out_top = 2130968584;
 			
+			// aapt resource value: 0x7f040009
+			public const int cner_from_right = 2130968585;
+			
+			// aapt resource value: 0x7f04000a
+			public const int slide_from_left = 2130968586;
+			
+			// aapt resource value: 0x7f04000b
+			public const int slide_from_right = 2130968587;
+			
 			static Animation() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -624,6 +633,156 @@ namespace WeldeLia {
 			// aapt resource value: 0x7f02007a
 			public const int user = 2130837626;
 			
+			// aapt resource value: 0x7f02007b
+			public const int avatar = 2130837627;
+			
+			// aapt resource value: 0x7f02007c
+			public const int banner11 = 2130837628;
+			
+			// aapt resource value: 0x7f02007d
+			public const int buttonselector = 2130837629;
+			
+			// aapt resource value: 0x7f02007e
+			public const int guideline_modify_dns_step1_new = 2130837630;
+			
+			// aapt resource value: 0x7f02007f
+			public const int guideline_modify_dns_step2_new = 2130837631;
+			
+			// aapt resource value: 0x7f020080
+			public const int guideline_modify_dns_step4_new = 2130837632;
+			
+			// aapt resource value: 0x7f020081
+			public const int guideline_modify_dns_step5_new = 2130837633;
+			
+			// aapt resource value: 0x7f020082
+			public const int guideline_modify_dns_step6_new = 2130837634;
+			
+			// aapt resource value: 0x7f020083
+			public const int ic_action_bookmark_light = 2130837635;
+			
+			// aapt resource value: 0x7f020084
+			public const int icon_001 = 2130837636;
+			
+			// aapt resource value: 0x7f020085
+			public const int icon_002 = 2130837637;
+			
+			// aapt resource value: 0x7f020086
+			public const int icon_003 = 2130837638;
+			
+			// aapt resource value: 0x7f020087
+			public const int icon_004 = 2130837639;
+			
+			// aapt resource value: 0x7f020088
+			public const int icon_0041 = 2130837640;
+			
+			// aapt resource value: 0x7f020089
+			public const int icon_0042 = 2130837641;
+			
+			// aapt resource value: 0x7f02008a
+			public const int icon_0043 = 2130837642;
+			
+			// aapt resource value: 0x7f02008b
+			public const int icon_0044 = 2130837643;
+			
+			// aapt resource value: 0x7f02008c
+			public const int icon_0049 = 2130837644;
+			
+			// aapt resource value: 0x7f02008d
+			public const int icon_005 = 2130837645;
+			
+			// aapt resource value: 0x7f02008e
+			public const int icon_0050 = 2130837646;
+			
+			// aapt resource value: 0x7f02008f
+			public const int icon_0051 = 2130837647;
+			
+			// aapt resource value: 0x7f020090
+			public const int icon_0052 = 2130837648;
+			
+			// aapt resource value: 0x7f020091
+			public const int icon_0053 = 2130837649;
+			
+			// aapt resource value: 0x7f020092
+			public const int icon_0054 = 2130837650;
+			
+			// aapt resource value: 0x7f020093
+			public const int icon_0055 = 2130837651;
+			
+			// aapt resource value: 0x7f020094
+			public const int icon_0056 = 2130837652;
+			
+			// aapt resource value: 0x7f020095
+			public const int icon_0057 = 2130837653;
+			
+			// aapt resource value: 0x7f020096
+			public const int icon_0058 = 2130837654;
+			
+			// aapt resource value: 0x7f020097
+			public const int icon_0059 = 2130837655;
+			
+			// aapt resource value: 0x7f020098
+			public const int icon_006 = 2130837656;
+			
+			// aapt resource value: 0x7f020099
+			public const int icon_0060 = 2130837657;
+			
+			// aapt resource value: 0x7f02009a
+			public const int icon_0061 = 2130837658;
+			
+			// aapt resource value: 0x7f02009b
+			public const int icon_0062 = 2130837659;
+			
+			// aapt resource value: 0x7f02009c
+			public const int icon_0063 = 2130837660;
+			
+			// aapt resource value: 0x7f02009d
+			public const int icon_0064 = 2130837661;
+			
+			// aapt resource value: 0x7f02009e
+			public const int icon_0065 = 2130837662;
+			
+			// aapt resource value: 0x7f02009f
+			public const int icon_007 = 2130837663;
+			
+			// aapt resource value: 0x7f0200a0
+			public const int icon_0071 = 2130837664;
+			
+			// aapt resource value: 0x7f0200a1
+			public const int icon_0072 = 2130837665;
+			
+			// aapt resource value: 0x7f0200a2
+			public const int icon_0073 = 2130837666;
+			
+			// aapt resource value: 0x7f0200a3
+			public const int icon_0074 = 2130837667;
+			
+			// aapt resource value: 0x7f0200a4
+			public const int icon_0075 = 2130837668;
+			
+			// aapt resource value: 0x7f0200a5
+			public const int icon_0076 = 2130837669;
+			
+			// aapt resource value: 0x7f0200a6
+			public const int icon_008 = 2130837670;
+			
+			// aapt resource value: 0x7f0200a7
+			public const int ingo = 2130837671;
+			
+			// aapt resource value: 0x7f0200a8
+			public const int NoImages = 2130837672;
+			
+			// aapt resource value: 0x7f0200a9
+			public const int normal_button = 2130837673;
+			
+			// aapt resource value: 0x7f0200aa
+			public const int story_follow_btn_background = 2130837674;
+			
+			// aapt resource value: 0x7f0200ab
+			public const int storydetailrow = 2130837675;
+			
+			// aapt resource value: 0x7f0200ac
+			public const int takephoto_custom = 2130837676;
+			
 			static Drawable() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1093,6 +1252,222 @@ namespace WeldeLia {
 			// aapt resource value: 0x7f05003f
 			public const int userName = 2131034175;
 			
+			// aapt resource value: 0x7f050099
+			public const int actionbar_title = 2131034265;
+			
+			// aapt resource value: 0x7f05009a
+			public const int bannerForSkipAds = 2131034266;
+			
+			// aapt resource value: 0x7f05009b
+			public const int btn_content_empty = 2131034267;
+			
+			// aapt resource value: 0x7f05009c
+			public const int btnAnswerComment = 2131034268;
+			
+			// aapt resource value: 0x7f05009d
+			public const int btnBack = 2131034269;
+			
+			// aapt resource value: 0x7f05009e
+			public const int btnBoocMem = 2131034270;
+			
+			// aapt resource value: 0x7f05009f
+			public const int btnBookmark = 2131034271;
+			
+			// aapt resource value: 0x7f0500a0
+			public const int btnCloseBanner = 2131034272;
+			
+			// aapt resource value: 0x7f0500a1
+			public const int btnDownloadAgain = 2131034273;
+			
+			// aapt resource value: 0x7f0500a2
+			public const int btnGetUsername = 2131034274;
+			
+			// aapt resource value: 0x7f0500a3
+			public const int btnNewChapStory = 2131034275;
+			
+			// aapt resource value: 0x7f0500a4
+			public const int btnSaveBookmarkIcon = 2131034276;
+			
+			// aapt resource value: 0x7f0500a5
+			public const int btnSettingAppearance = 2131034277;
+			
+			// aapt resource value: 0x7f0500a6
+			public const int btnShowComment = 2131034278;
+			
+			// aapt resource value: 0x7f0500a7
+			public const int btnStoryDetail_Follow = 2131034279;
+			
+			// aapt resource value: 0x7f0500a8
+			public const int button1 = 2131034280;
+			
+			// aapt resource value: 0x7f0500a9
+			public const int cbAnimation = 2131034281;
+			
+			// aapt resource value: 0x7f0500aa
+			public const int cbNeedChangeTheme = 2131034282;
+			
+			// aapt resource value: 0x7f0500ab
+			public const int chapter_detail_gallery = 2131034283;
+			
+			// aapt resource value: 0x7f0500ac
+			public const int chapter_detail_listview = 2131034284;
+			
+			// aapt resource value: 0x7f0500ad
+			public const int chapter_image_picture = 2131034285;
+			
+			// aapt resource value: 0x7f0500ae
+			public const int childName = 2131034286;
+			
+			// aapt resource value: 0x7f0500af
+			public const int contentChapter = 2131034287;
+			
+			// aapt resource value: 0x7f0500b0
+			public const int DownloadEachChapter = 2131034288;
+			
+			// aapt resource value: 0x7f0500b1
+			public const int expandlableList = 2131034289;
+			
+			// aapt resource value: 0x7f0500b2
+			public const int GridView = 2131034290;
+			
+			// aapt resource value: 0x7f0500b3
+			public const int hictan_btn_close_dialog = 2131034291;
+			
+			// aapt resource value: 0x7f0500b4
+			public const int hictan_footer_chapter_detail = 2131034292;
+			
+			// aapt resource value: 0x7f0500b5
+			public const int hictan_header_chapter_detail = 2131034293;
+			
+			// aapt resource value: 0x7f0500b6
+			public const int IconTaiVe = 2131034294;
+			
+			// aapt resource value: 0x7f0500b7
+			public const int image_content = 2131034295;
+			
+			// aapt resource value: 0x7f0500b8
+			public const int imageGroup = 2131034296;
+			
+			// aapt resource value: 0x7f0500b9
+			public const int img_chapter_detail = 2131034297;
+			
+			// aapt resource value: 0x7f0500ba
+			public const int ImgIcon = 2131034298;
+			
+			// aapt resource value: 0x7f0500bb
+			public const int imgUserAvatar = 2131034299;
+			
+			// aapt resource value: 0x7f0500bc
+			public const int imgViewStory = 2131034300;
+			
+			// aapt resource value: 0x7f0500bd
+			public const int layoutBottomDetail = 2131034301;
+			
+			// aapt resource value: 0x7f0500be
+			public const int lblStoryDetail_Follow = 2131034302;
+			
+			// aapt resource value: 0x7f0500bf
+			public const int linearlayout_main = 2131034303;
+			
+			// aapt resource value: 0x7f0500c0
+			public const int ListHeader = 2131034304;
+			
+			// aapt resource value: 0x7f0500c1
+			public const int listview = 2131034305;
+			
+			// aapt resource value: 0x7f0500c2
+			public const int llContentComment = 2131034306;
+			
+			// aapt resource value: 0x7f0500c3
+			public const int lst_content_page = 2131034307;
+			
+			// aapt resource value: 0x7f0500c4
+			public const int lvExp = 2131034308;
+			
+			// aapt resource value: 0x7f0500c5
+			public const int lvwComment = 2131034309;
+			
+			// aapt resource value: 0x7f0500c6
+			public const int menu_settings = 2131034310;
+			
+			// aapt resource value: 0x7f0500c7
+			public const int miBoockart = 2131034311;
+			
+			// aapt resource value: 0x7f0500c8
+			public const int miBoockmark = 2131034312;
+			
+			// aapt resource value: 0x7f0500c9
+			public const int miRefresh = 2131034313;
+			
+			// aapt resource value: 0x7f0500ca
+			public const int NameStory = 2131034314;
+			
+			// aapt resource value: 0x7f0500cb
+			public const int ProgressBarDownload = 2131034315;
+			
+			// aapt resource value: 0x7f0500cc
+			public const int rbFollow = 2131034316;
+			
+			// aapt resource value: 0x7f0500cd
+			public const int rbSimple = 2131034317;
+			
+			// aapt resource value: 0x7f0500ce
+			public const int relativeLayout1 = 2131034318;
+			
+			// aapt resource value: 0x7f0500cf
+			public const int rlSettingAppearance = 2131034319;
+			
+			// aapt resource value: 0x7f0500d0
+			public const int seekBarBrightness = 2131034320;
+			
+			// aapt resource value: 0x7f0500d1
+			public const int skipAds = 2131034321;
+			
+			// aapt resource value: 0x7f0500d2
+			public const int textview_content = 2131034322;
+			
+			// aapt resource value: 0x7f0500d3
+			public const int textview_heading = 2131034323;
+			
+			// aapt resource value: 0x7f0500d4
+			public const int textview_overview = 2131034324;
+			
+			// aapt resource value: 0x7f0500d5
+			public const int TitleDetail = 2131034325;
+			
+			// aapt resource value: 0x7f0500d6
+			public const int tvChucNang = 2131034326;
+			
+			// aapt resource value: 0x7f0500d7
+			public const int tvNameItemChild = 2131034327;
+			
+			// aapt resource value: 0x7f0500d8
+			public const int tvNameItemParent = 2131034328;
+			
+			// aapt resource value: 0x7f0500d9
+			public const int tvwHeaderBack = 2131034329;
+			
+			// aapt resource value: 0x7f0500da
+			public const int txtContentComment = 2131034330;
+			
+			// aapt resource value: 0x7f0500db
+			public const int txtDatePostComment = 2131034331;
+			
+			// aapt resource value: 0x7f0500dc
+			public const int txtStoryName = 2131034332;
+			
+			// aapt resource value: 0x7f0500dd
+			public const int txtTopTitle = 2131034333;
+			
+			// aapt resource value: 0x7f0500de
+			public const int txtUserLevelComment = 2131034334;
+			
+			// aapt resource value: 0x7f0500df
+			public const int txtUserNameComment = 2131034335;
+			
+			// aapt resource value: 0x7f0500e0
+			public const int txtUserTypeComment = 2131034336;
+			
 			static Id() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1227,6 +1602,87 @@ namespace WeldeLia {
 			// aapt resource value: 0x7f030024
 			public const int TitleActionBar = 2130903076;
 			
+			// aapt resource value: 0x7f030025
+			public const int ActionBar_Layout = 2130903077;
+			
+			// aapt resource value: 0x7f030026
+			public const int ActionBarCustomView = 2130903078;
+			
+			// aapt resource value: 0x7f030027
+			public const int ActivityLayout = 2130903079;
+			
+			// aapt resource value: 0x7f030028
+			public const int BackHeaderWhiteFontTextViewHeader = 2130903080;
+			
+			// aapt resource value: 0x7f030029
+			public const int chapter_picture_detail = 2130903081;
+			
+			// aapt resource value: 0x7f03002a
+			public const int chapter_picture_detail_2 = 2130903082;
+			
+			// aapt resource value: 0x7f03002b
+			public const int ChapterDetail = 2130903083;
+			
+			// aapt resource value: 0x7f03002c
+			public const int CommentDetailActivity = 2130903084;
+			
+			// aapt resource value: 0x7f03002d
+			public const int CommentDetailRowItem = 2130903085;
+			
+			// aapt resource value: 0x7f03002e
+			public const int GuidelineModifyDnsWifiItem = 2130903086;
+			
+			// aapt resource value: 0x7f03002f
+			public const int HomeFragment = 2130903087;
+			
+			// aapt resource value: 0x7f030030
+			public const int HomePageNotScroll_Layout = 2130903088;
+			
+			// aapt resource value: 0x7f030031
+			public const int layout_actionbar_selecttion = 2130903089;
+			
+			// aapt resource value: 0x7f030032
+			public const int layout_expand_child_item = 2130903090;
+			
+			// aapt resource value: 0x7f030033
+			public const int layout_expand_parent_item = 2130903091;
+			
+			// aapt resource value: 0x7f030034
+			public const int layout_support = 2130903092;
+			
+			// aapt resource value: 0x7f030035
+			public const int ListViewEmpty = 2130903093;
+			
+			// aapt resource value: 0x7f030036
+			public const int Menu_RightSidebar_Alternate_Layout = 2130903094;
+			
+			// aapt resource value: 0x7f030037
+			public const int MenuHeaderLayout = 2130903095;
+			
+			// aapt resource value: 0x7f030038
+			public const int MenuItemLayout = 2130903096;
+			
+			// aapt resource value: 0x7f030039
+			public const int PopupWindow = 2130903097;
+			
+			// aapt resource value: 0x7f03003a
+			public const int RowNoItemNotification = 2130903098;
+			
+			// aapt resource value: 0x7f03003b
+			public const int RowStoryLargeItem = 2130903099;
+			
+			// aapt resource value: 0x7f03003c
+			public const int skip_ads_layout = 2130903100;
+			
+			// aapt resource value: 0x7f03003d
+			public const int SlidingMenu = 2130903101;
+			
+			// aapt resource value: 0x7f03003e
+			public const int SlidingMenuLayout = 2130903102;
+			
+			// aapt resource value: 0x7f03003f
+			public const int StoryDetailRow = 2130903103;
+			
 			static Layout() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1254,6 +1710,18 @@ namespace WeldeLia {
 			
 			// aapt resource value: 0x7f0b0005
 			public const int popup_menu = 2131427333;
+			
+			// aapt resource value: 0x7f0b0006
+			public const int main_menu_option = 2131427334;
+			
+			// aapt resource value: 0x7f0b0007
+			public const int MenuInfo = 2131427335;
+			
+			// aapt resource value: 0x7f0b0008
+			public const int poststory_menu = 2131427336;
+			
+			// aapt resource value: 0x7f0b0009
+			public const int settings = 2131427337;
 			
 			static Menu() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1360,6 +1828,12 @@ namespace WeldeLia {
 			
 			// aapt resource value: 0x7f060005
 			public const int xoa_underline = 2131099653;
+			
+			// aapt resource value: 0x7f060020
+			public const int ApplicationName = 2131099680;
+			
+			// aapt resource value: 0x7f060021
+			public const int guideline_modify_dns_overview = 2131099681;
 			
 			static String() {
 				Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -73,7 +73,11 @@ namespace Java.Lang
 			if (handle == IntPtr.Zero)
 				return null;
 			lock (instances)
-				return instances.TryGetValue(handle, out var o) ? o as T : null;
+				if (instances.TryGetValue(handle, out var o))
+					return o as T;
+			// A Java object without a managed peer yet (e.g. one a Java static field holds): the
+			// type manager makes the peer from the object's Java class, as Mono.Android does.
+			return Java.Interop.TypeManager.CreateInstance(handle, transfer, typeof(T)) as T;
 		}
 
 		public static Object GetObject(IntPtr handle) => GetObject<Object>(handle, JniHandleOwnership.DoNotTransfer);
@@ -155,6 +159,7 @@ namespace Java.IO
 
 namespace Java.Util
 {
+	internal static class NamespaceMarker { }
 }
 
 namespace Android.Runtime

@@ -37,6 +37,38 @@ namespace Com.Facebook.Ads
 
 		private static IntPtr id_ctor_Landroid_content_Context_Ljava_lang_String_;
 
+		// Metadata.xml XPath constructor reference: path="/api/package[@name='com.facebook.ads']/class[@name='InterstitialAd']/constructor[@name='InterstitialAd' and count(parameter)=2 and parameter[1][@type='android.content.Context'] and parameter[2][@type='java.lang.String']]"
+		[Register (".ctor", "(Landroid/content/Context;Ljava/lang/String;)V", "")]
+		public unsafe InterstitialAd (global::Android.Content.Context p0, string p1)
+			: base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		{
+			if (Handle != IntPtr.Zero)
+				return;
+
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (p0);
+				__args [1] = new JValue (native_p1);
+				if (GetType () != typeof (InterstitialAd)) {
+					SetHandle (
+							global::Android.Runtime.JNIEnv.StartCreateInstance (GetType (), "(Landroid/content/Context;Ljava/lang/String;)V", __args),
+							JniHandleOwnership.TransferLocalRef);
+					global::Android.Runtime.JNIEnv.FinishCreateInstance (Handle, "(Landroid/content/Context;Ljava/lang/String;)V", __args);
+					return;
+				}
+
+				if (id_ctor_Landroid_content_Context_Ljava_lang_String_ == IntPtr.Zero)
+					id_ctor_Landroid_content_Context_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "<init>", "(Landroid/content/Context;Ljava/lang/String;)V");
+				SetHandle (
+						global::Android.Runtime.JNIEnv.StartCreateInstance (class_ref, id_ctor_Landroid_content_Context_Ljava_lang_String_, __args),
+						JniHandleOwnership.TransferLocalRef);
+				JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_Landroid_content_Context_Ljava_lang_String_, __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p1);
+			}
+		}
+
 		private static Delegate cb_isAdLoaded;
 		private static IntPtr id_isAdLoaded;
 
@@ -171,6 +203,24 @@ namespace Com.Facebook.Ads
 			__this.SetAdListener (p0);
 		}
 
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.ads']/class[@name='InterstitialAd']/method[@name='setAdListener' and count(parameter)=1 and parameter[1][@type='com.facebook.ads.InterstitialAdListener']]"
+		[global::Android.Runtime.Register ("setAdListener", "(Lcom/facebook/ads/InterstitialAdListener;)V", "GetSetAdListener_Lcom_facebook_ads_InterstitialAdListener_Handler")]
+		public virtual unsafe void SetAdListener (global::Com.Facebook.Ads.IInterstitialAdListener p0)
+		{
+			if (id_setAdListener_Lcom_facebook_ads_InterstitialAdListener_ == IntPtr.Zero)
+				id_setAdListener_Lcom_facebook_ads_InterstitialAdListener_ = JNIEnv.GetMethodID (class_ref, "setAdListener", "(Lcom/facebook/ads/InterstitialAdListener;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod  (Handle, id_setAdListener_Lcom_facebook_ads_InterstitialAdListener_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setAdListener", "(Lcom/facebook/ads/InterstitialAdListener;)V"), __args);
+			} finally {
+			}
+		}
+
 		private static Delegate cb_setImpressionListener_Lcom_facebook_ads_ImpressionListener_;
 		private static IntPtr id_setImpressionListener_Lcom_facebook_ads_ImpressionListener_;
 
@@ -186,6 +236,24 @@ namespace Com.Facebook.Ads
 			global::Com.Facebook.Ads.InterstitialAd __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.InterstitialAd> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
 			global::Com.Facebook.Ads.IImpressionListener p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IImpressionListener> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetImpressionListener (p0);
+		}
+
+		// Metadata.xml XPath method reference: path="/api/package[@name='com.facebook.ads']/class[@name='InterstitialAd']/method[@name='setImpressionListener' and count(parameter)=1 and parameter[1][@type='com.facebook.ads.ImpressionListener']]"
+		[global::Android.Runtime.Register ("setImpressionListener", "(Lcom/facebook/ads/ImpressionListener;)V", "GetSetImpressionListener_Lcom_facebook_ads_ImpressionListener_Handler")]
+		public virtual unsafe void SetImpressionListener (global::Com.Facebook.Ads.IImpressionListener p0)
+		{
+			if (id_setImpressionListener_Lcom_facebook_ads_ImpressionListener_ == IntPtr.Zero)
+				id_setImpressionListener_Lcom_facebook_ads_ImpressionListener_ = JNIEnv.GetMethodID (class_ref, "setImpressionListener", "(Lcom/facebook/ads/ImpressionListener;)V");
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (p0);
+
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod  (Handle, id_setImpressionListener_Lcom_facebook_ads_ImpressionListener_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod  (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setImpressionListener", "(Lcom/facebook/ads/ImpressionListener;)V"), __args);
+			} finally {
+			}
 		}
 
 		private static Delegate cb_show;

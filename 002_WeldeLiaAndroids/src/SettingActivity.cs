@@ -1,0 +1,9 @@
+using Android.App;
+
+namespace WeldeLia.Androids
+{
+	[Activity(Theme = "@style/WeldeLia.Theme", MainLauncher = false)]
+	public class SettingActivity : Activity
+	{
+	}
+}
