@@ -39,7 +39,9 @@ namespace WeldeLia.Androids
 			var activeConnection = ((ConnectivityManager)GetSystemService(ConnectivityService)).ActiveNetworkInfo;
 			CommonHelper.IsConnetedInternet = activeConnection != null && activeConnection.IsConnected;
 			LoadLocalSettings();
+			await RestoreRememberedLogin();
 			await LoadVersionAndAds();
+			await LoadFollowingStories();
 
 			FragmentManager.BeginTransaction()
 				.Replace(Resource.Id.home_frame, new HomeFragment(string.IsNullOrEmpty(mongoIdCate) && !isComplete, mongoIdCate, isComplete))
@@ -57,6 +59,52 @@ namespace WeldeLia.Androids
 				CommonHelper.IsShowMessageFixVNPTNetwork = CommonHelper.SettingGeneral.IsShowMessageFixVNPTNetwork;
 				CommonHelper.BookmarkStories = xmlParser.GetXmlForBookmarkStories(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.BOOKMARK_STORIES)) ?? CommonHelper.BookmarkStories;
 			}
+		}
+
+		/// <summary>
+		/// A remembered user who chose to stay logged in is logged in again with the details saved
+		/// in InfoLogin.xml; the menu, built before that, is built again to show the account.
+		/// </summary>
+		private async Task RestoreRememberedLogin()
+		{
+			if (CommonHelper.UserInfo != null)
+				return;
+			using (var xmlParser = new XmlParser())
+			{
+				var saved = xmlParser.GetXmlForRememberInfoLogin(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.All_REMEMBER_INFO_LOGIN));
+				if (saved == null || saved.StatusStayin != "1")
+					return;
+				try
+				{
+					CommonHelper.UserInfo = await new Login.LoginService().LoginAsync(saved.Username, saved.Password, ConstHelper.UrlApiWeldeLiaGetLogin);
+				}
+				catch
+				{
+				}
+			}
+			if (CommonHelper.UserInfo != null)
+				SupportFragmentManager.BeginTransaction().Replace(Resource.Id.menu_frame, new MenuListFragment()).Commit();
+		}
+
+		/// <summary>
+		/// The followed stories: the service's list for a logged-in user, else the list kept on the
+		/// phone.
+		/// </summary>
+		private async Task LoadFollowingStories()
+		{
+			try
+			{
+				if (CommonHelper.UserInfo != null)
+				{
+					CommonHelper.FollowingStories = await CommonHelper.DownloadXmlHelper.GetFollowItemsFromServer(ConstHelper.UrlApiWeldeLiagetTruyenTheoDoi, CommonHelper.UserInfo.UserName) ?? CommonHelper.FollowingStories;
+					return;
+				}
+			}
+			catch
+			{
+			}
+			using (var xmlParser = new XmlParser())
+				CommonHelper.FollowingStories = xmlParser.ReadXmlForReadingFollowStory(CommonHelper.XmlReadingFollowFilePath) ?? CommonHelper.FollowingStories;
 		}
 
 		/// <summary>

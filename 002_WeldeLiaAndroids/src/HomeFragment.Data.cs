@@ -33,8 +33,28 @@ namespace WeldeLia.Androids
 				GridViewHome.Adapter = new HomeAdapter(Activity, items);
 		}
 
+		/// <summary>
+		/// The popup's button: follows or unfollows the held story as the story screen does, the
+		/// popup itself standing for the confirmation.
+		/// </summary>
 		private void ContextItemClicked(bool isFollowing, StoryModel story)
 		{
+			if (isFollowing)
+			{
+				CommonHelper.FollowingStories.Add(new TruyenTheoDoiModel { StoryMongoID = story.MongoId, StoryName = story.StoryName, StoryImage = story.Image, StoryChapterLasted = story.UpdatedChapter, StoryUrlDetailLasted = story.StoryLastestChapterURL });
+				if (!story.IsFull)
+					CommonHelper.AddPushForFollowingStory(story.MongoId);
+			}
+			else
+			{
+				CommonHelper.FollowingStories.RemoveAll(x => x.StoryMongoID == story.MongoId);
+				if (!story.IsFull)
+					CommonHelper.RemovePushForFollowingStory(story.MongoId);
+			}
+
+			using (var xmlParser = new XmlParser())
+				xmlParser.WriteXmlForReadingFollowStory(CommonHelper.XmlReadingFollowFilePath, CommonHelper.FollowingStories);
+			CommonHelper.ShowToast(Activity, isFollowing ? "Theo dõi truyện thành công" : "Bỏ theo dõi truyện thành công", Android.Widget.ToastLength.Short);
 		}
 	}
 }

@@ -420,9 +420,10 @@ namespace Android.Host
 			{
 				var showTitle = a.ActionBar.IsShowing && a.ActionBar.DisplayOptions.HasFlag(ActionBarDisplayOptions.ShowTitle);
 				sb.AppendLine("== " + a.GetType().Name + (showTitle ? " \"" + a.Title + "\"" : string.Empty) + " ==");
-				Print(a.Window.DecorView, sb, "  ");
 				var drawer = DrawerOf(a);
-				if (drawer != null && drawer.Visibility == ViewStates.Visible && !IsInside(drawer, a.Window.DecorView))
+				foreach (var part in a.Window.DecorView.ChildViews().Where(v => v != drawer))
+					Print(part, sb, "  ");
+				if (drawer != null && drawer.Visibility == ViewStates.Visible)
 				{
 					sb.AppendLine("  -- menu drawer --");
 					Print(drawer, sb, "  ");
@@ -455,13 +456,6 @@ namespace Android.Host
 			for (; shownIntents < ExternalIntents.Count; shownIntents++) sb.AppendLine("intent to another app: " + ExternalIntents[shownIntents]);
 			for (; shownCrashes < Crashes.Count; shownCrashes++) sb.AppendLine("CRASH: " + Crashes[shownCrashes].GetType().Name + ": " + Crashes[shownCrashes].Message);
 			return sb.ToString();
-		}
-
-		static bool IsInside(View v, View root)
-		{
-			for (var p = v; p != null; p = p.ParentGroup)
-				if (p == root) return true;
-			return false;
 		}
 	}
 }
