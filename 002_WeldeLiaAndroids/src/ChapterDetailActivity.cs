@@ -555,6 +555,10 @@ namespace WeldeLia.Androids
             base.OnDestroy();
             try
             {
+                // This runs before the history is written and before ReleaseAll, which disposes and
+                // nulls the list and gallery whose positions it reads.
+                UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
+
                 // Settings, bookmarks and history are written to XML in the personal Library
                 // folder. The history file is named after the story id.
                 using (XmlParser xmlParser = new XmlParser())
@@ -566,7 +570,7 @@ namespace WeldeLia.Androids
 
                     xmlParser.WriteXmlForBookmarkStories(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "BookmarkStory.xml"), CommonHelper.BookmarkStories);
 
-                    xmlParser.WriteXmlForHistoryStories(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Histories") + "/" + string.Format("{0}.xml", storyId), CommonHelper.CurrentHistoryStories);
+                    xmlParser.WriteXmlForHistoryStories(CommonHelper.GetPathPersonalFolder("Library/Histories") + "/" + string.Format("{0}.xml", storyId), CommonHelper.CurrentHistoryStories);
                 }
 
                 // Pending chapter downloads are dropped when the reader closes.
@@ -577,17 +581,13 @@ namespace WeldeLia.Androids
                 // this screen.
                 DeleteCacheDataFromPath(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "") + "/Cached Images/");
 
-                // This must run before ReleaseAll, because it reads the list and gallery positions
-                // that ReleaseAll disposes and nulls.
-                UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
-
-                ReleaseAll();
-
                 if (bannerad != null)
                     bannerad.Destroy();
 
                 if (skipAdsBanner != null)
                     skipAdsBanner.Destroy();
+
+                ReleaseAll();
             }
             catch
             {
@@ -1033,6 +1033,8 @@ namespace WeldeLia.Androids
                 // When needCheckingExisting is true, the helper is asked to check for existing
                 // data before downloading.
                 var detailItems = await CommonHelper.DownloadXmlHelper.LoadChapterDetail(chapterId, ChapterType.ChapterDetail, needCheckingExisting: true);
+                // The chapter answer names no story; the story is the one this screen was opened for.
+                detailItems.StoryId = storyId;
                 if (isNeedCheckNotRead)
                 {
                     // History is only refreshed here when the caller asked for the unread check
@@ -1051,12 +1053,8 @@ namespace WeldeLia.Androids
                 if (storyModels != null && storyModels.Count > 0)
                     storyName = storyModels.Any(x => x.MongoId == detailItems.StoryId) ? storyModels.FirstOrDefault(x => x.MongoId == detailItems.StoryId).Name : string.Empty;
 
-                // This is a natural sort on ImagePath. Every digit run is left-padded with spaces
-                // and every non-digit run with char.MaxValue to the longest path length, so
-                // numbers compare by value. For example, with a maximum length of 3, "2" becomes "
-                // 2" and "10" becomes " 10", so page 2 sorts before page 10. An empty item list
-                // makes Max throw, and the catch leaves no adapter.
-                var detailItemModelSort = detailItems.ChapterDetailItems.Select(s => new { OrgStr = s, SortStr = Regex.Replace(s.ImagePath, @"(\d+)|(\D+)", m => m.Value.PadLeft(detailItems.ChapterDetailItems.Select(y => y.ImagePath.Length).Max(), Char.IsDigit(m.Value[0]) ? ' ' : char.MaxValue)) }).OrderBy(x => x.SortStr).Select(x => x.OrgStr).ToList();
+                // Online pages have no ImagePath; they are ordered by their page number.
+                var detailItemModelSort = detailItems.ChapterDetailItems.OrderBy(x => x.Position).ToList();
 
                 // The adapter is created with the sorted list, and rowToScroll from the intent
                 // picks the start row.
@@ -1509,7 +1507,7 @@ namespace WeldeLia.Androids
                         if (loadedBitmap != null)
                         {
                             view.FindViewById<Button>(Resource.Id.btnDownloadAgain).Visibility = ViewStates.Gone;
-                            imageView.Visibility = ViewStates.Gone;
+                            imageView.Visibility = ViewStates.Visible;
                         }
                         else
                         {

@@ -129,6 +129,8 @@ namespace WeldeLia.Androids
 					catchEmotion = catchEmotion.OrderBy (x => x.Position).ToList ();
 					if (catchEmotion.Count > 0) {
 						for (int j = 0; j < catchEmotion.Count; j++) {
+							// Each of the j earlier matches left one space behind.
+							catchEmotion [j].Position = catchEmotion [j].Position + (j);
 							if (catchEmotion [j].Position + catchEmotion [j].Name.Length < i2.Length) {
 								i2 = i2.Remove (catchEmotion [j].Position, catchEmotion [j].Name.Length);
 							} else {
@@ -143,7 +145,6 @@ namespace WeldeLia.Androids
 									catchEmotion [k].Position = 0;
 								}
 							}
-							catchEmotion [j].Position = catchEmotion [j].Position + (j);
 						}
 					} 
 					// Pads the text so every span has a character to sit on when the text is empty

@@ -373,6 +373,11 @@ namespace WeldeLia.Androids
 			using (var xmlDownload = new DownloadXmlHelper())
 			{
 				var listStoryDetail = await xmlDownload.DownloadListStoryDetail(this.storyModel.MongoId);
+				if (listStoryDetail != null && listStoryDetail.Count > 0)
+				{
+					this.menuIdForSharing = listStoryDetail[0].MenuID;
+					this.storyNameKForSharing = listStoryDetail[0].StoryNameK;
+				}
 				// The adapter is assigned after the await, back on the calling context, so the
 				// list is empty while the download is pending.
 				this.listview.Adapter = new StoryDetailAdapter(this, listStoryDetail);
@@ -420,9 +425,10 @@ namespace WeldeLia.Androids
 						break;
 					case Resource.Id.btnStoryDetail_Follow:
 					case Resource.Id.txtTheoDoiTruyen:
-						// Selected holds the following state. OnCreate sets it from
-						// FollowingStories, and the branches below toggle it.
-						if (v.Selected)
+						// The button's Selected holds the following state, also when the label
+						// is tapped. OnCreate sets it from FollowingStories, and the branches
+						// below toggle it.
+						if (this.FindViewById<ImageView>(Resource.Id.btnStoryDetail_Follow).Selected)
 						{
 							//-- Thông báo xác nhận
 							var result = await CommonHelper.ShowQuestionDialog(this, "Thông báo", "Bạn muốn bỏ theo dõi truyện này?");

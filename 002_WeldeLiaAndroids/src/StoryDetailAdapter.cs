@@ -161,6 +161,14 @@ namespace WeldeLia.Androids
                             {
                                 holder.IconTaiVe.Visibility = ViewStates.Invisible;
                                 holder.ProgressBarDownload.Visibility = ViewStates.Visible;
+                                // The chapter joins the download queue with a fresh progress view
+                                // in its row; the one worker moves it on.
+                                this[position].IsCanceledDownload = false;
+                                this[position].ProgressBarDownloading = new RadialProgressView(context, 0f, 1f, RadialProgressViewStyle.Tiny);
+                                holder.ProgressBarDownload.RemoveAllViews();
+                                holder.ProgressBarDownload.AddView(this[position].ProgressBarDownloading, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
+                                CommonHelper.QueueStoryToDownloading.Enqueue(this[position]);
+                                CommonHelper.DownloadChaptersFromQueue();
                             }
                             else if (CommonHelper.QueueStoryToDownloading.Any(x => x.MongoId == this[position].MongoId))
                             {

@@ -50,7 +50,7 @@ static class Program
 		switch (w[0])
 		{
 			case "screen": AndroidHost.RunUntilIdle(); break;
-			case "click": AndroidHost.Click(w[1]); break;
+			case "click": AndroidHost.Click(w[1], w.Length > 2 ? Number(w, 2) : 0); break;
 			case "longclick": AndroidHost.LongClick(w[1]); break;
 			case "item": AndroidHost.Item(w[1], Number(w, 2)); break;
 			case "longitem": AndroidHost.LongItem(w[1], Number(w, 2)); break;

@@ -51,7 +51,13 @@ namespace WeldeLia.Tests
 					.Where(f => !f.IsLiteral && !f.IsInitOnly).ToList();
 				if (fields.Count == 0) continue;
 				foreach (var f in fields) f.SetValue(null, null);
-				type.TypeInitializer?.Invoke(null, null);
+				// Reflection does not run a type initializer a second time; a call from IL does.
+				if (type.TypeInitializer == null) continue;
+				var init = new System.Reflection.Emit.DynamicMethod("init", null, Type.EmptyTypes, type.Module, true);
+				var il = init.GetILGenerator();
+				il.Emit(System.Reflection.Emit.OpCodes.Call, type.TypeInitializer);
+				il.Emit(System.Reflection.Emit.OpCodes.Ret);
+				init.Invoke(null, null);
 			}
 		}
 

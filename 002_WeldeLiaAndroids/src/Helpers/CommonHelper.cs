@@ -269,7 +269,9 @@ namespace WeldeLia.Androids.Helpers
 		}
 
 		/// <summary>
-		/// The progress bar parameter is never touched here.
+		/// Saves each page as "&lt;Position&gt;.jpg" in path, moving progressBar on after each page,
+		/// then the story's picture into the storyimage folder beside path; false on cancel or on
+		/// any exception. A page already on disk is skipped, so a rerun resumes a stopped one.
 		/// </summary>
 		public static async Task<bool> DownloadAllImagesToOfflineLocal(List<ChapterDetailModel> lst, string path, string urlStoryImage, RadialProgressView progressBar = null)
 		{
@@ -280,7 +282,7 @@ namespace WeldeLia.Androids.Helpers
 					if (IsDownloading == false)
 						return false;
 
-					var absolutePath = Path.Combine(path, $"{chapterDetailModel.ChapNumber}.jpg");
+					var absolutePath = Path.Combine(path, $"{chapterDetailModel.Position}.jpg");
 					if (!File1.Exists(absolutePath))
 					{
 
@@ -289,15 +291,11 @@ namespace WeldeLia.Androids.Helpers
 						{
 							await BitmapHelper.SaveImageFromByteArray(absolutePath, data);
 						}
-						// A fresh download skips the fallback below; the fallback only runs when
-						// the file already exists on entry, where the existence check that follows
-						// is false.
-						continue;
 					}
 
 					if (!File1.Exists(absolutePath))
 					{
-						var folder = GetPathPersonalFolder("Offline Stories/" + chapterDetailModel.StoryName + "/storyimage");
+						var folder = path;
 						if (!Directory.Exists(folder))
 						{
 							Directory.CreateDirectory(folder);
@@ -313,6 +311,15 @@ namespace WeldeLia.Androids.Helpers
 							}
 						}
 					}
+					if (progressBar != null)
+						progressBar.Value = progressBar.MaxValue * (lst.IndexOf(chapterDetailModel) + 1) / lst.Count;
+				}
+
+				var storyImagePath = Path.Combine(Path.GetDirectoryName(path), "storyimage", Path.GetFileName(urlStoryImage));
+				if (!File1.Exists(storyImagePath))
+				{
+					Directory.CreateDirectory(Path.GetDirectoryName(storyImagePath));
+					await DownloadHelper.DownloadImageFromUrl(urlStoryImage, storyImagePath);
 				}
 				return true;
 			}
@@ -320,6 +327,44 @@ namespace WeldeLia.Androids.Helpers
 			{
 				return false;
 			}
+		}
+
+		private static bool isDownloadWorkerRunning;
+
+		/// <summary>
+		/// The one worker over QueueStoryToDownloading: takes the chapters in order (the head is the
+		/// one downloading), skips those stopped while queued, and saves each chapter's pages under
+		/// Offline Stories/&lt;story name&gt;/&lt;chapter title&gt;.
+		/// </summary>
+		public static async void DownloadChaptersFromQueue()
+		{
+			if (isDownloadWorkerRunning)
+				return;
+			isDownloadWorkerRunning = true;
+			while (QueueStoryToDownloading.Count > 0)
+			{
+				var chapter = QueueStoryToDownloading.Peek();
+				try
+				{
+					if (!chapter.IsCanceledDownload)
+					{
+						CancellationTokenSource = new CancellationTokenSource();
+						IsDownloading = true;
+						var pages = await DownloadXmlHelper.BeginDownloadingItemsForGetDetailChapter(ConstHelper.UrlApiWeldeLiaGetDetailChapter, chapter.MongoId);
+						if (pages != null && pages.Count > 0)
+						{
+							var path = Path.Combine(GetPathPersonalFolder("Offline Stories"), pages[0].StoryName, pages[0].ChapTitle);
+							await DownloadAllImagesToOfflineLocal(pages, path, chapter.StoryLinkImageSmall + "/" + chapter.StoryImage, chapter.ProgressBarDownloading);
+						}
+					}
+				}
+				catch (Exception)
+				{
+				}
+				QueueStoryToDownloading.Dequeue();
+			}
+			IsDownloading = false;
+			isDownloadWorkerRunning = false;
 		}
 
 

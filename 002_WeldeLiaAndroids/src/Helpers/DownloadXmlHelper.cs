@@ -215,13 +215,6 @@ namespace WeldeLia.Androids.Helpers
 				return null;
 			}
 
-			// Online pages have no file on the phone, so ImagePath carries the page address; the
-			// reader orders the pages by it.
-			foreach (var page in pages)
-			{
-				page.ImagePath = page.ImageUrl;
-			}
-
 			loadedChapter = new ChapterModel
 			{
 				MongoId = chapterId,

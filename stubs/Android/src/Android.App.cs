@@ -235,15 +235,14 @@ namespace Android.App
 		public static Context Context => Instance;
 	}
 
-	public partial class Fragment : Java.Lang.Object, IHostedFragment
+	/// <summary>What both kinds of fragment (framework and support library) are.</summary>
+	public abstract partial class HostedFragment : Java.Lang.Object, IHostedFragment
 	{
-		public Fragment() { }
 		public Activity Activity { get; private set; }
 		public View View { get; private set; }
 		public Bundle Arguments { get; set; }
 		public bool IsAdded => Activity != null;
 		public Resources Resources => Activity?.Resources ?? Resources.Instance;
-		public FragmentManager FragmentManager => Activity?.FragmentManager;
 
 		public virtual void OnAttach(Activity activity) { }
 		public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -265,6 +264,11 @@ namespace Android.App
 		bool IHostedFragment.HostOptionsItemSelected(IMenuItem item) => OnOptionsItemSelected(item);
 	}
 
+	public partial class Fragment : HostedFragment
+	{
+		public FragmentManager FragmentManager => Activity?.FragmentManager;
+	}
+
 	public partial class FragmentManager : Java.Lang.Object
 	{
 		readonly FragmentHost host;
@@ -277,8 +281,8 @@ namespace Android.App
 		readonly FragmentHost host;
 		readonly List<Action> ops = new List<Action>();
 		public FragmentTransaction(FragmentHost host) { this.host = host; }
-		public FragmentTransaction Replace(int containerViewId, Fragment fragment) { ops.Add(() => host.Replace(containerViewId, fragment)); return this; }
-		public FragmentTransaction Add(int containerViewId, Fragment fragment) { ops.Add(() => host.Add(containerViewId, fragment)); return this; }
+		public FragmentTransaction Replace(int containerViewId, HostedFragment fragment) { ops.Add(() => host.Replace(containerViewId, fragment)); return this; }
+		public FragmentTransaction Add(int containerViewId, HostedFragment fragment) { ops.Add(() => host.Add(containerViewId, fragment)); return this; }
 		public int Commit() { foreach (var op in ops) op(); return 0; }
 	}
 

@@ -233,6 +233,14 @@ namespace Android.Views
 
 		/// <summary>The children as they stand now (adapter views lay out their rows first).</summary>
 		public virtual IEnumerable<View> ChildViews() => children.ToList();
+
+		/// <summary>A tap on a group that takes no taps itself lands on the one shown child that does (an ad filling its container).</summary>
+		public override bool PerformClick()
+		{
+			if (HasClickHandlers) return base.PerformClick();
+			var hit = ChildViews().Where(c => c.Visibility == ViewStates.Visible && c.HasClickHandlers).ToList();
+			return hit.Count == 1 && hit[0].PerformClick();
+		}
 	}
 
 	public partial class ContextMenuContextMenuInfo : Java.Lang.Object { }

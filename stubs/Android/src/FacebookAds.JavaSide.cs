@@ -1,8 +1,10 @@
 // Stand-in for the Java side of the Audience Network ad SDK (com.facebook.ads: InterstitialAd,
 // AdView, AdSize), the ad service the binding 001_Com calls through JNIEnv. Plain: no network.
 // loadAd reports the ad loaded to its listener through the main looper after the call returns;
-// show reports the impression the same way; a tap on a loaded banner reports the click. What
-// happened to each ad is kept in AdStandIn for tests (the app never reads it).
+// a loaded banner shows its ad as a line of text inside itself; show puts the interstitial on the
+// screen (AndroidHost.Interstitials) and reports the impression the same way; a tap on a loaded
+// banner reports the click. What happened to each ad is kept in AdStandIn for tests (the app never
+// reads it).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -196,6 +198,7 @@ namespace Com.Facebook.Ads.JavaSide
 				shown = true;
 			}
 			AdStandIn.Update(() => record.Shows++);
+			Android.Host.AndroidHost.Interstitials.Add(record.PlacementId);
 			MainThread.Post(() =>
 			{
 				IntPtr listener;
@@ -281,6 +284,9 @@ namespace Com.Facebook.Ads.JavaSide
 					listener = adListener;
 				}
 				AdStandIn.Update(() => { record.Loads++; record.IsLoaded = true; });
+				var view = Peer<Android.Views.ViewGroup>();
+				if (view != null && view.ChildCount == 0)
+					view.AddView(new Android.Widget.TextView(view.Context) { Text = "ad " + record.PlacementId + " " + size.Name });
 				if (listener != IntPtr.Zero)
 					CallVoid(listener, "com/facebook/ads/AdListener", "onAdLoaded", "(Lcom/facebook/ads/Ad;)V", new JValue(Handle));
 			});

@@ -35,7 +35,9 @@ namespace Android.Host
 		public static readonly List<string> Toasts = new List<string>();
 		public static readonly List<Intent> ExternalIntents = new List<Intent>();
 		public static readonly List<Exception> Crashes = new List<Exception>();
-		static int shownToasts, shownIntents, shownCrashes;
+		/// <summary>Interstitial ads put on the screen by the ad SDK stand-in (their placement ids).</summary>
+		public static readonly List<string> Interstitials = new List<string>();
+		static int shownToasts, shownIntents, shownCrashes, shownInterstitials;
 
 		public static IReadOnlyList<Activity> BackStack => backStack.ToList();
 		public static Activity Current => backStack.LastOrDefault();
@@ -53,7 +55,8 @@ namespace Android.Host
 			Toasts.Clear();
 			ExternalIntents.Clear();
 			Crashes.Clear();
-			shownToasts = shownIntents = shownCrashes = 0;
+			Interstitials.Clear();
+			shownToasts = shownIntents = shownCrashes = shownInterstitials = 0;
 			ScreenWidth = 1080;
 			ScreenHeight = 1920;
 			Online = true;
@@ -453,6 +456,7 @@ namespace Android.Host
 				else Print(d.Window.DecorView, sb, "  ");
 			}
 			for (; shownToasts < Toasts.Count; shownToasts++) sb.AppendLine("toast: \"" + Toasts[shownToasts] + "\"");
+			for (; shownInterstitials < Interstitials.Count; shownInterstitials++) sb.AppendLine("interstitial ad shown: " + Interstitials[shownInterstitials]);
 			for (; shownIntents < ExternalIntents.Count; shownIntents++) sb.AppendLine("intent to another app: " + ExternalIntents[shownIntents]);
 			for (; shownCrashes < Crashes.Count; shownCrashes++) sb.AppendLine("CRASH: " + Crashes[shownCrashes].GetType().Name + ": " + Crashes[shownCrashes].Message);
 			return sb.ToString();

@@ -3,6 +3,7 @@
 // RunOnUiThread all land here.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 
 namespace Android.Host
@@ -79,6 +80,7 @@ namespace Android.Host
 			if (!IsUiThread || SynchronizationContext.Current != context)
 				Install();
 			var deadline = DateTime.UtcNow.AddMilliseconds(timeoutMillis);
+			var lastWork = DateTime.UtcNow;
 			while (true)
 			{
 				Action next = null;
@@ -88,6 +90,8 @@ namespace Android.Host
 						next = queue.Dequeue();
 					else if (pendingOperations <= 0 && pendingDelayed <= 0)
 						return true;
+					else if (DateTime.UtcNow - lastWork > TimeSpan.FromSeconds(1) && AndroidHost.OpenDialogs.Any(d => !(d is Android.App.ProgressDialog)))
+						return true; // the app waits for the user's answer to a dialog
 					else
 					{
 						var left = deadline - DateTime.UtcNow;
@@ -100,6 +104,7 @@ namespace Android.Host
 				try
 				{
 					next();
+					lastWork = DateTime.UtcNow;
 				}
 				catch (Exception ex)
 				{
