@@ -544,6 +544,9 @@ namespace WeldeLia.Androids
             base.OnPause();
             try
             {
+                // The visit is recorded as the reader leaves, before the screen below resumes and
+                // reads the history; OnDestroy then writes it to the story's history file.
+                UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
             }
             catch
             {
@@ -555,10 +558,6 @@ namespace WeldeLia.Androids
             base.OnDestroy();
             try
             {
-                // This runs before the history is written and before ReleaseAll, which disposes and
-                // nulls the list and gallery whose positions it reads.
-                UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
-
                 // Settings, bookmarks and history are written to XML in the personal Library
                 // folder. The history file is named after the story id.
                 using (XmlParser xmlParser = new XmlParser())

@@ -34,6 +34,15 @@ namespace WeldeLia.Androids
 		}
 
 		/// <summary>
+		/// Back on the grid, its rows are drawn again so a bookmark made meanwhile shows its ribbon.
+		/// </summary>
+		public override void OnResume()
+		{
+			base.OnResume();
+			(GridViewHome?.Adapter as HomeAdapter)?.NotifyDataSetChanged();
+		}
+
+		/// <summary>
 		/// The popup's button: follows or unfollows the held story as the story screen does, the
 		/// popup itself standing for the confirmation.
 		/// </summary>
