@@ -107,6 +107,7 @@ namespace WeldeLia.Tests
 		{
 			var chapter = OpenChapter(1);
 			AndroidHost.Back();
+			Assert.Equal("Đọc tiếp", AndroidHost.Find<Button>("btnReading_StoryDetail").Text);
 			AndroidHost.Back();
 			Restart();
 			Launch();
