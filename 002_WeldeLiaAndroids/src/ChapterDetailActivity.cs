@@ -901,7 +901,7 @@ namespace WeldeLia.Androids
             }
         }
 
-        private void DeleteCacheDataFromPath(string path)
+        internal static void DeleteCacheDataFromPath(string path)
         {
             try
             {

@@ -32,13 +32,13 @@ namespace WeldeLia.Androids
 
 			FindViewById<Button>(Resource.Id.btnClearCached_Setting).Click += delegate
 			{
-				DeleteFolderContent(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Cached Images"));
+				ChapterDetailActivity.DeleteCacheDataFromPath(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Cached Images"));
 				CommonHelper.ShowToast(this, "Đã xoá dữ liệu trong cache", ToastLength.Short);
 			};
 
 			FindViewById<Button>(Resource.Id.btnClearOfflineStory_Setting).Click += delegate
 			{
-				DeleteFolderContent(CommonHelper.GetPathPersonalFolder("Offline Stories"));
+				ChapterDetailActivity.DeleteCacheDataFromPath(CommonHelper.GetPathPersonalFolder("Offline Stories"));
 				CommonHelper.ShowToast(this, "Đã xoá truyện đã tải về", ToastLength.Short);
 			};
 		}
@@ -51,16 +51,6 @@ namespace WeldeLia.Androids
 				return true;
 			}
 			return base.OnOptionsItemSelected(item);
-		}
-
-		private static void DeleteFolderContent(string path)
-		{
-			if (!Directory.Exists(path))
-				return;
-			foreach (var file in Directory.GetFiles(path))
-				File.Delete(file);
-			foreach (var folder in Directory.GetDirectories(path))
-				Directory.Delete(folder, true);
 		}
 	}
 }
