@@ -122,6 +122,24 @@ namespace WeldeLia.Tests
 		}
 
 		[Fact]
+		public void ContinueReadingOpensTheChapterReadLast()
+		{
+			Server.Data.AdsDisplay = false;
+			var s = Server.Data.Stories.OrderByDescending(x => x.UpdateTime).First();
+			var (older, newer) = (s.Chapters[0], s.Chapters[1]);
+			new XmlParser().WriteXmlForHistoryStories(Path.Combine(CommonHelper.GetPathPersonalFolder("Library/Histories"), s.Id + ".xml"), new()
+			{
+				new HistoryModel { StoryId = s.Id, ChapterId = newer.Id, ChapterName = newer.Title, LastUpdateDate = System.DateTime.Now },
+				new HistoryModel { StoryId = s.Id, ChapterId = older.Id, ChapterName = older.Title, LastUpdateDate = System.DateTime.Now.AddHours(-1) },
+			});
+			Launch();
+			AndroidHost.Item("GridView", 0);
+			AndroidHost.Click("btnReading_StoryDetail");
+
+			Assert.Equal(newer.Title, AndroidHost.Find<TextView>("TitleDetail").Text);
+		}
+
+		[Fact]
 		public void OpeningTheNewestChapterCountsAVisitInTheFollowedStoriesFile()
 		{
 			Server.Data.AdsDisplay = false;

@@ -1537,7 +1537,8 @@ namespace WeldeLia.Androids.Helpers{
                                 StoryName = xNode["StoryName"] != null ? xNode["StoryName"].InnerText : "Weldelia",
                                 ChapterId = xNode["ChapterId"] != null ? xNode["ChapterId"].InnerText : "Weldelia",
                                 ChapterName = xNode["ChapterName"] != null ? xNode["ChapterName"].InnerText : "Weldelia",
-                                BookmarRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0
+                                BookmarRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0,
+                                LastUpdateDate = xNode["LastUpdateDate"] != null ? Convert.ToDateTime(xNode["LastUpdateDate"].InnerText) : DateTime.MinValue
                             });
                         }
                         
