@@ -51,6 +51,30 @@ namespace WeldeLia.Tests
 		}
 
 		[Fact]
+		public void TheHomeMenuLogsInAndOutAfterAnotherScreenWasOpened()
+		{
+			AndroidHost.Item("GridView", 0);
+			AndroidHost.Back();
+			LogIn("reader", "matkhau1");
+			Assert.Single(AndroidHost.OpenDialogs);
+			AndroidHost.DialogButton(true);
+			Assert.Equal("READER", AccountRow());
+
+			AndroidHost.Item("GridView", 0);
+			AndroidHost.Back();
+			AndroidHost.Child("lvExp", 0, 0);
+			AndroidHost.DialogButton(true);
+			Assert.Equal("Đăng nhập", AccountRow());
+
+			AndroidHost.Child("lvExp", 0, 0);
+			AndroidHost.Click("btnCancelLogin");
+			AndroidHost.Child("lvExp", 1, 0);
+			LogIn("reader", "matkhau1");
+			Assert.Single(AndroidHost.OpenDialogs);
+			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
 		public void RefusedOrEmptyLoginStaysOnTheScreenWithAMessage()
 		{
 			LogIn("reader", "sai");

@@ -28,7 +28,7 @@ namespace SlidingMenu
     {
         private class Resource : WeldeLia.Resource { }
         private ExpandableListView listView;
-        private static MenuExpandableListAdapter adapter;
+        private MenuExpandableListAdapter adapter;
         private EventHandler loginSucceedHandler;
         public MenuListFragment()
         {
@@ -52,6 +52,12 @@ namespace SlidingMenu
         public override void OnResume()
         {
             base.OnResume();
+        }
+
+        public override void OnDestroy()
+        {
+            WeldeLia.Androids.LoginActivity.UpdateLoginSucceed -= loginSucceedHandler;
+            base.OnDestroy();
         }
 
 		private async Task<bool> SaveStoryTypeToLocal()
