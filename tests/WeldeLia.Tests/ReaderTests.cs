@@ -140,6 +140,23 @@ namespace WeldeLia.Tests
 		}
 
 		[Fact]
+		public void TheGridsNewestChapterButtonOpensThatChapterWithItsPages()
+		{
+			Server.Data.AdsDisplay = false;
+			var second = Server.Data.Stories.OrderByDescending(s => s.UpdateTime).ElementAt(1);
+			second.LastChapter.Pages = 5;
+			Launch();
+			AndroidHost.Click("btnNewChapStory", 1);
+
+			var list = AndroidHost.Find<ListView>("chapter_detail_listview");
+			Assert.Equal(5, list.Count);
+			Assert.EndsWith(second.LastChapter.Id + "/5.png", ((BaseAdapter<ChapterDetailModel>)list.Adapter)[4].ImageUrl);
+			AndroidHost.Back();
+			Assert.Equal("HomeActivity", AndroidHost.Current.GetType().Name);
+			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
 		public void OpeningTheNewestChapterCountsAVisitInTheFollowedStoriesFile()
 		{
 			Server.Data.AdsDisplay = false;

@@ -64,6 +64,7 @@ namespace WeldeLia.Androids.Helpers{
 							StoryImage = xNode["StoryImage"] != null ? xNode["StoryImage"].InnerText : string.Empty,
 							StoryTitleLastChap = xNode["StoryTitleLastChap"] != null ? xNode["StoryTitleLastChap"].InnerText : string.Empty,
 							NameKLastChap = xNode["NameKLastChap"] != null ? xNode["NameKLastChap"].InnerText : string.Empty,
+							LastChapterId = xNode["LastChapterId"] != null ? xNode["LastChapterId"].InnerText : string.Empty,
 							StoryView = xNode["StoryView"] != null ? xNode["StoryView"].InnerText : string.Empty,
 							StoryUpdateTime = xNode["StoryUpdateTime"] != null ? Convert.ToDateTime(xNode["StoryUpdateTime"].InnerText) : DateTime.Now,
 							StoryLinkImageSmall = relativeLinkSmall,
