@@ -240,8 +240,6 @@ namespace WeldeLia.Androids
                     {
                         try
                         {
-                            // The position argument is recomputed inside from the visible range,
-                            // so e.Position does not choose the page shown.
                             LongPressImageViewAtListView(sender as ListView, e.Position);
 
                             // The zoom dialog can bring the system bars back. Clearing the flag
@@ -421,9 +419,10 @@ namespace WeldeLia.Androids
 
                         if (e.FromUser)
                         {
-                            // While dragging, the window brightness is progress / 100, so any
-                            // progress of 100 or more gives a value of 1.0 or above.
-                            Window.Attributes.ScreenBrightness = e.Progress / 100f;
+                            // While dragging, the window brightness follows the bar's 0–255 range.
+                            var attributes = Window.Attributes;
+                            attributes.ScreenBrightness = e.Progress / 255f;
+                            Window.Attributes = attributes;
                         }
                     }
                     catch
@@ -545,8 +544,10 @@ namespace WeldeLia.Androids
             try
             {
                 // The visit is recorded as the reader leaves, before the screen below resumes and
-                // reads the history; OnDestroy then writes it to the story's history file.
-                UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
+                // reads the history; OnDestroy then writes it to the story's history file. A chapter
+                // read offline names no story and keeps no history.
+                if (!string.IsNullOrEmpty(storyId))
+                    UpdateHistory(new HistoryModel { ChapterId = chapterId, ChapterName = chapterName, StoryId = storyId, StoryName = storyName });
             }
             catch
             {
@@ -569,7 +570,8 @@ namespace WeldeLia.Androids
 
                     xmlParser.WriteXmlForBookmarkStories(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "BookmarkStory.xml"), CommonHelper.BookmarkStories);
 
-                    xmlParser.WriteXmlForHistoryStories(CommonHelper.GetPathPersonalFolder("Library/Histories") + "/" + string.Format("{0}.xml", storyId), CommonHelper.CurrentHistoryStories);
+                    if (!string.IsNullOrEmpty(storyId))
+                        xmlParser.WriteXmlForHistoryStories(CommonHelper.GetPathPersonalFolder("Library/Histories") + "/" + string.Format("{0}.xml", storyId), CommonHelper.CurrentHistoryStories);
                 }
 
                 // Pending chapter downloads are dropped when the reader closes.
@@ -621,7 +623,7 @@ namespace WeldeLia.Androids
                     adapterChapterDetail.SetSizeOfScreen(size.X, size.Y);
                     // Reassigning the adapter forces the list to rebuild every row at the new
                     // width and height.
-                    if (listview != null)
+                    if (listview != null && listview.Visibility == ViewStates.Visible)
                         listview.Adapter = adapterChapterDetail;
                     else if (gallery != null)
                         (gallery.Adapter as ChapterDetailAdapter).NotifyDataSetChanged();
@@ -781,23 +783,9 @@ namespace WeldeLia.Androids
             {
                 using (var view = LayoutInflater.Inflate(Resource.Layout.chapter_picture_detail, null))
                 {
-                    // This is an index relative to the first visible child. The method uses the
-                    // second-to-last visible child unless the adapter's last item is on screen.
-                    // For example, with rows 4–7 visible it picks child 2 (row 6); if the adapter
-                    // has 8 items it picks child 3 (row 7).
-                    int lastVisibleIndex = _listview.LastVisiblePosition - _listview.FirstVisiblePosition;
-                    if (lastVisibleIndex > 0)
-                    {
-                        position = lastVisibleIndex - 1;
-                        if (_listview.Adapter.Count == _listview.LastVisiblePosition + 1)
-                        {
-                            position = lastVisibleIndex;
-                        }
-                    }
-                    else
-                    {
-                        position = lastVisibleIndex;
-                    }
+                    // The pressed row as an index relative to the first visible child. For
+                    // example, with rows 4–7 visible a press on row 6 picks child 2.
+                    position -= _listview.FirstVisiblePosition;
 
                     // The drawable is shared with the zoom dialog while the ScaleImageView is
                     // sized from its intrinsic dimensions.
@@ -848,21 +836,9 @@ namespace WeldeLia.Androids
                 {
                     using (var view = LayoutInflater.Inflate(Resource.Layout.chapter_picture_detail, null))
                     {
-                        // This uses the same visible-child selection as the list version, applied
-                        // to the gallery.
-                        int lastVisibleIndex = _gallery.LastVisiblePosition - _gallery.FirstVisiblePosition;
-                        if (lastVisibleIndex > 0)
-                        {
-                            position = lastVisibleIndex - 1;
-                            if (_gallery.Adapter.Count == _gallery.LastVisiblePosition + 1)
-                            {
-                                position = lastVisibleIndex;
-                            }
-                        }
-                        else
-                        {
-                            position = lastVisibleIndex;
-                        }
+                        // The pressed page as an index relative to the first visible child, as in
+                        // the list version.
+                        position -= _gallery.FirstVisiblePosition;
 
                         using (var d = _gallery.GetChildAt(position).FindViewById<ImageView>(Resource.Id.img_chapter_detail).Drawable)
                         {
@@ -1024,9 +1000,10 @@ namespace WeldeLia.Androids
 
         private async void InitDataOnline()
         {
+            ProgressDialog progress = null;
             try
             {
-                ProgressDialog progress = new ProgressDialog(this);
+                progress = new ProgressDialog(this);
                 progress.Show();
 
                 // When needCheckingExisting is true, the helper is asked to check for existing
@@ -1060,11 +1037,10 @@ namespace WeldeLia.Androids
                 adapterChapterDetail = new ChapterDetailAdapter(this, detailItemModelSort, isOffline);
                 LoadAdapter(rowToScroll);
 
-                // The posted action sleeps 2680 ms on the thread that owns this Handler before
-                // closing the progress dialog.
-                new Handler().Post(() =>
+                // The progress dialog is closed 2680 ms later, without holding up the thread
+                // that owns this Handler meanwhile.
+                new Handler().PostDelayed(() =>
                 {
-                    Thread.Sleep(2680);
                     if (progress != null)
                     {
                         progress.Dismiss();
@@ -1072,10 +1048,13 @@ namespace WeldeLia.Androids
                         progress = null;
                     }
                     HideNavBar();
-                });
+                }, 2680);
             }
             catch
             {
+                // A chapter that did not load leaves no progress dialog over the empty screen.
+                if (progress != null)
+                    progress.Dismiss();
             }
             finally
             {
@@ -1087,7 +1066,8 @@ namespace WeldeLia.Androids
         {
             try
             {
-                var xmlParser = new XmlParser();
+                using (var xmlParser = new XmlParser())
+                {
                 var listFollow = xmlParser.ReadXmlForReadingFollowStory(CommonHelper.XmlReadingFollowFilePath);
                 // Only a story already present in the follow list has its view count raised. The
                 // list is written back even if nothing changed.
@@ -1097,6 +1077,7 @@ namespace WeldeLia.Androids
                 }
 
                 xmlParser.WriteXmlForReadingFollowStory(CommonHelper.XmlReadingFollowFilePath, listFollow);
+                }
             }
             catch { }
         }

@@ -163,11 +163,19 @@ namespace WeldeLia.Androids
 		{
 			// Fetches page 1, with up to 50 comments for this chapter; the service sends them
 			// newest first.
-			var data  = await new DownloadXmlHelper().BeginDownloadingItemsForComment(ConstHelper.UrlApiWeldeLiaGetListComment, chapterId, "50", "1");
-			// The adapter is replaced on the UI thread; a null list shows its empty row. A failed
-			// download throws, and async void does not catch it.
+			List<CommentModel> data = null;
+			try
+			{
+				data  = await new DownloadXmlHelper().BeginDownloadingItemsForComment(ConstHelper.UrlApiWeldeLiaGetListComment, chapterId, "50", "1");
+			}
+			catch
+			{
+			}
+			// The adapter is replaced on the UI thread; a null list, also from a failed download,
+			// shows its empty row. A screen closed meanwhile has no list any more.
 			RunOnUiThread(() =>
 			{
+				if (listview != null)
 					listview.Adapter = new CommentAdapter(this,data,storyName,chapterId,chapterName);
 			});
 		}

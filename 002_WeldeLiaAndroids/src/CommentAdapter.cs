@@ -108,7 +108,7 @@ namespace WeldeLia.Androids
 					List<Emotion> catchEmotion = new List<Emotion> ();
 					// A few HTML entities are decoded and line breaks are stripped before
 					// emoticons are searched for.
-					var i = this[position].CommentContent.Replace ("<br/>", string.Empty).Replace ("&nbsp;", " ").Replace ("&amp;", "&").Replace ("&eacute;", "é").Replace ("&Eacute;", "é").Replace ("&quot;", "\"");
+					var i = this[position].CommentContent.Replace ("<br/>", string.Empty).Replace ("&nbsp;", " ").Replace ("&amp;", "&").Replace ("&eacute;", "é").Replace ("&Eacute;", "É").Replace ("&quot;", "\"");
 					var i2 = i;
 					foreach (var i3 in ConstHelper.AllEmotions) {
 						// Each match has its second character replaced with '@' so that Contains

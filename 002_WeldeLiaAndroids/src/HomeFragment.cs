@@ -39,6 +39,14 @@ namespace WeldeLia.Androids
         public bool isStoryCompleted = false;
 
         /// <summary>
+        /// The system builds the fragment again through this constructor after a restart, and
+        /// hands back the Arguments that the other constructor kept.
+        /// </summary>
+        public HomeFragment()
+        {
+        }
+
+        /// <summary>
         /// The default arguments build the latest-updates grid; a category id or the completed flag
         /// select other listings.
         /// </summary>
@@ -47,12 +55,22 @@ namespace WeldeLia.Androids
             this.IsUpdateTopStory = _isStoryUpdateLatest;
             this.mongoIdCate = _mongoIdCate;
             this.isStoryCompleted = _isStoryCompleted;
+            this.Arguments = new Bundle();
+            this.Arguments.PutBoolean("isStoryUpdateLatest", _isStoryUpdateLatest);
+            this.Arguments.PutString("mongoIdCate", _mongoIdCate);
+            this.Arguments.PutBoolean("isStoryCompleted", _isStoryCompleted);
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
         {
             try
             {
+                if (this.Arguments != null)
+                {
+                    this.IsUpdateTopStory = this.Arguments.GetBoolean("isStoryUpdateLatest", true);
+                    this.mongoIdCate = this.Arguments.GetString("mongoIdCate");
+                    this.isStoryCompleted = this.Arguments.GetBoolean("isStoryCompleted");
+                }
                 View view = inflater.Inflate(Resource.Layout.HomeFragment, container, false);
                 GridViewHome = view.FindViewById<GridView>(Resource.Id.GridView);
                 RegisterForContextMenu(GridViewHome);

@@ -339,9 +339,10 @@ namespace WeldeLia.Androids
 						}
 					};
 					// Polls about every 88 ms. The sleep runs on a pool thread so the UI thread
-					// stays free between checks. The loop only exits after IsAdLoaded reports
-					// true, and Show is called just before that happens.
-					while (true)
+					// stays free between checks. The loop exits after IsAdLoaded reports true,
+					// and Show is called just before that happens, or once the screen closes,
+					// when an ad that never loaded is destroyed.
+					while (!this.IsFinishing && !this.IsDestroyed)
 					{
 						await Task.Factory.StartNew(
 							() =>
@@ -358,6 +359,10 @@ namespace WeldeLia.Androids
 						}
 
 					}
+					if (!interstitialAd.IsAdLoaded)
+					{
+						interstitialAd.Destroy();
+					}
 				}
 			}
 			catch
@@ -370,17 +375,25 @@ namespace WeldeLia.Androids
 		/// </summary>
 		private async void InitData()
 		{
-			using (var xmlDownload = new DownloadXmlHelper())
+			try
 			{
-				var listStoryDetail = await xmlDownload.DownloadListStoryDetail(this.storyModel.MongoId);
-				if (listStoryDetail != null && listStoryDetail.Count > 0)
+				using (var xmlDownload = new DownloadXmlHelper())
 				{
-					this.menuIdForSharing = listStoryDetail[0].MenuID;
-					this.storyNameKForSharing = listStoryDetail[0].StoryNameK;
+					var listStoryDetail = await xmlDownload.DownloadListStoryDetail(this.storyModel.MongoId);
+					if (listStoryDetail != null && listStoryDetail.Count > 0)
+					{
+						this.menuIdForSharing = listStoryDetail[0].MenuID;
+						this.storyNameKForSharing = listStoryDetail[0].StoryNameK;
+					}
+					// The adapter is assigned after the await, back on the calling context, so the
+					// list is empty while the download is pending; a screen closed meanwhile has no
+					// list any more.
+					if (this.listview != null)
+						this.listview.Adapter = new StoryDetailAdapter(this, listStoryDetail);
 				}
-				// The adapter is assigned after the await, back on the calling context, so the
-				// list is empty while the download is pending.
-				this.listview.Adapter = new StoryDetailAdapter(this, listStoryDetail);
+			}
+			catch
+			{
 			}
 		}
 

@@ -49,7 +49,8 @@ namespace WeldeLia.Androids
             {
                 // One view type per row makes GetItemViewType return a distinct type for each
                 // position, so a recycled view only ever comes back to the row that created it.
-                return Count;
+                // A list needs at least one type, also with no rows.
+                return Math.Max(Count, 1);
             }
         }
 
@@ -131,11 +132,11 @@ namespace WeldeLia.Androids
                         holder.ProgressBarDownload.Visibility = ViewStates.Visible;
                         var CurrentValue = CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault()
                             .ProgressBarDownloading.Value;
-                        // Any value strictly between 0 and 100 is shown as 99 on the new view, for
-                        // example 42 becomes 99, while 0 and 100 are kept.
-                        if (CurrentValue != 0 && CurrentValue != 100)
+                        // Any value strictly between 0 and 1 is shown as 0.99 on the new view, for
+                        // example 0.42 becomes 0.99, while 0 and 1 are kept.
+                        if (CurrentValue != 0 && CurrentValue != 1)
                         {
-                            CurrentValue = 99;
+                            CurrentValue = 0.99f;
                         }
                         // The queue entry gets a fresh progress view built for this row's context,
                         // and that view is added to the row's container, so the queue item keeps a

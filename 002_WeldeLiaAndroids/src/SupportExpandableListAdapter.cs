@@ -51,10 +51,9 @@ namespace WeldeLia.Androids
             view.FindViewById<TextView>(Resource.Id.tvNameItemParent).Text = keys[groupPosition].ToString();
             // Every group expands as soon as its header is drawn, so collapsing a heading reopens
             // it on the next redraw.
-            using (ExpandableListView mExpandableListView = (ExpandableListView)parent)
-            {
-                mExpandableListView.ExpandGroup(groupPosition);
-            }
+            // The parent list is only borrowed here, so it is not disposed.
+            ExpandableListView mExpandableListView = (ExpandableListView)parent;
+            mExpandableListView.ExpandGroup(groupPosition);
             return view;
         }
 

@@ -401,8 +401,8 @@ namespace WeldeLia.Server
         }
 
         /// <summary>
-        /// The notification parser HTML-decodes the whole answer before reading it as XML, so the
-        /// text of every element is escaped twice and ContentNotifyCation's markup once.
+        /// ContentNotifyCation holds the notification's HTML as text, so its markup is escaped once
+        /// and the text inside the markup twice.
         /// </summary>
         private string GetNotificationByUser(Values q, Values f, IDictionary<string, string> h)
         {
@@ -414,8 +414,8 @@ namespace WeldeLia.Server
             {
                 var html = "<strong>" + X(n.FromUserName) + "</strong>" + X(n.Heading)
                     + "<a href=\"" + X(root + n.Link).Replace("\"", "&quot;") + "\">" + X(n.Content) + "</a>";
-                sb.Append("<Notification>").Append(El("MongoId", X(n.Id))).Append(El("UserID", X(u.Id)))
-                  .Append(El("UserName", X(u.UserName))).Append(El("DateCreate", Date(n.Created)))
+                sb.Append("<Notification>").Append(El("MongoId", n.Id)).Append(El("UserID", u.Id))
+                  .Append(El("UserName", u.UserName)).Append(El("DateCreate", Date(n.Created)))
                   .Append(El("IsRead", n.IsRead ? "1" : "0")).Append(El("ContentNotifyCation", html)).Append("</Notification>");
             }
             sb.Append("</ListNotification>").Append(El("TotalRow", rows.Count)).Append(El("TotalRowNotRead", rows.Count(n => !n.IsRead)));

@@ -136,16 +136,18 @@ namespace WeldeLia.Androids.Helpers
 		public static async Task<byte[]> DownloadDataTaskAsync(string address, CancellationToken cancellationToken)
 		{
 			byte[] byteses = null;
-			var w = new WebClient();
+			using (var w = new WebClient())
 			// Cancelling the token calls CancelAsync on the WebClient, which makes the pending
 			// await throw; the empty catch turns that into a null result.
-			cancellationToken.Register(w.CancelAsync);
-			try
+			using (cancellationToken.Register(w.CancelAsync))
 			{
-				byteses = await w.DownloadDataTaskAsync(address);
-			}
-			catch
-			{
+				try
+				{
+					byteses = await w.DownloadDataTaskAsync(address);
+				}
+				catch
+				{
+				}
 			}
 			return byteses;
 		}
@@ -431,9 +433,8 @@ namespace WeldeLia.Androids.Helpers
 				outputWidth = outputHeight;
 			}
 
-			// Rgb565 has no alpha channel, so the cleared corners end up black rather than
-			// transparent.
-			var _finalBitmap = Bitmap.CreateBitmap(outputWidth, outputHeight, Bitmap.Config.Rgb565);
+			// Argb8888 keeps an alpha channel, so the cleared corners stay transparent.
+			var _finalBitmap = Bitmap.CreateBitmap(outputWidth, outputHeight, Bitmap.Config.Argb8888);
 			var _canvas = new Canvas(_finalBitmap);
 			var _paint = new Paint();
 			var rect = new Rect(0, 0, outputWidth, outputHeight);
@@ -479,14 +480,14 @@ namespace WeldeLia.Androids.Helpers
 				var rWidth = options.OutWidth;
 
 				// Very large images are halved outright; otherwise the size is computed against
-				// the image's own dimensions, which always gives 1.
+				// the requested size.
 				if (options.OutHeight >= 3000 || options.OutWidth >= 2500)
 				{
 					options.InSampleSize = 2;
 				}
 				else
 				{
-					options.InSampleSize = CalculateSampleSize(options, rHeight, rWidth);
+					options.InSampleSize = CalculateSampleSize(options, reqHeight, reqWidth);
 				}
 				// An explicit sample size above 1 overrides both choices above.
 				if (_inSampleSize > 1)
@@ -532,7 +533,7 @@ namespace WeldeLia.Androids.Helpers
 				}
 				else
 				{
-					options.InSampleSize = CalculateSampleSize(options, rHeight, rWidth);
+					options.InSampleSize = CalculateSampleSize(options, reqHeight, reqWidth);
 				}
 				// Here the caller's value wins only when it is above 2, unlike the byte-array
 				// variant, which uses above 1.

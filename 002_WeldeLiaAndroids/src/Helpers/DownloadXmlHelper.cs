@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Collections.Generic;
 using WeldeLia.Androids.Model;
@@ -415,7 +416,7 @@ namespace WeldeLia.Androids.Helpers
 					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories>";
 					// The image base paths are taken from the first item only. This assumes every
 					// story in the list shares the same Small and Large image roots.
-					var xml3 = $"</ListStories><StoryLinkImageSmall>{allStoryModelItemsForHomePage[0].StoryLinkImageSmall}</StoryLinkImageSmall><StoryLinkImageLarge>{allStoryModelItemsForHomePage[0].StoryLinkImageLarge}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+					var xml3 = $"</ListStories><StoryLinkImageSmall>{SecurityElement.Escape(allStoryModelItemsForHomePage[0].StoryLinkImageSmall)}</StoryLinkImageSmall><StoryLinkImageLarge>{SecurityElement.Escape(allStoryModelItemsForHomePage[0].StoryLinkImageLarge)}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
 
 					var xml = xml2;
 
@@ -423,11 +424,10 @@ namespace WeldeLia.Androids.Helpers
 					{
 						if (story.StoryName != null)
 						{
-							// Names and titles are written into the XML unescaped, so "&", "'" and
-							// '"' are rewritten or dropped to keep the file well-formed. "&&" is
-							// replaced before "&" so it becomes a single "and" instead of
-							// "andand". This edits the caller's StoryModel objects in place. "<"
-							// and ">" are not handled.
+							// "&", "'" and '"' in names and titles are rewritten or dropped, and
+							// every value is escaped as it is written. "&&" is replaced before "&"
+							// so it becomes a single "and" instead of "andand". This edits the
+							// caller's StoryModel objects in place.
 							if (story.StoryName.Contains("&"))
 							{
 								story.StoryName = story.StoryName.Replace("&&", "and").Replace("&", "and");
@@ -459,7 +459,7 @@ namespace WeldeLia.Androids.Helpers
 
 						// Null LastChapterId and StoryView are written as "0". IsFull is written
 						// as "1" only when it is exactly true, so both false and null become "0".
-						xml += $"<Story><MongoId>{story.MongoId}</MongoId><StoryName>{story.StoryName}</StoryName><StoryImage>{story.StoryImage}</StoryImage><StoryUpdateTime>{story.StoryUpdateTime}</StoryUpdateTime><IsFull>{(story.IsFull == true ? "1" : "0")}</IsFull><StoryTitleLastChap>{story.StoryTitleLastChap}</StoryTitleLastChap><LastChapterId>{story.LastChapterId ?? "0"}</LastChapterId><NameKLastChap>{story.NameKLastChap}</NameKLastChap><StoryView>{story.StoryView ?? "0"}</StoryView></Story>";
+						xml += $"<Story><MongoId>{SecurityElement.Escape(story.MongoId)}</MongoId><StoryName>{SecurityElement.Escape(story.StoryName)}</StoryName><StoryImage>{SecurityElement.Escape(story.StoryImage)}</StoryImage><StoryUpdateTime>{story.StoryUpdateTime}</StoryUpdateTime><IsFull>{(story.IsFull == true ? "1" : "0")}</IsFull><StoryTitleLastChap>{SecurityElement.Escape(story.StoryTitleLastChap)}</StoryTitleLastChap><LastChapterId>{SecurityElement.Escape(story.LastChapterId ?? "0")}</LastChapterId><NameKLastChap>{SecurityElement.Escape(story.NameKLastChap)}</NameKLastChap><StoryView>{story.StoryView ?? "0"}</StoryView></Story>";
 					}
 
 					xml += xml3;
@@ -508,9 +508,9 @@ namespace WeldeLia.Androids.Helpers
 					sIDParent = "0";
 				}
 
-				// Every value is substituted into the URL without URL-encoding. A content string
-				// containing "&", "#" or "?" therefore changes the query that the server receives.
-				var urlReplacedSaved = postUrl.Replace("[SUserID]", sUserID).Replace("[SIDPost]", sIDPost).Replace("[SPostName]", sPostName).Replace("[SUserName]", sUserName).Replace("[SContent]", sContent).Replace("[SIDParent]", sIDParent);
+				// Every value is URL-encoded as it is substituted, so "&", "#" or "?" in a value
+				// reach the server as typed.
+				var urlReplacedSaved = postUrl.Replace("[SUserID]", Uri.EscapeDataString(sUserID)).Replace("[SIDPost]", Uri.EscapeDataString(sIDPost)).Replace("[SPostName]", Uri.EscapeDataString(sPostName)).Replace("[SUserName]", Uri.EscapeDataString(sUserName)).Replace("[SContent]", Uri.EscapeDataString(sContent)).Replace("[SIDParent]", Uri.EscapeDataString(sIDParent));
 				var temp = await webClient.DownloadStringTaskAsync(urlReplacedSaved);
 				
 				// Returns the raw server response unparsed. An empty string is passed through, and
@@ -551,7 +551,7 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryModel> items = null;
 
-				var urlSearch = url.Replace("[KeyWords]", keySearch);
+				var urlSearch = url.Replace("[KeyWords]", Uri.EscapeDataString(keySearch));
 				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
 				if (!string.IsNullOrEmpty(iString))
 				{

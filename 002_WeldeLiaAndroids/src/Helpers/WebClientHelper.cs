@@ -45,11 +45,10 @@ namespace WeldeLia.Androids.Helpers
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
             httpWebRequest.ContentLength = dataToPostPassword.Length;
 
-            var requestStream = await httpWebRequest.GetRequestStreamAsync();
-            requestStream.Write(dataToPostPassword, 0, dataToPostPassword.Length);
             // The declared ContentLength bytes must be fully written and the stream closed before
-            // the response is requested.
-            requestStream.Close();
+            // the response is requested; it is closed also when writing fails.
+            using (var requestStream = await httpWebRequest.GetRequestStreamAsync())
+                requestStream.Write(dataToPostPassword, 0, dataToPostPassword.Length);
 
             using (var webResponse = await httpWebRequest.GetResponseAsync())
             using (var streamWebResponse = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8))

@@ -4,7 +4,9 @@ using System.Text;
 using System.Xml;
 using System.Net;
 using System.IO;
+using System.Security;
 
+using Xamarin.Essentials;
 using WeldeLia.Androids.Model;
 using WeldeLia.Androids.Helpers;
 
@@ -457,14 +459,11 @@ namespace WeldeLia.Androids.Helpers{
 					rootNode.AppendChild(newUserName);
 				}
 
+				// The password is kept in the phone's secure storage, not in this file; one that an
+				// older version wrote here is removed.
 				if (doc.SelectSingleNode("//gtsr:Password", ns) != null)
-					doc.SelectSingleNode("//gtsr:Password", ns).InnerText = info.Password;
-				else
-				{
-					XmlNode newPassword = doc.CreateNode(rootNodeType, "Password", "http://weldelia.com/");
-					newPassword.InnerText = info.Password;
-					rootNode.AppendChild(newPassword);
-				}
+					rootNode.RemoveChild(doc.SelectSingleNode("//gtsr:Password", ns));
+				SecureStorage.SetAsync("Password", info.Password).Wait();
 
                 ns = null;
 
@@ -550,7 +549,7 @@ namespace WeldeLia.Androids.Helpers{
                     StatusRemember  = doc.SelectSingleNode("//gtsr:RememberStatus", ns) != null ? doc.SelectSingleNode("//gtsr:RememberStatus", ns).InnerText : "0",
                     StatusStayin    = doc.SelectSingleNode("//gtsr:StayinStatus", ns) != null ? doc.SelectSingleNode("//gtsr:StayinStatus", ns).InnerText : "0",
                     Username        = doc.SelectSingleNode("//gtsr:UserName", ns) != null ? doc.SelectSingleNode("//gtsr:UserName", ns).InnerText : "guest",
-					Password        = doc.SelectSingleNode("//gtsr:Password", ns) != null ? doc.SelectSingleNode("//gtsr:Password", ns).InnerText : "guest" 
+					Password        = SecureStorage.GetAsync("Password").Result ?? "guest" 
 				};
 			}
 			catch
@@ -736,6 +735,8 @@ namespace WeldeLia.Androids.Helpers{
                 item = null;
                 ns = null;
 
+                // Saved only once every node was added, so a failure leaves the file as it was.
+                doc.Save(path);
                 return true;
             }
             catch
@@ -744,7 +745,6 @@ namespace WeldeLia.Androids.Helpers{
             }
             finally
             {
-                doc.Save(path);
                 doc = null;
 				
                 GC.GetTotalMemory(false);
@@ -895,6 +895,7 @@ namespace WeldeLia.Androids.Helpers{
                 }
                 item = null;
                 ns = null;
+                doc.Save(path);
                 return true;
             }
             catch
@@ -903,7 +904,6 @@ namespace WeldeLia.Androids.Helpers{
             }
             finally
             {
-                doc.Save(path);
                 doc = null;
                 GC.GetTotalMemory(false);
                 GC.Collect(); 
@@ -991,7 +991,7 @@ namespace WeldeLia.Androids.Helpers{
 				{
 					result.Add(new CommentModel
 					{
-                        UrlAvatar = doc.SelectSingleNode("//gtsr:UrlAvatar", ns).InnerText != null ? doc.SelectSingleNode("//gtsr:UrlAvatar", ns).InnerText : "http://weldelia.example/Pictures/Users",
+                        UrlAvatar = doc.SelectSingleNode("//gtsr:UrlAvatar", ns) != null ? doc.SelectSingleNode("//gtsr:UrlAvatar", ns).InnerText : "http://weldelia.example/Pictures/Users",
 						MongoId = xNode["MongoId"] != null ? xNode["MongoId"].InnerText : string.Empty,
 						StoryID = xNode["StoryID"] != null ? xNode["StoryID"].InnerText : string.Empty,
                         StoryName = xNode["StoryName"] != null ? xNode["StoryName"].InnerText : string.Empty,
@@ -1003,7 +1003,7 @@ namespace WeldeLia.Androids.Helpers{
 						IsChild = xNode["IdCommentParent"] != null && xNode["IdCommentParent"].InnerText != "0",
                         CommentDatePost = xNode["CommentDatePost"] != null ? DateTimeOffset.Parse(xNode["CommentDatePost"].InnerText).LocalDateTime : DateTime.Now,
 						CommentContent = xNode["CommentContent"] != null ? xNode["CommentContent"].InnerText : string.Empty,
-                        UserLevel = xNode["UserLevel"]["DangCapName"] != null ? xNode["UserLevel"]["DangCapName"].InnerText : string.Empty,
+                        UserLevel = xNode["UserLevel"]?["DangCapName"] != null ? xNode["UserLevel"]["DangCapName"].InnerText : string.Empty,
 						UserAvatar = xNode["UserAvatar"] != null ? xNode["UserAvatar"].InnerText : string.Empty,
 						UserType = xNode["UserType"] != null ? xNode["UserType"].InnerText : string.Empty
 					});
@@ -1032,10 +1032,6 @@ namespace WeldeLia.Androids.Helpers{
         /// </summary>
         public List<NotifyModel> ParseSoapXmlItemsForGetNotificationByUser(string data, bool isXmlFile = true)
         {
-            // Bởi vì trường contentNotify chứa thuộc trong data bị mã hóa
-            // Ta cần phải decode trước
-            data = WebUtility.HtmlDecode(data);
-
             var result = new List<NotifyModel>();
 
             // Bắt lỗi
@@ -1064,6 +1060,9 @@ namespace WeldeLia.Androids.Helpers{
                     String tempHeadingContent = string.Empty;
                     if (xNode["ContentNotifyCation"] != null)
                     {   
+                        // Bởi vì trường contentNotify chứa thuộc trong data bị mã hóa
+                        // Ta cần phải decode trước
+                        xNode["ContentNotifyCation"].InnerXml = xNode["ContentNotifyCation"].InnerText;
                         foreach(XmlNode xNodeChild in xNode["ContentNotifyCation"].ChildNodes)
                         {
                             if (xNodeChild.NodeType == XmlNodeType.Text || xNodeChild.NodeType == XmlNodeType.CDATA)
@@ -1167,11 +1166,11 @@ namespace WeldeLia.Androids.Helpers{
                 string storeXmlContent = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
                 storeXmlContent += "<allbookmark>";
 
-                if (infos != null && infos.Count > 0)
+                if (infos != null)
                 {
                     foreach (BookmarkModel item in infos)
                     {
-                        storeXmlContent += "<bookmark xmlns=\"http://weldelia.com/\"><StoryId>" + item.StoryId + "</StoryId><StoryName>" + item.StoryName + "</StoryName><ChapterName>" + item.ChapterName + "</ChapterName><ChapterId>" + item.ChapterId + "</ChapterId><BookmarRow>" + item.BookmarRow + "</BookmarRow></bookmark>";
+                        storeXmlContent += "<bookmark xmlns=\"http://weldelia.com/\"><StoryId>" + SecurityElement.Escape(item.StoryId) + "</StoryId><StoryName>" + SecurityElement.Escape(item.StoryName) + "</StoryName><ChapterName>" + SecurityElement.Escape(item.ChapterName) + "</ChapterName><ChapterId>" + SecurityElement.Escape(item.ChapterId) + "</ChapterId><BookmarRow>" + item.BookmarRow + "</BookmarRow></bookmark>";
                     }
 
                     storeXmlContent += "</allbookmark>";
@@ -1474,15 +1473,15 @@ namespace WeldeLia.Androids.Helpers{
                 string storeXmlContent = "<?xml version=\"1.0\" encoding=\"utf-8\"?>";
                 storeXmlContent += "<allhistories>";
 
-                if (infos != null && infos.Count > 0)
+                if (infos != null)
                 {
                     foreach (HistoryModel item in infos)
                     {
                         storeXmlContent += "<history xmlns=\"http://weldelia.com/\">" + 
-                                                "<StoryId>" + (String.IsNullOrEmpty(item.StoryId) ? "Weldelia" : item.StoryId) + "</StoryId>" +
-                                                "<StoryName>" + (String.IsNullOrEmpty(item.StoryName) ? "Weldelia" : item.StoryName) + "</StoryName>" +
-                                                "<ChapterName>" + (String.IsNullOrEmpty(item.ChapterName) ? "Weldelia" : item.ChapterName) + "</ChapterName>" +
-                                                "<ChapterId>" + (String.IsNullOrEmpty(item.ChapterId) ? "Weldelia" : item.ChapterId) + "</ChapterId>" +
+                                                "<StoryId>" + (String.IsNullOrEmpty(item.StoryId) ? "Weldelia" : SecurityElement.Escape(item.StoryId)) + "</StoryId>" +
+                                                "<StoryName>" + (String.IsNullOrEmpty(item.StoryName) ? "Weldelia" : SecurityElement.Escape(item.StoryName)) + "</StoryName>" +
+                                                "<ChapterName>" + (String.IsNullOrEmpty(item.ChapterName) ? "Weldelia" : SecurityElement.Escape(item.ChapterName)) + "</ChapterName>" +
+                                                "<ChapterId>" + (String.IsNullOrEmpty(item.ChapterId) ? "Weldelia" : SecurityElement.Escape(item.ChapterId)) + "</ChapterId>" +
                                                 "<BookmarRow>" + item.BookmarRow + "</BookmarRow>" +
 												"<LastUpdateDate>" + item.LastUpdateDate + "</LastUpdateDate>" +
                                             "</history>";
@@ -1588,8 +1587,8 @@ namespace WeldeLia.Androids.Helpers{
                     foreach (StoryTypeModel item in infos)
                     {
                         storeXmlContent += "<StoryType xmlns=\"http://weldelia.com/\">"
-                                               + "<Name>" + item.Name + "</Name>"
-                                               + "<MongoId>" + item.MongoId + "</MongoId>"
+                                               + "<Name>" + SecurityElement.Escape(item.Name) + "</Name>"
+                                               + "<MongoId>" + SecurityElement.Escape(item.MongoId) + "</MongoId>"
                                                + "<IDType>" + item.IDType + "</IDType>"
                                            + "</StoryType>";
                     }

@@ -60,10 +60,12 @@ namespace SlidingMenu
             base.OnDestroy();
         }
 
-		private async Task<bool> SaveStoryTypeToLocal()
+		private async Task<bool> SaveStoryTypeToLocal(bool isUpdateWithNewData)
 		{
+			try
+			{
 			string path = System.IO.Path.Combine (WeldeLia.Androids.Helpers.CommonHelper.GetPathPersonalFolder ("Library"),"MenuCategory.xml");
-			if (!string.IsNullOrEmpty (path) && File.Exists (path)) {
+			if (!isUpdateWithNewData && !string.IsNullOrEmpty (path) && File.Exists (path)) {
 				using (var xmlParser = new WeldeLia.Androids.Helpers.XmlParser ()) {
 					WeldeLia.Androids.Helpers.CommonHelper.TypeStories = xmlParser.GetXmlForMenuCategory (path);
 				}
@@ -76,6 +78,8 @@ namespace SlidingMenu
 				}	
 			}
 			return true;
+			}
+			catch { return false; }
 		}
 
         /// <summary>
@@ -116,15 +120,15 @@ namespace SlidingMenu
 					Type = "Ham truyện",
 				},
 				new WeldeLia.Androids.Model.MenuModel{ID = 12,
-					Icon = "complete.png",
-					IconResourceId = Resource.Drawable.complete,
+					Icon = "inform.png",
+					IconResourceId = Resource.Drawable.inform,
 					Name = "Thông báo",
 					IsLogging = false,
 					Type = "Ham truyện",
 				},
 				new WeldeLia.Androids.Model.MenuModel{ID = 13,
-					Icon = "inform.png",
-					IconResourceId = Resource.Drawable.inform,
+					Icon = "complete.png",
+					IconResourceId = Resource.Drawable.complete,
 					Name = "Truyện đã hoàn thành",
 					IsLogging = false,
 					Type = "Ham truyện",
@@ -157,7 +161,7 @@ namespace SlidingMenu
 				}
 			} else {
 				IsUpdateWithNewData = false;
-				await SaveStoryTypeToLocal ();
+				await SaveStoryTypeToLocal (IsUpdateWithNewData);
 			}
 
 			if (WeldeLia.Androids.Helpers.CommonHelper.TypeStories != null && WeldeLia.Androids.Helpers.CommonHelper.TypeStories.Count > 0)
@@ -194,7 +198,7 @@ namespace SlidingMenu
             listView.ChildClick += ListOnChildClick;
 
 			if (IsUpdateWithNewData) {
-				await SaveStoryTypeToLocal ();
+				await SaveStoryTypeToLocal (IsUpdateWithNewData);
 			}
             }
             catch { return; }
@@ -696,7 +700,7 @@ namespace SlidingMenu
 
             private int ConvertPixelToDp(int dp)
             {
-                return dp * (int)(ctx.Resources.DisplayMetrics.Density);
+                return (int)(dp * ctx.Resources.DisplayMetrics.Density);
             }
 
             public override int GetChildrenCount(int groupPosition)
