@@ -66,12 +66,12 @@ namespace WeldeLia.Tests
 				LogIn();
 				OpenComments();
 				AndroidHost.Menu("miBoockart");
-				Post("Đọc xong rồi :hoho:");
+				Post("Đọc xong rồi & #1? :hoho:");
 
 				var posted = Server.Data.Comments.Last();
-				Assert.Equal(("c1c", "u1", "0", "Đọc xong rồi :hoho:"), (posted.ChapterId, posted.UserId, posted.ParentId, posted.Content));
+				Assert.Equal(("c1c", "u1", "0", "Đọc xong rồi & #1? :hoho:"), (posted.ChapterId, posted.UserId, posted.ParentId, posted.Content));
 				Assert.IsType<CommentActivity>(AndroidHost.Current);
-				Assert.Equal("Đọc xong rồi [icon_0071]", Text(0, WeldeLia.Resource.Id.txtContentComment));
+				Assert.Equal("Đọc xong rồi & #1? [icon_0071]", Text(0, WeldeLia.Resource.Id.txtContentComment));
 				Assert.Matches(@"^- (\d+ (giây|phút)|1 giờ) trước$", Text(0, WeldeLia.Resource.Id.txtDatePostComment));
 				Assert.Empty(AndroidHost.Crashes);
 			}
@@ -120,6 +120,19 @@ namespace WeldeLia.Tests
 			Assert.Equal(5, Server.Data.Comments.Count);
 			Post("Tem!");
 			Assert.Equal("Tem!", Text(0, WeldeLia.Resource.Id.txtContentComment));
+			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
+		public void ACommentWithoutAvatarRootOrLevelIsReadAndNoServiceShowsTheEmptyRow()
+		{
+			var answer = "<GetListCommentResult xmlns=\"http://tempuri.org/\"><CommentStory><MongoId>cm9</MongoId><CommentContent>Hay</CommentContent></CommentStory></GetListCommentResult>";
+			var comment = new XmlParser().ParseSoapXmlItemsForComment(answer, false).Single();
+			Assert.Equal(("cm9", "Hay", string.Empty, "http://weldelia.example/Pictures/Users"), (comment.MongoId, comment.CommentContent, comment.UserLevel, comment.UrlAvatar));
+
+			Server.Stop();
+			OpenComments();
+			Assert.Equal("Chưa bóc tem, click để được bóc tem", AndroidHost.Find<Button>("btnGetUsername").Text);
 			Assert.Empty(AndroidHost.Crashes);
 		}
 	}

@@ -31,6 +31,19 @@ namespace WeldeLia.Tests
 		}
 
 		[Fact]
+		public void KeptCategoriesAreRefreshedFromTheServiceForTheNextMenu()
+		{
+			Launch();
+			Server.Data.Categories.Add(new WeldeLia.Server.ComicCategory { Id = "cat4", Name = "Tình cảm & học đường" });
+			Restart();
+			Launch();
+			Restart();
+			Launch();
+			Assert.Contains(AndroidHost.Find<ExpandableListView>("lvExp").Rows.Where(r => r.Child >= 0),
+				r => r.View.FindViewById<TextView>(WeldeLia.Resource.Id.childName).Text == "Tình Cảm & Học Đường");
+		}
+
+		[Fact]
 		public void CategoryFromTheMenuListsOnlyItsStories()
 		{
 			Launch();

@@ -96,6 +96,7 @@ namespace WeldeLia.Tests
 		{
 			LogIn("reader", "matkhau1");
 			AndroidHost.DialogButton(true);
+			Assert.DoesNotContain("matkhau1", InfoLogin());
 
 			Restart();
 			Launch();
@@ -151,6 +152,15 @@ namespace WeldeLia.Tests
 			Assert.NotEqual(0, ((ColorDrawable)newest.Background).Color.A);
 			Assert.Equal(0, ((ColorDrawable)list.GetChildAt(1).Background).Color.A);
 			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
+		public void NotificationTextWithAnEscapedAmpersandOrBracketIsRead()
+		{
+			var answer = "<ListNotification xmlns=\"http://tempuri.org/\"><Notification><UserName>Tom &amp; Jerry</UserName><DateCreate>2024-05-20T08:00:00</DateCreate>"
+				+ "<ContentNotifyCation>&lt;strong&gt;editor &amp;lt;3&lt;/strong&gt; đã trả lời&lt;a href=\"x?a=1&amp;amp;b=2\"&gt;Chương 1 &amp;amp; 2&lt;/a&gt;</ContentNotifyCation></Notification></ListNotification>";
+			var row = new XmlParser().ParseSoapXmlItemsForGetNotificationByUser(answer, false).Single();
+			Assert.Equal(("Tom & Jerry", "editor <3", " đã trả lời", "Chương 1 & 2"), (row.UserName, row.UserNameComment, row.Heading, row.ContentNotifycation));
 		}
 	}
 }

@@ -39,7 +39,7 @@ namespace WeldeLia.Tests
 			Assert.All(list.ChildViews(), row => Assert.Equal(ViewStates.Visible, row.FindViewById<ImageView>(WeldeLia.Resource.Id.img_chapter_detail).Visibility));
 
 			AndroidHost.LongItem("chapter_detail_listview", 1);
-			Assert.NotNull(AndroidHost.Find<ImageView>("chapter_image_picture").Drawable);
+			Assert.Same(list.GetChildAt(1).FindViewById<ImageView>(WeldeLia.Resource.Id.img_chapter_detail).Drawable, AndroidHost.Find<ImageView>("chapter_image_picture").Drawable);
 			AndroidHost.Click("hictan_btn_close_dialog");
 			Assert.Empty(AndroidHost.OpenDialogs);
 
@@ -118,6 +118,40 @@ namespace WeldeLia.Tests
 			Assert.Equal(new[] { false, true, false }, rows.Select(c => c.ToArgb() == Color.Rgb(99, 100, 99).ToArgb()));
 			AndroidHost.Click("btnReading_StoryDetail");
 			Assert.Equal(chapter.Title, AndroidHost.Find<TextView>("TitleDetail").Text);
+			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
+		public void ABookmarkOfANameWithAnAmpersandIsReadBackAndRemovingTheLastOneIsKept()
+		{
+			Server.Data.Stories.OrderByDescending(s => s.UpdateTime).First().Name = "Tom & Jerry <3";
+			OpenChapter(0);
+			AndroidHost.Click("btnSaveBookmarkIcon");
+			AndroidHost.Back();
+			Restart();
+			Launch();
+			Assert.Equal("Tom & Jerry <3", CommonHelper.BookmarkStories.Single().StoryName);
+
+			AndroidHost.Item("GridView", 0);
+			AndroidHost.Item("listview", 0);
+			AndroidHost.Click("btnSaveBookmarkIcon");
+			AndroidHost.Click("btnSaveBookmarkIcon");
+			AndroidHost.Back();
+			Restart();
+			Launch();
+			Assert.Empty(CommonHelper.BookmarkStories);
+		}
+
+		[Fact]
+		public void AChapterThatDoesNotLoadLeavesNoProgressDialog()
+		{
+			Server.Data.AdsDisplay = false;
+			Launch();
+			AndroidHost.Item("GridView", 0);
+			Server.Stop();
+			AndroidHost.Item("listview", 0);
+			Assert.Equal("ChapterDetailActivity", AndroidHost.Current.GetType().Name);
+			Assert.Empty(AndroidHost.OpenDialogs);
 			Assert.Empty(AndroidHost.Crashes);
 		}
 

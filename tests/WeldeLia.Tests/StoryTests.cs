@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
@@ -66,6 +67,33 @@ namespace WeldeLia.Tests
 			AndroidHost.Click("btnReading_StoryDetail");
 			Assert.Equal("c3b", AndroidHost.Current.Intent.GetStringExtra("chapterId"));
 			Assert.Equal(2, AndroidHost.Current.Intent.GetIntExtra("rowToScroll", 0));
+		}
+
+		[Fact]
+		public void WithoutTheServiceTheStoryScreenOpensWithoutACrash()
+		{
+			Launch();
+			Server.Stop();
+			AndroidHost.Item("GridView", 1);
+			Assert.IsType<StoryDetailActivity>(AndroidHost.Current);
+			Assert.Empty(AndroidHost.Crashes);
+		}
+
+		[Fact]
+		public void TheFollowFileKeepsEscapedValuesAndStaysAsItWasWhenAnEditFails()
+		{
+			var helper = new DownloadXmlHelper();
+			var file = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			var story = new StoryModel { MongoId = "s9", StoryName = "Tom <3 Jerry", StoryImage = "a.png?w=1&h=2", StoryTitleLastChap = "Chương 1", StoryLinkImageSmall = "http://x/S?a&b", StoryLinkImageLarge = "http://x/L" };
+			Assert.True(helper.SetAllItemsForFollowStoryLocal(new List<StoryModel> { story }));
+			var read = new XmlParser().ParseSoapXmlForHomeItems(file, true).Single();
+			Assert.Equal(("Tom <3 Jerry", "a.png?w=1&h=2"), (read.StoryName, read.StoryImage));
+
+			// No result element to hold the picture roots: the story is not added, and not half-added.
+			var partial = "<ListStories xmlns=\"http://tempuri.org/\"><Story><MongoId>s1</MongoId></Story></ListStories>";
+			File.WriteAllText(file, partial);
+			Assert.False(helper.SetItemForFollowStoryLocal(story));
+			Assert.Equal(partial, File.ReadAllText(file));
 		}
 
 		[Fact]

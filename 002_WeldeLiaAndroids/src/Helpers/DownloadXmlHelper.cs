@@ -352,8 +352,8 @@ namespace WeldeLia.Androids.Helpers
 		}
 
 		/// <summary>
-		/// Returns true when the file does not exist, because there is nothing to remove. Returns
-		/// false only when an exception is thrown.
+		/// Returns true when the file does not exist, because there is nothing to remove, and
+		/// false when the file could not be read or saved.
 		/// </summary>
 		public bool RemoveItemForFollowStoryLocal(StoryModel gridItemsForHomePage)
 		{
@@ -365,7 +365,7 @@ namespace WeldeLia.Androids.Helpers
 
 					using (var parser = new XmlParser())
 					{
-						parser.RemoveFromSoapXmlForFollowStory(followFile, gridItemsForHomePage);
+						return parser.RemoveFromSoapXmlForFollowStory(followFile, gridItemsForHomePage);
 					}
 				}
 			}
@@ -393,7 +393,7 @@ namespace WeldeLia.Androids.Helpers
 
 				using (var parser = new XmlParser())
 				{
-					parser.SetSoapXmlForFollowStory(followFile, storyModelItem);
+					return parser.SetSoapXmlForFollowStory(followFile, storyModelItem);
 				}
 			}
 			catch
