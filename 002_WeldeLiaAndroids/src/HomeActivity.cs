@@ -63,7 +63,8 @@ namespace WeldeLia.Androids
 
 		/// <summary>
 		/// A remembered user who chose to stay logged in is logged in again with the details saved
-		/// in InfoLogin.xml; the menu, built before that, is built again to show the account.
+		/// in InfoLogin.xml and the password kept in the phone's secure storage; the menu, built
+		/// before that, is built again to show the account.
 		/// </summary>
 		private async Task RestoreRememberedLogin()
 		{

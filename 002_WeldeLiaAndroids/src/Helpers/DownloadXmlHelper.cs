@@ -400,8 +400,6 @@ namespace WeldeLia.Androids.Helpers
 			{
 				return false;
 			}
-
-			return true;
 		}
 
 		public bool SetAllItemsForFollowStoryLocal(List<StoryModel> allStoryModelItemsForHomePage)
