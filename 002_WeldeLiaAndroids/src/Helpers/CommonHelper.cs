@@ -476,8 +476,6 @@ namespace WeldeLia.Androids.Helpers
 				};
 
 				BitmapFactory.DecodeByteArray(data, offset, length, options);
-				var rHeight = options.OutHeight;
-				var rWidth = options.OutWidth;
 
 				// Very large images are halved outright; otherwise the size is computed against
 				// the requested size.
@@ -523,8 +521,6 @@ namespace WeldeLia.Androids.Helpers
 				};
 
 				BitmapFactory.DecodeFile(fileName, options);
-				var rHeight = options.OutHeight;
-				var rWidth = options.OutWidth;
 
 
 				if (options.OutHeight >= 3000 || options.OutWidth >= 3000)
