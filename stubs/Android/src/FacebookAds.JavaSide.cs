@@ -1,5 +1,5 @@
 // Stand-in for the Java side of the Audience Network ad SDK (com.facebook.ads: InterstitialAd,
-// AdView, AdSize), the ad service the binding 001_Com calls through JNIEnv. Plain: no network.
+// AdView, AdSize), the ad service the binding Binding.FacebookAds calls through JNIEnv. Plain: no network.
 // loadAd reports the ad loaded to its listener through the main looper after the call returns;
 // a loaded banner shows its ad as a line of text inside itself; show puts the interstitial on the
 // screen (AndroidHost.Interstitials) and reports the impression the same way; a tap on a loaded
