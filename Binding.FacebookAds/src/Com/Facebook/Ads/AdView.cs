@@ -137,7 +137,7 @@ namespace Com.Facebook.Ads {
 		static void n_SetAdListener_Lcom_facebook_ads_AdListener_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Com.Facebook.Ads.AdView __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.AdView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Facebook.Ads.IAdListener p0 = (global::Com.Facebook.Ads.IAdListener)global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAdListener> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Ads.IAdListener p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAdListener> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.SetAdListener (p0);
 		}
 

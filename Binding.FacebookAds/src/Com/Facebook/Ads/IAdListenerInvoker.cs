@@ -40,7 +40,7 @@ namespace Com.Facebook.Ads {
 		static void n_OnAdClicked_Lcom_facebook_ads_Ad_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Com.Facebook.Ads.IAdListener __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAdListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Facebook.Ads.IAd p0 = (global::Com.Facebook.Ads.IAd)global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Ads.IAd p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnAdClicked (p0);
 		}
 
@@ -66,7 +66,7 @@ namespace Com.Facebook.Ads {
 		static void n_OnAdLoaded_Lcom_facebook_ads_Ad_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Com.Facebook.Ads.IAdListener __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAdListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Facebook.Ads.IAd p0 = (global::Com.Facebook.Ads.IAd)global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Ads.IAd p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnAdLoaded (p0);
 		}
 
@@ -92,7 +92,7 @@ namespace Com.Facebook.Ads {
 		static void n_OnError_Lcom_facebook_ads_Ad_Lcom_facebook_ads_AdError_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
 		{
 			global::Com.Facebook.Ads.IAdListener __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAdListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Facebook.Ads.IAd p0 = (global::Com.Facebook.Ads.IAd)global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Ads.IAd p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
 			global::Com.Facebook.Ads.AdError p1 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.AdError> (native_p1, JniHandleOwnership.DoNotTransfer);
 			__this.OnError (p0, p1);
 		}

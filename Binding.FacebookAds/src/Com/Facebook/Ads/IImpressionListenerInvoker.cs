@@ -40,7 +40,7 @@ namespace Com.Facebook.Ads {
 		static void n_OnLoggingImpression_Lcom_facebook_ads_Ad_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
 		{
 			global::Com.Facebook.Ads.IImpressionListener __this = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IImpressionListener> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-			global::Com.Facebook.Ads.IAd p0 = (global::Com.Facebook.Ads.IAd)global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
+			global::Com.Facebook.Ads.IAd p0 = global::Java.Lang.Object.GetObject<global::Com.Facebook.Ads.IAd> (native_p0, JniHandleOwnership.DoNotTransfer);
 			__this.OnLoggingImpression (p0);
 		}
 
