@@ -304,7 +304,7 @@ namespace Com.Facebook.Ads
 						ref weak_implementor_SetImpressionListener,
 						__CreateIImpressionListenerImplementor,
 						SetImpressionListener,
-						__v => __v.Handler += value);
+						__h => __h.Handler += value);
 			}
 			// After the last handler is removed, the listener is cleared with
 			// SetImpressionListener(null) so Java stops calling back.
@@ -313,7 +313,7 @@ namespace Com.Facebook.Ads
 						ref weak_implementor_SetImpressionListener,
 						global::Com.Facebook.Ads.IImpressionListenerImplementor.__IsEmpty,
 						__v => SetImpressionListener (null),
-						__v => __v.Handler -= value);
+						__h => __h.Handler -= value);
 			}
 		}
 
