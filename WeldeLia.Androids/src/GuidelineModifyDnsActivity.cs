@@ -214,11 +214,11 @@ namespace WeldeLia.Androids
             /// Init this instance.
             /// </summary>
             /// <param name="_context">Context.</param>
-            /// <param name="_lst">List.</param>
-            public GuidelineModifyDnsWifiAdapter(Activity _context, List<GuidelineModifyDnsWifiModel> _lst)
+            /// <param name="_guidelineItems">Guideline items.</param>
+            public GuidelineModifyDnsWifiAdapter(Activity _context, List<GuidelineModifyDnsWifiModel> _guidelineItems)
             {
                 this.context = _context;
-                this.guidelineItems = _lst;
+                this.guidelineItems = _guidelineItems;
             }
 
             /// <summary>
