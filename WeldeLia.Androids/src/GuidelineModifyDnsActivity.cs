@@ -295,7 +295,7 @@ namespace WeldeLia.Androids
                         {
                             holder = new GuidelineModifyDnsWifiViewHolder();
                             view = context.LayoutInflater.Inflate(Resource.Layout.GuidelineModifyDnsWifiItem, parent, false);
-                            holder.OverView = view.FindViewById<TextView>(Resource.Id.textview_overview);
+                            holder.Overview = view.FindViewById<TextView>(Resource.Id.textview_overview);
                             holder.Heading = view.FindViewById<TextView>(Resource.Id.textview_heading);
                             holder.Content = view.FindViewById<TextView>(Resource.Id.textview_content);
                             holder.Image = view.FindViewById<ImageView>(Resource.Id.image_content);
@@ -307,19 +307,19 @@ namespace WeldeLia.Androids
                         // further down.
                         if (position == 0)
                         {
-                            holder.OverView.SetText(Resource.String.guideline_modify_dns_overview);
+                            holder.Overview.SetText(Resource.String.guideline_modify_dns_overview);
                             // Padding is in raw pixels, not dp, so its size on screen changes with
                             // display density.
-                            holder.OverView.SetPadding(6, 6, 6, 6);
-                            holder.OverView.SetLineSpacing(10f, 1.5f);
+                            holder.Overview.SetPadding(6, 6, 6, 6);
+                            holder.Overview.SetLineSpacing(10f, 1.5f);
                         }
                         else
                         {
-                            holder.OverView.Text = string.Empty;
-                            holder.OverView.SetPadding(0, 0, 0, 0);
+                            holder.Overview.Text = string.Empty;
+                            holder.Overview.SetPadding(0, 0, 0, 0);
                             // Clears the spacing set for row 0 when this view is recycled for a
                             // later row.
-                            holder.OverView.SetLineSpacing(0, 0);
+                            holder.Overview.SetLineSpacing(0, 0);
                         }
 
                         holder.Heading.Text = this[position].Heading;
@@ -353,10 +353,10 @@ namespace WeldeLia.Androids
             private class GuidelineModifyDnsWifiViewHolder : Java.Lang.Object
             {
                 /// <summary>
-                /// Gets or sets the over view.
+                /// Gets or sets the overview.
                 /// </summary>
                 /// <value>The over view.</value>
-                public TextView OverView { get; set; }
+                public TextView Overview { get; set; }
 
                 /// <summary>
                 /// Gets or sets the heading.
