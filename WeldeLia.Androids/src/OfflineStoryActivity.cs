@@ -119,9 +119,9 @@ namespace WeldeLia.Androids
 			return base.OnOptionsItemSelected(item);
 		}
 
-		private static IEnumerable<string> ChapterFolders(string story)
+		private static IEnumerable<string> ChapterFolders(string storyFolder)
 		{
-			return Directory.GetDirectories(story).Where(d => Path.GetFileName(d) != STORY_IMAGE_FOLDER);
+			return Directory.GetDirectories(storyFolder).Where(d => Path.GetFileName(d) != STORY_IMAGE_FOLDER);
 		}
 
 		/// <summary>
