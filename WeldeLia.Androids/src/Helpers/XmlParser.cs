@@ -664,9 +664,9 @@ namespace WeldeLia.Androids.Helpers{
                     doc.SelectSingleNode("//gtsr:StoryLinkImageSmall", ns).InnerText = item.StoryLinkImageSmall;
                 else
                 {
-                    XmlNode StoryLinkImageSmall = doc.CreateNode(rootNodeType, "StoryLinkImageSmall", "http://tempuri.org/");
-                    StoryLinkImageSmall.InnerText = item.StoryLinkImageSmall;
-                    doc.SelectSingleNode("//gtsr:getTopStoryResult", ns).AppendChild(StoryLinkImageSmall);
+                    XmlNode storyLinkImageSmallNode = doc.CreateNode(rootNodeType, "StoryLinkImageSmall", "http://tempuri.org/");
+                    storyLinkImageSmallNode.InnerText = item.StoryLinkImageSmall;
+                    doc.SelectSingleNode("//gtsr:getTopStoryResult", ns).AppendChild(storyLinkImageSmallNode);
                 }
 
                 // Nếu node StoryLinkImageLarge đã tồn tại
@@ -674,62 +674,62 @@ namespace WeldeLia.Androids.Helpers{
                     doc.SelectSingleNode("//gtsr:StoryLinkImageLarge", ns).InnerText = item.StoryLinkImageLarge;
                 else
                 {
-                    XmlNode StoryLinkImageLarge = doc.CreateNode(rootNodeType, "StoryLinkImageLarge", "http://tempuri.org/");
-                    StoryLinkImageLarge.InnerText = item.StoryLinkImageLarge;
-                    doc.SelectSingleNode("//gtsr:getTopStoryResult", ns).AppendChild(StoryLinkImageLarge);
+                    XmlNode storyLinkImageLargeNode = doc.CreateNode(rootNodeType, "StoryLinkImageLarge", "http://tempuri.org/");
+                    storyLinkImageLargeNode.InnerText = item.StoryLinkImageLarge;
+                    doc.SelectSingleNode("//gtsr:getTopStoryResult", ns).AppendChild(storyLinkImageLargeNode);
                 }
 
-                XmlNodeList storyName = doc.SelectNodes("//gtsr:Story", ns);
-                if (storyName.Count > 0)
+                XmlNodeList storyNodes = doc.SelectNodes("//gtsr:Story", ns);
+                if (storyNodes.Count > 0)
                 {
                     // Tạo node mới
-                    XmlNode Id = doc.CreateNode(rootNodeType, "MongoId", "http://tempuri.org/");
-                    Id.InnerText = item.MongoId;
-                    storyName[storyName.Count - 1].AppendChild(Id);
+                    XmlNode mongoIdNode = doc.CreateNode(rootNodeType, "MongoId", "http://tempuri.org/");
+                    mongoIdNode.InnerText = item.MongoId;
+                    storyNodes[storyNodes.Count - 1].AppendChild(mongoIdNode);
 
                     // Tạo node mới
-                    XmlNode Name = doc.CreateNode(rootNodeType, "StoryName", "http://tempuri.org/");
-                    Name.InnerText = item.StoryName;
-                    storyName[storyName.Count - 1].AppendChild(Name);
+                    XmlNode storyNameNode = doc.CreateNode(rootNodeType, "StoryName", "http://tempuri.org/");
+                    storyNameNode.InnerText = item.StoryName;
+                    storyNodes[storyNodes.Count - 1].AppendChild(storyNameNode);
                     
 
                     // Tạo node mới
-                    XmlNode UpTime = doc.CreateNode(rootNodeType, "StoryUpdateTime", "http://tempuri.org/");
-                    UpTime.InnerText = item.StoryUpdateTime.ToString();
-                    storyName[storyName.Count - 1].AppendChild(UpTime);
+                    XmlNode updateTimeNode = doc.CreateNode(rootNodeType, "StoryUpdateTime", "http://tempuri.org/");
+                    updateTimeNode.InnerText = item.StoryUpdateTime.ToString();
+                    storyNodes[storyNodes.Count - 1].AppendChild(updateTimeNode);
 
                     // Tạo node mới
                     String isfullVal      = item.IsFull ? "1" : "0";
-                    XmlNode IsFull = doc.CreateNode(rootNodeType, "IsFull", "http://tempuri.org/");
-                    IsFull.InnerText = isfullVal;
-                    storyName[storyName.Count - 1].AppendChild(IsFull);
+                    XmlNode isFullNode = doc.CreateNode(rootNodeType, "IsFull", "http://tempuri.org/");
+                    isFullNode.InnerText = isfullVal;
+                    storyNodes[storyNodes.Count - 1].AppendChild(isFullNode);
 
                     // Tạo node mới
-                    XmlNode StoryView = doc.CreateNode(rootNodeType, "StoryView", "http://tempuri.org/");
-                    StoryView.InnerText = item.StoryView;
-                    storyName[storyName.Count - 1].AppendChild(StoryView);
+                    XmlNode storyViewNode = doc.CreateNode(rootNodeType, "StoryView", "http://tempuri.org/");
+                    storyViewNode.InnerText = item.StoryView;
+                    storyNodes[storyNodes.Count - 1].AppendChild(storyViewNode);
 
                     // Tạo node mới
-                    XmlNode LastChap = doc.CreateNode(rootNodeType, "StoryTitleLastChap", "http://tempuri.org/");
-                    LastChap.InnerText = item.StoryTitleLastChap;
-                    storyName[storyName.Count - 1].AppendChild(LastChap);
+                    XmlNode lastChapTitleNode = doc.CreateNode(rootNodeType, "StoryTitleLastChap", "http://tempuri.org/");
+                    lastChapTitleNode.InnerText = item.StoryTitleLastChap;
+                    storyNodes[storyNodes.Count - 1].AppendChild(lastChapTitleNode);
 
                     // Tạo node mới
-                    XmlNode LastChapNumber = doc.CreateNode(rootNodeType, "LastChapterId", "http://tempuri.org/");
-                    LastChapNumber.InnerText = item.LastChapterId;
-                    storyName[storyName.Count - 1].AppendChild(LastChapNumber);
+                    XmlNode lastChapterIdNode = doc.CreateNode(rootNodeType, "LastChapterId", "http://tempuri.org/");
+                    lastChapterIdNode.InnerText = item.LastChapterId;
+                    storyNodes[storyNodes.Count - 1].AppendChild(lastChapterIdNode);
 
                     // Tạo node mới
-                    XmlNode nameKLastChap = doc.CreateNode(rootNodeType, "NameKLastChap", "http://tempuri.org/");
-                    nameKLastChap.InnerText = item.NameKLastChap;
-                    storyName[storyName.Count - 1].AppendChild(nameKLastChap);
+                    XmlNode nameKLastChapNode = doc.CreateNode(rootNodeType, "NameKLastChap", "http://tempuri.org/");
+                    nameKLastChapNode.InnerText = item.NameKLastChap;
+                    storyNodes[storyNodes.Count - 1].AppendChild(nameKLastChapNode);
 
                     // Tạo node mới
-                    XmlNode imageName = doc.CreateNode(rootNodeType, "StoryImage", "http://tempuri.org/");
-                    imageName.InnerText = item.StoryImage;
-                    storyName[storyName.Count - 1].AppendChild(imageName);
+                    XmlNode storyImageNode = doc.CreateNode(rootNodeType, "StoryImage", "http://tempuri.org/");
+                    storyImageNode.InnerText = item.StoryImage;
+                    storyNodes[storyNodes.Count - 1].AppendChild(storyImageNode);
 
-                    imageName = null;
+                    storyImageNode = null;
                 }
 
                 item = null;
