@@ -294,12 +294,12 @@ namespace WeldeLia.Androids.Helpers{
 					}
 
 					result.Add(resultStoryDetail);
-					bool flag = true;
+					bool isFirstChapter = true;
 
 					//Lặp qua từng chương truyện
 					foreach (XmlNode xNode in chapterNodes)
 					{
-						if (flag)
+						if (isFirstChapter)
 						{
 							if (result.Count == 1)
 							{
@@ -310,7 +310,7 @@ namespace WeldeLia.Androids.Helpers{
 								result[0].ChapPCount = xNode["ChapPCount"] != null ? xNode["ChapPCount"].InnerText : string.Empty;
 							}
 
-							flag = false;
+							isFirstChapter = false;
 						}
 						else
 						{
@@ -788,10 +788,10 @@ namespace WeldeLia.Androids.Helpers{
                 if (doc.SelectSingleNode("//gtsr:TruyenTheoDoiService", ns) != null)
                 {
                     // Đọc file xml từ LocalStorage
-                    XmlNodeList fllowlyNodes = doc.SelectNodes("//gtsr:TruyenTheoDoiService", ns);
+                    XmlNodeList followNodes = doc.SelectNodes("//gtsr:TruyenTheoDoiService", ns);
 
                     // Đọc dữ liệu từ soap xml request
-                    foreach (XmlNode xNode in fllowlyNodes)
+                    foreach (XmlNode xNode in followNodes)
                     {
                         result.Add(new TruyenTheoDoiModel
                         {
@@ -809,7 +809,7 @@ namespace WeldeLia.Androids.Helpers{
                         });
                     }
 					
-                    fllowlyNodes = null;
+                    followNodes = null;
                 }
 
                 data = null;
@@ -852,12 +852,12 @@ namespace WeldeLia.Androids.Helpers{
 
 				ns.AddNamespace("gtsr", "http://tempuri.org/");
 
-				var mongoId = Convert.ToBoolean(doc.SelectSingleNode("//gtsr:TheoDoiTruyenResult", ns).InnerText);
+				var isFollowed = Convert.ToBoolean(doc.SelectSingleNode("//gtsr:TheoDoiTruyenResult", ns).InnerText);
 
 				data = null;
 				doc = null;
 				ns = null;
-				return mongoId;
+				return isFollowed;
 			}
             catch 
             {
@@ -884,9 +884,9 @@ namespace WeldeLia.Androids.Helpers{
 
                 ns.AddNamespace("gtsr", "http://tempuri.org/");
 
-                XmlNodeList storyName = doc.SelectNodes("//gtsr:Story", ns);
+                XmlNodeList storyNodes = doc.SelectNodes("//gtsr:Story", ns);
 
-                foreach (XmlNode xNode in storyName)
+                foreach (XmlNode xNode in storyNodes)
                 {
                     if (xNode["MongoId"] != null && xNode["MongoId"].InnerText == item.MongoId)
                     {
@@ -1052,10 +1052,10 @@ namespace WeldeLia.Androids.Helpers{
                 ns.AddNamespace("gtsr", "http://tempuri.org/");
 
                 // Đọc file xml từ LocalStorage
-                XmlNodeList comments = doc.SelectNodes("//gtsr:Notification", ns);
+                XmlNodeList notificationNodes = doc.SelectNodes("//gtsr:Notification", ns);
 
                 // Đọc dữ liệu từ soap xml request
-                foreach (XmlNode xNode in comments)
+                foreach (XmlNode xNode in notificationNodes)
                 {
                     String tempHeadingContent = string.Empty;
                     if (xNode["ContentNotifyCation"] != null)
@@ -1088,7 +1088,7 @@ namespace WeldeLia.Androids.Helpers{
                 data = null;
                 doc = null;
                 ns = null;
-                comments = null;
+                notificationNodes = null;
 
                 return result;
             }
@@ -1633,9 +1633,9 @@ namespace WeldeLia.Androids.Helpers{
                 
                     if (doc.SelectSingleNode("//gtsr:StoryType", ns) != null)
                     {
-                        XmlNodeList historyNode = doc.SelectNodes("//gtsr:StoryType", ns);
+                        XmlNodeList storyTypeNodes = doc.SelectNodes("//gtsr:StoryType", ns);
                         
-                        foreach (XmlNode xNode in historyNode)
+                        foreach (XmlNode xNode in storyTypeNodes)
                         {  
                             result.Add(new StoryTypeModel
                             {
@@ -1645,7 +1645,7 @@ namespace WeldeLia.Androids.Helpers{
                             });
                         }
 
-                        historyNode = null;
+                        storyTypeNodes = null;
                     }
 
                     return result;
@@ -1693,8 +1693,8 @@ namespace WeldeLia.Androids.Helpers{
 
 				if(doc.SelectSingleNode("//ads", ns) != null)
 				{
-			        XmlNodeList resultXmlNode = doc.SelectNodes("//advert", ns);
-					foreach (XmlNode xNode in resultXmlNode)
+			        XmlNodeList advertNodes = doc.SelectNodes("//advert", ns);
+					foreach (XmlNode xNode in advertNodes)
 					{
 						result.Add(new AdsModel
 						{
@@ -1710,7 +1710,7 @@ namespace WeldeLia.Androids.Helpers{
 						});
 					}
 
-					resultXmlNode = null;
+					advertNodes = null;
 				}
 
 				return result;
