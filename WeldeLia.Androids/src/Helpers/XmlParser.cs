@@ -193,7 +193,7 @@ namespace WeldeLia.Androids.Helpers{
 				var item = new ChapterDetailModel
 				{
 					MongoId = doc.SelectSingleNode("//gtsr:MongoId", ns) != null ? doc.SelectSingleNode("//gtsr:MongoId", ns).InnerText : string.Empty,
-					ChapNumber = doc.SelectSingleNode("//gtsr:ChapNumber", ns) != null ? doc.SelectSingleNode("//gtsr:ChapNumber", ns).InnerText.ToString() : string.Empty,
+					ChapNumber = doc.SelectSingleNode("//gtsr:ChapNumber", ns) != null ? doc.SelectSingleNode("//gtsr:ChapNumber", ns).InnerText : string.Empty,
 					StoryName = doc.SelectSingleNode("//gtsr:StoryName", ns) != null ? doc.SelectSingleNode("//gtsr:StoryName", ns).InnerText : string.Empty,
 					ChapTitle = doc.SelectSingleNode("//gtsr:ChapTitle", ns) != null ? doc.SelectSingleNode("//gtsr:ChapTitle", ns).InnerText : string.Empty
 				};
