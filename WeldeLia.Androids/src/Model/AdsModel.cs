@@ -13,8 +13,8 @@ namespace WeldeLia.Androids.Model
 		public string AccountID { get; set; }
 		public string OSID { get; set; }
 		public string OSName { get; set; }
-		public string AdmodIDBanner { get; set; }
-		public string AdmodIDFull { get; set; }
+		public string AdMobIDBanner { get; set; }
+		public string AdMobIDFull { get; set; }
 		public string NameAd { get; set; }
 		public string FbIDBanner { get; set; }
 		public string FbIDFull { get; set; }
