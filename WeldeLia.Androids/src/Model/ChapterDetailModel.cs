@@ -58,11 +58,11 @@ namespace WeldeLia.Androids.Model
 					{
 						// Returns the address after a trailing "url=" parameter when one is
 						// present; otherwise the address is kept as is.
-						var mtch = Regex.Match(url,
+						var match = Regex.Match(url,
 							@"url=([A-Za-z0-9./:]+)$", RegexOptions.IgnoreCase);
-						if (mtch.Success)
+						if (match.Success)
 						{
-							return mtch.Groups[1].Value;
+							return match.Groups[1].Value;
 						}
 					}
 				}
