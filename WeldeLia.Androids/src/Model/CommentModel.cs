@@ -57,32 +57,32 @@ namespace WeldeLia.Androids.Model
 		/// Codes "0" to "4" map to role labels. Any other value, including null, falls back to the
 		/// same label as "0".
 		/// </summary>
-		private string ConvertUserType(string sUserType)
+		private string ConvertUserType(string userTypeCode)
 		{
-			var sResult = string.Empty;
-			switch(sUserType)
+			var label = string.Empty;
+			switch(userTypeCode)
 			{
 			case "0":
-				sResult = "Dân đen";
+				label = "Dân đen";
 				break;
 			case "1":
-				sResult = "VIP";
+				label = "VIP";
 				break;
 			case "2":
-				sResult = "Dịch giả";
+				label = "Dịch giả";
 				break;
 			case "3":
-				sResult = "Editor";
+				label = "Editor";
 				break;
 			case "4":
-				sResult = "Trưởng nhóm";
+				label = "Trưởng nhóm";
 				break;
 			default:
-				sResult = "Dân đen";
+				label = "Dân đen";
 				break;
 
 			}
-			return sResult;
+			return label;
 		}
 		public override void Dispose (bool disposing)
 		{
