@@ -796,7 +796,7 @@ namespace WeldeLia.Androids
                         Dialog dialog = new Dialog(this, Android.Resource.Style.ThemeLight);
                         // Feature 1 is Window.FEATURE_NO_TITLE. It must be requested before
                         // SetContentView.
-                        dialog.RequestWindowFeature(1);
+                        dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
                         HideNavBarForDialog(dialog);
                         dialog.SetContentView(view);
                         dialog.Show();
@@ -845,7 +845,7 @@ namespace WeldeLia.Androids
                             view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetImageDrawable(d);
                             view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetIntrinsic(d.IntrinsicWidth, d.IntrinsicHeight);
                             Dialog dialog = new Dialog(this, Android.Resource.Style.ThemeLight);
-                            dialog.RequestWindowFeature(1);
+                            dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
                             HideNavBarForDialog(dialog);
                             dialog.SetContentView(view);
                             dialog.Show();
@@ -957,7 +957,7 @@ namespace WeldeLia.Androids
             {
                 // API 19 (KitKat) and later get sticky immersive mode. Older versions fall back to
                 // window flags for fullscreen and translucent bars.
-                if ((int)Build.VERSION.SdkInt >= 19)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                 {
                     var v = window.DecorView;
                     v.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
@@ -982,7 +982,7 @@ namespace WeldeLia.Androids
             {
                 if (dialog != null)
                 {
-                    if ((int)Build.VERSION.SdkInt >= 19)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                     {
                         var v = dialog.Window.DecorView;
                         v.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
@@ -1231,7 +1231,7 @@ namespace WeldeLia.Androids
                     {
                         // Feature 1 is Window.FEATURE_NO_TITLE, requested before the content is
                         // set.
-                        dialog.RequestWindowFeature(1);
+                        dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
                         dialog.SetContentView(Resource.Layout.skip_ads_layout);
                         (dialog.FindViewById<LinearLayout>(Resource.Id.bannerForSkipAds)).AddView(skipAdsBanner);
                         dialog.FindViewById<ImageButton>(Resource.Id.skipAds).Click += (o, args) =>
