@@ -1008,33 +1008,33 @@ namespace WeldeLia.Androids
 
                 // When needCheckingExisting is true, the helper is asked to check for existing
                 // data before downloading.
-                var detailItems = await CommonHelper.DownloadXmlHelper.LoadChapterDetail(chapterId, ChapterType.ChapterDetail, needCheckingExisting: true);
+                var chapter = await CommonHelper.DownloadXmlHelper.LoadChapterDetail(chapterId, ChapterType.ChapterDetail, needCheckingExisting: true);
                 // The chapter answer names no story; the story is the one this screen was opened for.
-                detailItems.StoryId = storyId;
+                chapter.StoryId = storyId;
                 if (isNeedCheckNotRead)
                 {
                     // History is only refreshed here when the caller asked for the unread check
                     // and the story's last recorded chapter differs.
-                    var model = CommonHelper.CurrentHistoryStories != null && CommonHelper.CurrentHistoryStories.Any(x => x.StoryId == storyId) ? CommonHelper.CurrentHistoryStories.FirstOrDefault(x => x.StoryId == storyId) : null;
-                    if (model == null || model.ChapterId != detailItems.MongoId)
+                    var storyHistory = CommonHelper.CurrentHistoryStories != null && CommonHelper.CurrentHistoryStories.Any(x => x.StoryId == storyId) ? CommonHelper.CurrentHistoryStories.FirstOrDefault(x => x.StoryId == storyId) : null;
+                    if (storyHistory == null || storyHistory.ChapterId != chapter.MongoId)
                     {
-                        UpdateHistory(new HistoryModel { ChapterId = detailItems.MongoId, ChapterName = detailItems.Name, StoryId = storyId, StoryName = storyName });
+                        UpdateHistory(new HistoryModel { ChapterId = chapter.MongoId, ChapterName = chapter.Name, StoryId = storyId, StoryName = storyName });
                     }
                 }
-                chapterName = detailItems.Name;
+                chapterName = chapter.Name;
                 // A nameKLastChap containing TRUYEN_ANH selects the image-story detail type.
-                var storyModels = await CommonHelper.DownloadXmlHelper.LoadStoryDetail(detailItems.StoryId, !string.IsNullOrEmpty(nameKLastChap) && nameKLastChap.Contains("TRUYEN_ANH") ? StoryType.StoryDetailWithImage : StoryType.StoryDetail);
+                var storyModels = await CommonHelper.DownloadXmlHelper.LoadStoryDetail(chapter.StoryId, !string.IsNullOrEmpty(nameKLastChap) && nameKLastChap.Contains("TRUYEN_ANH") ? StoryType.StoryDetailWithImage : StoryType.StoryDetail);
                 // storyName becomes empty when the list has no story with the chapter's story id,
                 // and stays unchanged when the list is empty.
                 if (storyModels != null && storyModels.Count > 0)
-                    storyName = storyModels.Any(x => x.MongoId == detailItems.StoryId) ? storyModels.FirstOrDefault(x => x.MongoId == detailItems.StoryId).Name : string.Empty;
+                    storyName = storyModels.Any(x => x.MongoId == chapter.StoryId) ? storyModels.FirstOrDefault(x => x.MongoId == chapter.StoryId).Name : string.Empty;
 
                 // Online pages have no ImagePath; they are ordered by their page number.
-                var detailItemModelSort = detailItems.ChapterDetailItems.OrderBy(x => x.Position).ToList();
+                var sortedDetailItems = chapter.ChapterDetailItems.OrderBy(x => x.Position).ToList();
 
                 // The adapter is created with the sorted list, and rowToScroll from the intent
                 // picks the start row.
-                adapterChapterDetail = new ChapterDetailAdapter(this, detailItemModelSort, isOffline);
+                adapterChapterDetail = new ChapterDetailAdapter(this, sortedDetailItems, isOffline);
                 LoadAdapter(rowToScroll);
 
                 // The progress dialog is closed 2680 ms later, without holding up the thread
