@@ -471,7 +471,7 @@ namespace WeldeLia.Androids
                                     if (CommonHelper.BookmarkStories == null)
                                         CommonHelper.BookmarkStories = new List<BookmarkModel>();
 
-                                    int result = -1;
+                                    int bookmarkIndex = -1;
 
                                     var position = 0;
                                     if (listview != null && listview.Visibility == ViewStates.Visible)
@@ -482,11 +482,11 @@ namespace WeldeLia.Androids
                                     // Only one bookmark is kept per story. Bookmarking again
                                     // overwrites the chapter and row instead of adding another
                                     // entry.
-                                    if ((result = CommonHelper.BookmarkStories.FindIndex(x => x.StoryId == storyId)) >= 0)
+                                    if ((bookmarkIndex = CommonHelper.BookmarkStories.FindIndex(x => x.StoryId == storyId)) >= 0)
                                     {
-                                        CommonHelper.BookmarkStories[result].ChapterId = chapterId;
-                                        CommonHelper.BookmarkStories[result].ChapterName = chapterName;
-                                        CommonHelper.BookmarkStories[result].BookmarRow = position;
+                                        CommonHelper.BookmarkStories[bookmarkIndex].ChapterId = chapterId;
+                                        CommonHelper.BookmarkStories[bookmarkIndex].ChapterName = chapterName;
+                                        CommonHelper.BookmarkStories[bookmarkIndex].BookmarRow = position;
                                     }
                                     else
                                     {
@@ -710,7 +710,7 @@ namespace WeldeLia.Androids
                 if (CommonHelper.CurrentHistoryStories == null)
                     CommonHelper.CurrentHistoryStories = new List<HistoryModel>();
 
-                int result = -1;
+                int historyIndex = -1;
 
                 // The stored row is the first visible position of whichever of the list or gallery
                 // is showing, or 0 if neither is.
@@ -720,12 +720,12 @@ namespace WeldeLia.Androids
                 else if (gallery != null && gallery.Visibility == ViewStates.Visible)
                     position = gallery.FirstVisiblePosition;
 
-                if ((result = CommonHelper.CurrentHistoryStories.FindIndex(x => x.ChapterId == model.ChapterId)) >= 0)
+                if ((historyIndex = CommonHelper.CurrentHistoryStories.FindIndex(x => x.ChapterId == model.ChapterId)) >= 0)
                 {
-                    CommonHelper.CurrentHistoryStories[result].ChapterId = model.ChapterId;
-                    CommonHelper.CurrentHistoryStories[result].ChapterName = model.ChapterName;
-                    CommonHelper.CurrentHistoryStories[result].BookmarRow = position;
-                    CommonHelper.CurrentHistoryStories[result].LastUpdateDate = DateTime.Now;
+                    CommonHelper.CurrentHistoryStories[historyIndex].ChapterId = model.ChapterId;
+                    CommonHelper.CurrentHistoryStories[historyIndex].ChapterName = model.ChapterName;
+                    CommonHelper.CurrentHistoryStories[historyIndex].BookmarRow = position;
+                    CommonHelper.CurrentHistoryStories[historyIndex].LastUpdateDate = DateTime.Now;
                 }
                 else
                 {
