@@ -606,12 +606,12 @@ namespace WeldeLia.Androids
             try
             {
                 var metrics = Resources.DisplayMetrics;
-                var _width = ConvertPixelsToDp(metrics.WidthPixels);
-                var _height = ConvertPixelsToDp(metrics.HeightPixels);
+                var newWidthInDp = ConvertPixelsToDp(metrics.WidthPixels);
+                var newHeightInDp = ConvertPixelsToDp(metrics.HeightPixels);
 
                 // The adapter is only resized when the dp size actually changed, so configuration
                 // changes that keep the size do nothing.
-                var needChange = WidthInDp != _width || HeightInDp != _height;
+                var needChange = WidthInDp != newWidthInDp || HeightInDp != newHeightInDp;
                 if (needChange && adapterChapterDetail != null)
                 {
                     var display = WindowManager.DefaultDisplay;
@@ -628,8 +628,8 @@ namespace WeldeLia.Androids
                     else if (gallery != null)
                         (gallery.Adapter as ChapterDetailAdapter).NotifyDataSetChanged();
 
-                    WidthInDp = _width;
-                    HeightInDp = _height;
+                    WidthInDp = newWidthInDp;
+                    HeightInDp = newHeightInDp;
                 }
             }
             catch
@@ -789,10 +789,10 @@ namespace WeldeLia.Androids
 
                     // The drawable is shared with the zoom dialog while the ScaleImageView is
                     // sized from its intrinsic dimensions.
-                    using (var d = _listview.GetChildAt(position).FindViewById<ImageView>(Resource.Id.img_chapter_detail).Drawable)
+                    using (var drawable = _listview.GetChildAt(position).FindViewById<ImageView>(Resource.Id.img_chapter_detail).Drawable)
                     {
-                        view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetImageDrawable(d);
-                        view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetIntrinsic(d.IntrinsicWidth, d.IntrinsicHeight);
+                        view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetImageDrawable(drawable);
+                        view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetIntrinsic(drawable.IntrinsicWidth, drawable.IntrinsicHeight);
                         Dialog dialog = new Dialog(this, Android.Resource.Style.ThemeLight);
                         // Feature 1 is Window.FEATURE_NO_TITLE. It must be requested before
                         // SetContentView.
@@ -840,10 +840,10 @@ namespace WeldeLia.Androids
                         // the list version.
                         position -= _gallery.FirstVisiblePosition;
 
-                        using (var d = _gallery.GetChildAt(position).FindViewById<ImageView>(Resource.Id.img_chapter_detail).Drawable)
+                        using (var drawable = _gallery.GetChildAt(position).FindViewById<ImageView>(Resource.Id.img_chapter_detail).Drawable)
                         {
-                            view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetImageDrawable(d);
-                            view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetIntrinsic(d.IntrinsicWidth, d.IntrinsicHeight);
+                            view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetImageDrawable(drawable);
+                            view.FindViewById<ScaleImageView>(Resource.Id.chapter_image_picture).SetIntrinsic(drawable.IntrinsicWidth, drawable.IntrinsicHeight);
                             Dialog dialog = new Dialog(this, Android.Resource.Style.ThemeLight);
                             dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
                             HideNavBarForDialog(dialog);
@@ -1404,14 +1404,14 @@ namespace WeldeLia.Androids
 
                 try
                 {
-                    using (var ll = convertView.FindViewById<LinearLayout>(Resource.Id.contentChapter))
+                    using (var contentLayout = convertView.FindViewById<LinearLayout>(Resource.Id.contentChapter))
                     {
                         if (CommonHelper.SettingGeneral != null && CommonHelper.SettingGeneral.IsTheme1)
                         {
-                            ll.SetBackgroundResource(itemBackground);
+                            contentLayout.SetBackgroundResource(itemBackground);
                         }
 
-                        using (var lp = ll.LayoutParameters)
+                        using (var lp = contentLayout.LayoutParameters)
                         {
                             // These heights are overwritten below. Only prePosition tracking has a
                             // lasting effect here.
