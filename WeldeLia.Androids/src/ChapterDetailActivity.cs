@@ -959,8 +959,7 @@ namespace WeldeLia.Androids
                 // window flags for fullscreen and translucent bars.
                 if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                 {
-                    var v = window.DecorView;
-                    v.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
+                    window.DecorView.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
                 }
                 else
                 {
@@ -984,8 +983,7 @@ namespace WeldeLia.Androids
                 {
                     if (Build.VERSION.SdkInt >= BuildVersionCodes.Kitkat)
                     {
-                        var v = dialog.Window.DecorView;
-                        v.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
+                        dialog.Window.DecorView.SystemUiVisibility = (StatusBarVisibility)(SystemUiFlags.LayoutFullscreen | SystemUiFlags.ImmersiveSticky | SystemUiFlags.HideNavigation | SystemUiFlags.LayoutStable | SystemUiFlags.LayoutHideNavigation | SystemUiFlags.Fullscreen);
                     }
                     else
                     {
@@ -1149,8 +1147,7 @@ namespace WeldeLia.Androids
         {
             // This converts pixels to dp as px / density, truncated. For example, 1080 px at
             // density 3.0 gives 360 dp.
-            var dp = (int)((pixelValue) / Resources.DisplayMetrics.Density);
-            return dp;
+            return (int)(pixelValue / Resources.DisplayMetrics.Density);
         }
 
         private void ShowBannerAds()
@@ -1190,8 +1187,7 @@ namespace WeldeLia.Androids
                     bannerad.Error += (sender, e) =>
                     {
                     };
-                    LinearLayout layoutAddAD = (LinearLayout)FindViewById(Resource.Id.layoutBottomDetail);
-                    layoutAddAD.AddView(bannerad);
+                    ((LinearLayout)FindViewById(Resource.Id.layoutBottomDetail)).AddView(bannerad);
                     bannerad.LoadAd();
                 }
 
