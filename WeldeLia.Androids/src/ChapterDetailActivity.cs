@@ -1316,12 +1316,12 @@ namespace WeldeLia.Androids
 
             private int itemBackground;
 
-            public ChapterDetailAdapter(Activity _context, List<ChapterDetailModel> _lst, bool _isOffline = false)
+            public ChapterDetailAdapter(Activity _context, List<ChapterDetailModel> _chapterDetailItems, bool _isOffline = false)
             {
                 try
                 {
                     context = _context;
-                    ChapterDetailItems = _lst;
+                    ChapterDetailItems = _chapterDetailItems;
                     isOffline = _isOffline;
 
                     // The screen size in pixels is read at construction. SetSizeOfScreen updates
@@ -1355,10 +1355,10 @@ namespace WeldeLia.Androids
                 }
             }
 
-            public void SetSizeOfScreen(int w, int h)
+            public void SetSizeOfScreen(int width, int height)
             {
-                widthScreen = w;
-                heightScreen = h;
+                widthScreen = width;
+                heightScreen = height;
             }
 
             public override int Count
