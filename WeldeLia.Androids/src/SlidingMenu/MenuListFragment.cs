@@ -35,16 +35,16 @@ namespace SlidingMenu
             
         }
 
-        public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup p1, Android.OS.Bundle p2)
+        public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
-            var vMenu = inflater.Inflate (Resource.Layout.MenuLayout, null);
-			listView = vMenu.FindViewById<ExpandableListView> (Resource.Id.lvExp);
-			return vMenu;
+            var menuView = inflater.Inflate (Resource.Layout.MenuLayout, null);
+			listView = menuView.FindViewById<ExpandableListView> (Resource.Id.lvExp);
+			return menuView;
         }
         
-        public override void OnActivityCreated(Android.OS.Bundle p0)
+        public override void OnActivityCreated(Android.OS.Bundle savedInstanceState)
         {
-            base.OnActivityCreated(p0);
+            base.OnActivityCreated(savedInstanceState);
             // Create adapter which handle manage list data of expand list view
             InitMenu();
         }
@@ -70,10 +70,10 @@ namespace SlidingMenu
 					WeldeLia.Androids.Helpers.CommonHelper.TypeStories = xmlParser.GetXmlForMenuCategory (path);
 				}
 			} else {
-				using (var url = new WeldeLia.Androids.Helpers.DownloadXmlHelper ()) {
+				using (var downloadXmlHelper = new WeldeLia.Androids.Helpers.DownloadXmlHelper ()) {
 					
 					WeldeLia.Androids.Helpers.CommonHelper.TimeOutService = "0";
-					WeldeLia.Androids.Helpers.CommonHelper.TypeStories = await url.DownloadListStoryTypeFromService (WeldeLia.Androids.Helpers.CommonHelper.ApiDownloadCate,
+					WeldeLia.Androids.Helpers.CommonHelper.TypeStories = await downloadXmlHelper.DownloadListStoryTypeFromService (WeldeLia.Androids.Helpers.CommonHelper.ApiDownloadCate,
 						System.IO.Path.Combine (WeldeLia.Androids.Helpers.CommonHelper.GetPathPersonalFolder ("Library"), "MenuCategory.xml"), path);
 				}	
 			}
@@ -89,7 +89,7 @@ namespace SlidingMenu
         {
             try
             {
-			bool IsUpdateWithNewData = true;
+			bool isUpdateWithNewData = true;
             List<WeldeLia.Androids.Model.MenuModel> groupItemMenu = new List<WeldeLia.Androids.Model.MenuModel>
 			{
 				new WeldeLia.Androids.Model.MenuModel{ID = 0,
@@ -160,8 +160,8 @@ namespace SlidingMenu
 					WeldeLia.Androids.Helpers.CommonHelper.TypeStories = xmlParser.GetXmlForMenuCategory (path);
 				}
 			} else {
-				IsUpdateWithNewData = false;
-				await SaveStoryTypeToLocal (IsUpdateWithNewData);
+				isUpdateWithNewData = false;
+				await SaveStoryTypeToLocal (isUpdateWithNewData);
 			}
 
 			if (WeldeLia.Androids.Helpers.CommonHelper.TypeStories != null && WeldeLia.Androids.Helpers.CommonHelper.TypeStories.Count > 0)
@@ -197,8 +197,8 @@ namespace SlidingMenu
             listView.SetAdapter(adapter);
             listView.ChildClick += ListOnChildClick;
 
-			if (IsUpdateWithNewData) {
-				await SaveStoryTypeToLocal (IsUpdateWithNewData);
+			if (isUpdateWithNewData) {
+				await SaveStoryTypeToLocal (isUpdateWithNewData);
 			}
             }
             catch { return; }
