@@ -224,12 +224,12 @@ namespace SlidingMenu
 				using (var builder = new AlertDialog.Builder (ctx)
 					.SetTitle (title)
 					.SetMessage (content)
-					.SetNegativeButton ("Đóng", (innerSender, innere) => {}))
+					.SetNegativeButton ("Đóng", (innerSender, innerArgs) => {}))
 				{
-					using (var diaG = builder.Create ())
+					using (var dialog = builder.Create ())
 					{
-						diaG.Show ();
-						using (var btNegative = diaG.GetButton ((int)DialogButtonType.Negative)) {
+						dialog.Show ();
+						using (var btNegative = dialog.GetButton ((int)DialogButtonType.Negative)) {
 							btNegative.SetBackgroundResource (Resource.Drawable.takephoto_custom);    
 							btNegative.SetTextColor (Color.White);
 							btNegative.SetTextSize (Android.Util.ComplexUnitType.Dip, 16);
@@ -287,7 +287,7 @@ namespace SlidingMenu
                                 using (var builder = new AlertDialog.Builder(Activity)
                                     .SetTitle("Logged in successfully")
                                     .SetMessage(string.Format("Welcome {0} to Sky manga", WeldeLia.Androids.Helpers.CommonHelper.UserInfo.UserName != null ? WeldeLia.Androids.Helpers.CommonHelper.UserInfo.UserName.ToUpper() : "GUEST"))
-                                    .SetPositiveButton("Close", (innerSender, innere) =>
+                                    .SetPositiveButton("Close", (innerSender, innerArgs) =>
                                     {
                                         if (WeldeLia.Androids.Helpers.CommonHelper.UserInfo != null)
                                         {
@@ -311,10 +311,10 @@ namespace SlidingMenu
                                         }
                                     }))
                                 {
-                                    using (var diaG = builder.Create())
+                                    using (var dialog = builder.Create())
                                     {
-                                        diaG.Show();
-                                        using (var btPositive = diaG.GetButton((int)DialogButtonType.Positive))
+                                        dialog.Show();
+                                        using (var btPositive = dialog.GetButton((int)DialogButtonType.Positive))
                                         {
                                             btPositive.SetBackgroundResource(Resource.Drawable.takephoto_custom);    
                                             btPositive.SetTextColor(Color.White);
@@ -375,7 +375,7 @@ namespace SlidingMenu
                                             AlertDialog.Builder builder = new AlertDialog.Builder(Activity);
                                             builder.SetTitle(title).SetMessage(message)
                                                 .SetPositiveButton("Đăng xuất", 
-                                                                   (innerSender, innere) =>
+                                                                   (innerSender, innerArgs) =>
                                                 {
                                                     try
                                                     {
@@ -388,22 +388,22 @@ namespace SlidingMenu
                                                         builder = null;
                                                     }
                                                 })
-                                            .SetNegativeButton("Đóng", (innerSender, innere) =>
+                                            .SetNegativeButton("Đóng", (innerSender, innerArgs) =>
                                                 {
                                                     builder.Dispose();
                                                     builder = null;
                                                 });
-                                            using (var diaG = builder.Create())
+                                            using (var dialog = builder.Create())
                                             {
-                                                diaG.Show();
-                                                using (var btNegative = diaG.GetButton((int)DialogButtonType.Negative))
+                                                dialog.Show();
+                                                using (var btNegative = dialog.GetButton((int)DialogButtonType.Negative))
                                                 {
                                                     btNegative.SetBackgroundResource(Resource.Drawable.takephoto_custom);    
                                                     btNegative.SetTextColor(Color.White);
                                                     btNegative.SetTextSize(Android.Util.ComplexUnitType.Dip, 16);
                                                     btNegative.SetTypeface(null, TypefaceStyle.Normal);
                                                 }
-                                                using (var btPositive = diaG.GetButton((int)DialogButtonType.Positive))
+                                                using (var btPositive = dialog.GetButton((int)DialogButtonType.Positive))
                                                 {
                                                     btPositive.SetBackgroundResource(Resource.Drawable.takephoto_custom);    
                                                     btPositive.SetTextColor(Color.White);
@@ -443,7 +443,7 @@ namespace SlidingMenu
 					                   		StartActivity (intent);
 					                   		Activity.OverridePendingTransition (Resource.Animation.cner_from_right, Resource.Animation.slide_from_right);
 				                   		} else {
-				                   			ShowDialogWarning (Activity as Context,
+				                   			ShowDialogWarning (Activity,
 				                   			                  "Chú ý",
 				                   			                  "Cần đăng nhập để có thể sử dụng chức năng thông báo" );
 				                   		}
@@ -465,9 +465,9 @@ namespace SlidingMenu
                                         break;//Cài đặt
                                     case 21:
                                         // Kiểm tra phiên bản
-                                        string titlee = string.Format("Ham truyện");
-                                        string messagee = string.Format("Ứng dụng Ham truyện phiên bản {0}. Bản quyền thuộc về weldelia.vn, Fenvotra © 2015.", GetCurrentVersionApp());
-                                        ShowDialogWarning(Activity as Context, titlee, messagee);
+                                        string versionTitle = string.Format("Ham truyện");
+                                        string versionMessage = string.Format("Ứng dụng Ham truyện phiên bản {0}. Bản quyền thuộc về weldelia.vn, Fenvotra © 2015.", GetCurrentVersionApp());
+                                        ShowDialogWarning(Activity, versionTitle, versionMessage);
                                         break;//Kiểm tra phiên bản
                                     case 22:
                                         intent.SetClass(Activity, typeof(WeldeLia.Androids.SupportActivity));
