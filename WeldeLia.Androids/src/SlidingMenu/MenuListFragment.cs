@@ -273,10 +273,10 @@ namespace SlidingMenu
         }
 
         /// <summary>
-        /// Updates the login succeed.
+        /// Creates the handler for a succeeded login.
         /// </summary>
-        /// <returns>The login succeed.</returns>
-        private EventHandler updateLoginSucceed()
+        /// <returns>The login succeed handler.</returns>
+        private EventHandler CreateLoginSucceedHandler()
         {
             try
             {
@@ -354,7 +354,7 @@ namespace SlidingMenu
                                     case 0:
                                         intent.SetClass(Activity, typeof(WeldeLia.Androids.LoginActivity));
                                         if (loginSucceedHandler == null)
-                                            loginSucceedHandler = updateLoginSucceed();
+                                            loginSucceedHandler = CreateLoginSucceedHandler();
                                         WeldeLia.Androids.LoginActivity.UpdateLoginSucceed -= loginSucceedHandler;
                                         WeldeLia.Androids.LoginActivity.UpdateLoginSucceed += loginSucceedHandler;
                                         intent.AddFlags(ActivityFlags.ClearTop);
@@ -664,7 +664,7 @@ namespace SlidingMenu
                                 // Stream from web
                                 Koush.UrlImageViewHelper.SetUrlDrawable (holder.Icon, menuItem.Icon, Resource.Drawable.avatar);
                                 var imgParam = holder.Icon.LayoutParameters;
-                                int size = ConvertPixelToDp(55);
+                                int size = ConvertDpToPixel(55);
                                 holder.Icon.LayoutParameters.Height = size;
                                 imgParam.Width = size;
                                 holder.Name.Text = menuItem.Name.ToUpper();
@@ -677,7 +677,7 @@ namespace SlidingMenu
                                 // Image from resource id
                                 holder.Icon.SetBackgroundResource(menuItem.IconResourceId);
                                 var imgParam = holder.Icon.LayoutParameters;
-                                int size = ConvertPixelToDp(32);
+                                int size = ConvertDpToPixel(32);
                                 holder.Icon.LayoutParameters.Height = size;
                                 imgParam.Width = size;
                                 view.SetBackgroundColor(Color.Transparent);
@@ -698,7 +698,7 @@ namespace SlidingMenu
                 return dp;
             }
 
-            private int ConvertPixelToDp(int dp)
+            private int ConvertDpToPixel(int dp)
             {
                 return (int)(dp * ctx.Resources.DisplayMetrics.Density);
             }
