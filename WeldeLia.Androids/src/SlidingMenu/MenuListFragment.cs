@@ -208,8 +208,7 @@ namespace SlidingMenu
         {
             try
             {
-                var version = Activity.PackageManager.GetPackageInfo(Activity.PackageName, 0).VersionName;
-                return version;
+                return Activity.PackageManager.GetPackageInfo(Activity.PackageName, 0).VersionName;
             }
             catch
             {
@@ -615,7 +614,7 @@ namespace SlidingMenu
                     else
                     {
                         headerViewHolder.Image.SetImageDrawable(null);
-                        headerViewHolder.Header.Text = keys[groupPosition].ToString();
+                        headerViewHolder.Header.Text = keys[groupPosition];
                         headerViewHolder.Image.SetPadding(0, 0, 0, 0);
                         headerViewHolder.Header.SetMinHeight(66);
                     }
@@ -694,8 +693,7 @@ namespace SlidingMenu
             }
             private int ConvertPixelToDp(float pixelValue)
             {
-                var dp = (int)((pixelValue) / ctx.Resources.DisplayMetrics.Density);
-                return dp;
+                return (int)(pixelValue / ctx.Resources.DisplayMetrics.Density);
             }
 
             private int ConvertDpToPixel(int dp)
