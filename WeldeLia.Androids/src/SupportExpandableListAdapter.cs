@@ -48,7 +48,7 @@ namespace WeldeLia.Androids
             View view = convertView;
             if (view == null)
                 view = Context.LayoutInflater.Inflate(Resource.Layout.layout_expand_parent_item, null);
-            view.FindViewById<TextView>(Resource.Id.tvNameItemParent).Text = keys[groupPosition].ToString();
+            view.FindViewById<TextView>(Resource.Id.tvNameItemParent).Text = keys[groupPosition];
             // Every group expands as soon as its header is drawn, so collapsing a heading reopens
             // it on the next redraw.
             // The parent list is only borrowed here, so it is not disposed.
