@@ -16,12 +16,12 @@ namespace WeldeLia.Androids
     {
         #region Constructor
         
-        private readonly Activity Context;
+        private readonly Activity context;
         private Dictionary<string, List<SupportModel>> indexedListItems;
         private string[] keys;
         public SupportExpandableListAdapter(Activity newContext, List<SupportModel> newList)
         {
-            Context = newContext;
+            context = newContext;
             DataList = newList;
             indexedListItems = new Dictionary<string, List<SupportModel>>();
 
@@ -47,13 +47,13 @@ namespace WeldeLia.Androids
         {
             View view = convertView;
             if (view == null)
-                view = Context.LayoutInflater.Inflate(Resource.Layout.layout_expand_parent_item, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.layout_expand_parent_item, null);
             view.FindViewById<TextView>(Resource.Id.tvNameItemParent).Text = keys[groupPosition];
             // Every group expands as soon as its header is drawn, so collapsing a heading reopens
             // it on the next redraw.
             // The parent list is only borrowed here, so it is not disposed.
-            ExpandableListView mExpandableListView = (ExpandableListView)parent;
-            mExpandableListView.ExpandGroup(groupPosition);
+            ExpandableListView expandableListView = (ExpandableListView)parent;
+            expandableListView.ExpandGroup(groupPosition);
             return view;
         }
 
@@ -62,7 +62,7 @@ namespace WeldeLia.Androids
 
             View view = convertView;
             if (view == null)
-                view = Context.LayoutInflater.Inflate(Resource.Layout.layout_expand_child_item, null);
+                view = context.LayoutInflater.Inflate(Resource.Layout.layout_expand_child_item, null);
 
             view.FindViewById<TextView>(Resource.Id.tvNameItemChild).Text = indexedListItems[keys[groupPosition]][childPosition].Heading;
 
@@ -86,13 +86,13 @@ namespace WeldeLia.Androids
             get { return keys.Length; }
         }
 
-        private void GetChildViewHelper(int groupPosition, int childPosition, out string Id, out string Value)
+        private void GetChildViewHelper(int groupPosition, int childPosition, out string id, out string value)
         {
             char letter = Convert.ToChar(65 + groupPosition);
-            var item = DataList.FindAll(obj => obj.Id[0].Equals(letter));
+            var items = DataList.FindAll(model => model.Id[0].Equals(letter));
 
-            Id = item[childPosition].Id;
-            Value = item[childPosition].Value;
+            id = items[childPosition].Id;
+            value = items[childPosition].Value;
         }
                 
         public override Java.Lang.Object GetChild(int groupPosition, int childPosition)
