@@ -23,10 +23,10 @@ namespace WeldeLia.Androids
 		public List<StoryModel> StoryItems;
 		int widthScreen ;
 		int heightScreen ;
-		public HomeAdapter (Activity _context,List<StoryModel> _lst)
+		public HomeAdapter (Activity _context,List<StoryModel> _storyItems)
 		{
 			context 	= _context;
-			StoryItems 	= _lst;
+			StoryItems 	= _storyItems;
 			// The screen size is read once here. Rotating or resizing later does not refresh it,
 			// so the placeholder row keeps its first size.
 			using (Display display = context.WindowManager.DefaultDisplay)
@@ -86,15 +86,15 @@ namespace WeldeLia.Androids
 					holder.BtnLastChap.Click 		+= (sender, e) => 
 					{
 						try{
-							using(var it = new Intent(context,typeof(ChapterDetailActivity)))
+							using(var intent = new Intent(context,typeof(ChapterDetailActivity)))
 							{
-								it.PutExtra("chapterId",this [position].LastChapterId);
-								it.PutExtra("chapterName",this [position].StoryTitleLastChap);
-								it.PutExtra("storyName",this[position].StoryName);
-								it.PutExtra("storyId",this[position].MongoId);
-								it.PutExtra("nameKLastChap",this[position].NameKLastChap);
-								it.PutExtra("isNeedCheckNotRead",true);
-								context.StartActivity(it);
+								intent.PutExtra("chapterId",this [position].LastChapterId);
+								intent.PutExtra("chapterName",this [position].StoryTitleLastChap);
+								intent.PutExtra("storyName",this[position].StoryName);
+								intent.PutExtra("storyId",this[position].MongoId);
+								intent.PutExtra("nameKLastChap",this[position].NameKLastChap);
+								intent.PutExtra("isNeedCheckNotRead",true);
+								context.StartActivity(intent);
 							}
 						}
 						catch{
@@ -108,31 +108,31 @@ namespace WeldeLia.Androids
 					holder.BtnBookmark.Visibility = ViewStates.Invisible;
 					if (CommonHelper.BookmarkStories != null && CommonHelper.BookmarkStories.Count > 0) 
 					{
-						// Only the first bookmark whose StoryId matches is used. The model is
+						// Only the first bookmark whose StoryId matches is used. The bookmark is
 						// disposed when this block ends, but the click handler still keeps a
 						// reference to it.
-						using (var model = CommonHelper.BookmarkStories.Where (x => x.StoryId == this [position].MongoId).ToList ().FirstOrDefault ())
+						using (var bookmark = CommonHelper.BookmarkStories.Where (x => x.StoryId == this [position].MongoId).ToList ().FirstOrDefault ())
 						{
-							if (model != null) 
+							if (bookmark != null) 
 							{
 								holder.BtnBookmark.Visibility 	= ViewStates.Visible;
 								holder.BtnBookmark.Click += (sender, e) => 
 								{
 									try
 									{
-										using(var it = new Intent(context,typeof(ChapterDetailActivity)))
+										using(var intent = new Intent(context,typeof(ChapterDetailActivity)))
 										{
-											it.PutExtra("chapterId",model.ChapterId);
-											it.PutExtra("chapterName",model.ChapterName);
-											it.PutExtra("storyName",model.StoryName);
-											it.PutExtra("storyId",model.StoryId);
-											it.PutExtra("nameKLastChap",this[position].NameKLastChap);
+											intent.PutExtra("chapterId",bookmark.ChapterId);
+											intent.PutExtra("chapterName",bookmark.ChapterName);
+											intent.PutExtra("storyName",bookmark.StoryName);
+											intent.PutExtra("storyId",bookmark.StoryId);
+											intent.PutExtra("nameKLastChap",this[position].NameKLastChap);
 											// rowToScroll takes the bookmarked row, and
 											// isNeedCheckNotRead is false. The latest-chapter
 											// button sends true instead.
-											it.PutExtra("rowToScroll",model.BookmarRow);
-											it.PutExtra("isNeedCheckNotRead",false);
-											context.StartActivity(it);
+											intent.PutExtra("rowToScroll",bookmark.BookmarRow);
+											intent.PutExtra("isNeedCheckNotRead",false);
+											context.StartActivity(intent);
 										}
 									}
 									catch{
@@ -154,7 +154,7 @@ namespace WeldeLia.Androids
 					// px screen gives (int)(1920 / 1.4f) = 1371 px.
 					layout.LayoutParameters.Height 	= (int)(heightScreen / 1.4f);
 					layout.LayoutParameters.Width	= widthScreen;
-					Button btn 						= view.FindViewById<Button> (Resource.Id.btnGetUsername);
+					Button messageButton 						= view.FindViewById<Button> (Resource.Id.btnGetUsername);
 					if(CommonHelper.IsConnetedInternet)
 					{
 						if (CommonHelper.VersionModelWeldeLia != null) {
@@ -163,26 +163,26 @@ namespace WeldeLia.Androids
 							// Otherwise the update button is shown.
 							if (CommonHelper.IsLastestVersion) 
 							{
-							btn.Text = "Hiện tại không có truyện nào"; 
+							messageButton.Text = "Hiện tại không có truyện nào"; 
 							}
 							else{
-							btn.Text 	= string.Format("Ham truyện đã có Version {0}, cập nhật để tiếp tục đọc truyện.",CommonHelper.VersionModelWeldeLia.version);
+							messageButton.Text 	= string.Format("Ham truyện đã có Version {0}, cập nhật để tiếp tục đọc truyện.",CommonHelper.VersionModelWeldeLia.version);
 							view.FindViewById<Button>(Resource.Id.btnBoocMem).Visibility = ViewStates.Visible;
 							// Removing the handler before adding it keeps a single subscription
 							// even when this placeholder is bound more than once.
-							view.FindViewById<Button>(Resource.Id.btnBoocMem).Click -= btnUpdateClick;
-							view.FindViewById<Button>(Resource.Id.btnBoocMem).Click += btnUpdateClick;
+							view.FindViewById<Button>(Resource.Id.btnBoocMem).Click -= OnUpdateButtonClick;
+							view.FindViewById<Button>(Resource.Id.btnBoocMem).Click += OnUpdateButtonClick;
 							}
 
 						}
 						else
 						{
-							btn.Text = "Hiện tại không có truyện nào";
+							messageButton.Text = "Hiện tại không có truyện nào";
 						}
 					}
 					else
 					{
-						btn.Text = "Kiểm tra lại kết nối wifi/3G/4G";
+						messageButton.Text = "Kiểm tra lại kết nối wifi/3G/4G";
 					}
 				}
 
@@ -203,7 +203,7 @@ namespace WeldeLia.Androids
 			public ImageView ImgView;
 		}
 
-		private void btnUpdateClick (object sender, EventArgs e)
+		private void OnUpdateButtonClick (object sender, EventArgs e)
 		{
 			// This opens linkupdate with ACTION_VIEW. It only runs while VersionModelWeldeLia is
 			// non-null, because the button is only wired under that check.
