@@ -100,8 +100,8 @@ namespace WeldeLia.Androids
                         // Intent extra cannot hold the object itself.
                         using (StringWriter textWriter = new StringWriter())
                         {
-                            var serialize = new System.Xml.Serialization.XmlSerializer(typeof(StoryModel));
-                            serialize.Serialize(textWriter, ((HomeAdapter)GridViewHome.Adapter)[args.Position]);
+                            var serializer = new System.Xml.Serialization.XmlSerializer(typeof(StoryModel));
+                            serializer.Serialize(textWriter, ((HomeAdapter)GridViewHome.Adapter)[args.Position]);
                             intent.PutExtra("STORY_MODEL", textWriter.ToString());
 
                             StartActivity(intent);
