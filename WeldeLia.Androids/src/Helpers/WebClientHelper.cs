@@ -28,9 +28,9 @@ namespace WeldeLia.Androids.Helpers
         }
 
         /// <summary>
-        /// Resquest to web service by user. Send Form Data and Receive Response Data
+        /// Request to web service by user. Send Form Data and Receive Response Data
         /// </summary>
-        public async Task<string> ResquestToWebServiceByUser(string url, string postData)
+        public async Task<string> RequestToWebServiceByUser(string url, string postData)
         {
             // ContentLength is taken from this byte count, and ASCII gives one byte per character,
             // so it equals postData.Length.
@@ -58,11 +58,11 @@ namespace WeldeLia.Androids.Helpers
         }
 
         /// <summary>
-        /// Resquest to web service by user for get detail chapter. Send Url Get Data and Receive Bytes Data
+        /// Request to web service by user for get detail chapter. Send Url Get Data and Receive Bytes Data
         /// </summary>
         /// <param name="url">URL.</param>
         /// <param name="mongoId">Mongo identifier.</param>
-        public async Task<byte[]> ResquestToWebServiceByUserForGetDetailChapter(string url, string mongoId = "weldelia")
+        public async Task<byte[]> RequestToWebServiceByUserForGetDetailChapter(string url, string mongoId = "weldelia")
         {
             var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
             httpWebRequest.Method = "POST";

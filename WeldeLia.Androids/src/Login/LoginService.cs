@@ -17,7 +17,7 @@ namespace WeldeLia.Androids.Login
             using (var xmlParser = new XmlParser())
             {
                 var postData = "UserName=" + WebUtility.UrlEncode(username) + "&Password=" + WebUtility.UrlEncode(password);
-                var result = await webClient.ResquestToWebServiceByUser(url, postData);
+                var result = await webClient.RequestToWebServiceByUser(url, postData);
                 cancellationToken.ThrowIfCancellationRequested();
                 return xmlParser.ParseSoapXmlItemsForLogin(result);
             }
