@@ -34,8 +34,8 @@ namespace WeldeLia.Androids.Helpers
         {
             // ContentLength is taken from this byte count, and ASCII gives one byte per character,
             // so it equals postData.Length.
-            var dataToPostPassword = Encoding.ASCII.GetBytes(postData);
-            string strResult;
+            var postBytes = Encoding.ASCII.GetBytes(postData);
+            string result;
 
             var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
             httpWebRequest.Method = "POST";
@@ -43,18 +43,18 @@ namespace WeldeLia.Androids.Helpers
             httpWebRequest.Proxy = null;
             httpWebRequest.Timeout = 30000;
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
-            httpWebRequest.ContentLength = dataToPostPassword.Length;
+            httpWebRequest.ContentLength = postBytes.Length;
 
             // The declared ContentLength bytes must be fully written and the stream closed before
             // the response is requested; it is closed also when writing fails.
             using (var requestStream = await httpWebRequest.GetRequestStreamAsync())
-                requestStream.Write(dataToPostPassword, 0, dataToPostPassword.Length);
+                requestStream.Write(postBytes, 0, postBytes.Length);
 
             using (var webResponse = await httpWebRequest.GetResponseAsync())
-            using (var streamWebResponse = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8))
-                strResult = await streamWebResponse.ReadToEndAsync();
+            using (var responseReader = new StreamReader(webResponse.GetResponseStream(), Encoding.UTF8))
+                result = await responseReader.ReadToEndAsync();
 
-            return strResult;
+            return result;
         }
 
         /// <summary>
@@ -76,11 +76,11 @@ namespace WeldeLia.Androids.Helpers
             httpWebRequest.ContentLength = 0;
 
 
-            using (var dataResponse = await httpWebRequest.GetResponseAsync())
-            using (var streamWebResponse = dataResponse.GetResponseStream())
+            using (var webResponse = await httpWebRequest.GetResponseAsync())
+            using (var responseStream = webResponse.GetResponseStream())
             {
                 // The body is fully copied before the using blocks dispose the response.
-                return ReadFully(streamWebResponse);
+                return ReadFully(responseStream);
             }
         }
 
