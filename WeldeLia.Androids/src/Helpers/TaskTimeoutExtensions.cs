@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace WeldeLia.Androids.Helpers
 {
-    public static class SOExtensions
+    public static class TaskTimeoutExtensions
     {
         public static async Task<T> WithTimeout<T>(this Task<T> task, int duration)
         {
