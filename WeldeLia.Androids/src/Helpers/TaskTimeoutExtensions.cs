@@ -8,11 +8,11 @@ namespace WeldeLia.Androids.Helpers
         public static async Task<T> WithTimeout<T>(this Task<T> task, int duration)
         {
             // The original task is not cancelled on timeout and keeps running in the background.
-            var retTask = await Task.WhenAny(task, Task.Delay(duration)).ConfigureAwait(false);
+            var firstFinished = await Task.WhenAny(task, Task.Delay(duration)).ConfigureAwait(false);
 
             // Task.Delay returns a plain Task, never a Task<T>, so this branch is taken only when
             // the awaited task finished first.
-            if (retTask is Task<T>)
+            if (firstFinished is Task<T>)
                 return task.Result;
 
             // Sets a shared flag instead of throwing; the caller receives default(T), which is
