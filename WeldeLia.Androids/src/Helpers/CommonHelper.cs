@@ -9,14 +9,13 @@ using System.Threading;
 using System.Threading.Tasks;
 using Android.Runtime;
 using WeldeLia.Androids.Model;
-using File = Java.IO.File;
+using File = System.IO.File;
 using Path = System.IO.Path;
 using Android.Widget;
 using Android.OS;
 using Java.IO;
 using Environment = System.Environment;
 using Directory = System.IO.Directory;
-using File1 = System.IO.File;
 
 namespace WeldeLia.Androids.Helpers
 {
@@ -197,7 +196,7 @@ namespace WeldeLia.Androids.Helpers
 						// An image already on disk is skipped, so a rerun resumes where a
 						// cancelled run stopped.
 						var path = Path.Combine(GetPathPersonalFolder("Offline Stories/" + truyenTheoDoiModel.MongoId + "/storyimage/"), $"{chapterDetailModel.ChapNumber}.jpg");
-						if (!File1.Exists(path))
+						if (!File.Exists(path))
 						{
 
 							var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
@@ -209,7 +208,7 @@ namespace WeldeLia.Androids.Helpers
 						// Second attempt through DownloadHelper when the byte download returned
 						// null or saving failed; the folder is created first so the file can be
 						// written.
-						if (!File1.Exists(path))
+						if (!File.Exists(path))
 						{
 							var folder = GetPathPersonalFolder("Offline Stories/" + truyenTheoDoiModel.MongoId + "/storyimage");
 							if (!Directory.Exists(folder))
@@ -242,7 +241,7 @@ namespace WeldeLia.Androids.Helpers
 						return false;
 
 					var absolutePath = Path.Combine(path, $"{chapterDetailModel.ChapNumber}.jpg");
-					if (!File1.Exists(absolutePath))
+					if (!File.Exists(absolutePath))
 					{
 
 						var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
@@ -251,7 +250,7 @@ namespace WeldeLia.Androids.Helpers
 							await BitmapHelper.SaveImageFromByteArray(absolutePath, data);
 						}
 					}
-					if (!File1.Exists(absolutePath))
+					if (!File.Exists(absolutePath))
 					{
 						var folder = GetPathPersonalFolder("Offline Stories/" + chapterDetailModel.StoryName + "/storyimage");
 						if (!Directory.Exists(folder))
@@ -285,7 +284,7 @@ namespace WeldeLia.Androids.Helpers
 						return false;
 
 					var absolutePath = Path.Combine(path, $"{chapterDetailModel.Position}.jpg");
-					if (!File1.Exists(absolutePath))
+					if (!File.Exists(absolutePath))
 					{
 
 						var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
@@ -295,7 +294,7 @@ namespace WeldeLia.Androids.Helpers
 						}
 					}
 
-					if (!File1.Exists(absolutePath))
+					if (!File.Exists(absolutePath))
 					{
 						var folder = path;
 						if (!Directory.Exists(folder))
@@ -304,7 +303,7 @@ namespace WeldeLia.Androids.Helpers
 						}
 						var bitmapGetMoreImageFromUrl =
 							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
-						if (!File1.Exists(absolutePath))
+						if (!File.Exists(absolutePath))
 						{
 							var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
 							if (data != null)
@@ -318,7 +317,7 @@ namespace WeldeLia.Androids.Helpers
 				}
 
 				var storyImagePath = Path.Combine(Path.GetDirectoryName(path), "storyimage", Path.GetFileName(urlStoryImage));
-				if (!File1.Exists(storyImagePath))
+				if (!File.Exists(storyImagePath))
 				{
 					Directory.CreateDirectory(Path.GetDirectoryName(storyImagePath));
 					await DownloadHelper.DownloadImageFromUrl(urlStoryImage, storyImagePath);
