@@ -134,21 +134,21 @@ namespace WeldeLia.Androids.Helpers
 		/// </summary>
 		public static async Task<byte[]> DownloadDataTaskAsync(string address, CancellationToken cancellationToken)
 		{
-			byte[] byteses = null;
-			using (var w = new WebClient())
+			byte[] data = null;
+			using (var webClient = new WebClient())
 			// Cancelling the token calls CancelAsync on the WebClient, which makes the pending
 			// await throw; the empty catch turns that into a null result.
-			using (cancellationToken.Register(w.CancelAsync))
+			using (cancellationToken.Register(webClient.CancelAsync))
 			{
 				try
 				{
-					byteses = await w.DownloadDataTaskAsync(address);
+					data = await webClient.DownloadDataTaskAsync(address);
 				}
 				catch
 				{
 				}
 			}
-			return byteses;
+			return data;
 		}
 
 		/// <summary>
@@ -159,8 +159,8 @@ namespace WeldeLia.Androids.Helpers
 			byte[] data = null;
 			try
 			{
-				var dbHelper = new WebClientHelper();
-				data = await dbHelper.RetrieveByte(imageUrl);
+				var webClient = new WebClientHelper();
+				data = await webClient.RetrieveByte(imageUrl);
 			}
 			catch (Exception)
 			{ }
@@ -187,8 +187,8 @@ namespace WeldeLia.Androids.Helpers
 					if (IsDownloading == false)
 						return false;
 
-					var lstChap = await downloadXmlHelper.GetAllChapterByName(truyenTheoDoiModel.NameK);
-					foreach (var chapterDetailModel in lstChap)
+					var pages = await downloadXmlHelper.GetAllChapterByName(truyenTheoDoiModel.NameK);
+					foreach (var chapterDetailModel in pages)
 					{
 						if (IsDownloading == false)
 							return false;
@@ -231,11 +231,11 @@ namespace WeldeLia.Androids.Helpers
 		/// Same two-step download as the offline version, but into a caller-given folder; returns
 		/// false on cancel or on any exception, true once every item was tried.
 		/// </summary>
-		public static async Task<bool> DownloadAllImagesToCachedFolderFromQueue(List<ChapterDetailModel> lst, string path)
+		public static async Task<bool> DownloadAllImagesToCachedFolderFromQueue(List<ChapterDetailModel> pages, string path)
 		{
 			try
 			{
-				foreach (var chapterDetailModel in lst)
+				foreach (var chapterDetailModel in pages)
 				{
 					if (IsDownloading == false)
 						return false;
@@ -274,11 +274,11 @@ namespace WeldeLia.Androids.Helpers
 		/// then the story's picture into the storyimage folder beside path; false on cancel or on
 		/// any exception. A page already on disk is skipped, so a rerun resumes a stopped one.
 		/// </summary>
-		public static async Task<bool> DownloadAllImagesToOfflineLocal(List<ChapterDetailModel> lst, string path, string urlStoryImage, RadialProgressView progressBar = null)
+		public static async Task<bool> DownloadAllImagesToOfflineLocal(List<ChapterDetailModel> pages, string path, string urlStoryImage, RadialProgressView progressBar = null)
 		{
 			try
 			{
-				foreach (var chapterDetailModel in lst)
+				foreach (var chapterDetailModel in pages)
 				{
 					if (IsDownloading == false)
 						return false;
@@ -313,7 +313,7 @@ namespace WeldeLia.Androids.Helpers
 						}
 					}
 					if (progressBar != null)
-						progressBar.Value = progressBar.MaxValue * (lst.IndexOf(chapterDetailModel) + 1) / lst.Count;
+						progressBar.Value = progressBar.MaxValue * (pages.IndexOf(chapterDetailModel) + 1) / pages.Count;
 				}
 
 				var storyImagePath = Path.Combine(Path.GetDirectoryName(path), "storyimage", Path.GetFileName(urlStoryImage));
