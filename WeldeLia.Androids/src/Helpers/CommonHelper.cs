@@ -215,7 +215,7 @@ namespace WeldeLia.Androids.Helpers
 							{
 								Directory.CreateDirectory(folder);
 							}
-							var bitmapGetMoreImageFromUrl = await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, path);
+							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, path);
 						}
 					}
 				}
@@ -257,8 +257,7 @@ namespace WeldeLia.Androids.Helpers
 						{
 							Directory.CreateDirectory(folder);
 						}
-						var bitmapGetMoreImageFromUrl =
-							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
+						await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
 					}
 				}
 				return true;
@@ -301,8 +300,7 @@ namespace WeldeLia.Androids.Helpers
 						{
 							Directory.CreateDirectory(folder);
 						}
-						var bitmapGetMoreImageFromUrl =
-							await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
+						await DownloadHelper.DownloadImageFromUrl(chapterDetailModel.ImageUrl, absolutePath);
 						if (!File.Exists(absolutePath))
 						{
 							var data = await CommonHelper.GetImageData(chapterDetailModel.ImageUrl);
