@@ -413,12 +413,12 @@ namespace WeldeLia.Androids.Helpers
 		/// </summary>
 		public static Bitmap GetRoundedBitmap(Bitmap bitmap, int pixels, Android.Graphics.Color color)
 		{
-			var output = bitmap;
+			var source = bitmap;
 			var outputWidth = 0;
 			var outputHeight = 0;
 
-			outputWidth = output.Width;
-			outputHeight = output.Height;
+			outputWidth = source.Width;
+			outputHeight = source.Height;
 
 			// make sure that our rounded corner is scaled appropriately
 			if (outputWidth <= outputHeight)
@@ -431,24 +431,24 @@ namespace WeldeLia.Androids.Helpers
 			}
 
 			// Argb8888 keeps an alpha channel, so the cleared corners stay transparent.
-			var _finalBitmap = Bitmap.CreateBitmap(outputWidth, outputHeight, Bitmap.Config.Argb8888);
-			var _canvas = new Canvas(_finalBitmap);
-			var _paint = new Paint();
+			var roundedBitmap = Bitmap.CreateBitmap(outputWidth, outputHeight, Bitmap.Config.Argb8888);
+			var canvas = new Canvas(roundedBitmap);
+			var paint = new Paint();
 			var rect = new Rect(0, 0, outputWidth, outputHeight);
 			var rectF = new RectF(rect);
 			var roundPx = pixels;
 
-			_paint.AntiAlias = true;
-			_canvas.DrawARGB(0, 0, 0, 0);
-			_paint.Color = color;
-			_canvas.DrawRoundRect(rectF, roundPx, roundPx, _paint);
+			paint.AntiAlias = true;
+			canvas.DrawARGB(0, 0, 0, 0);
+			paint.Color = color;
+			canvas.DrawRoundRect(rectF, roundPx, roundPx, paint);
 
 			// SrcIn keeps source pixels only where the rounded rectangle was drawn, which clips
 			// the bitmap to that shape.
-			_paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.SrcIn));
-			_canvas.DrawBitmap(output, rect, rect, _paint);
+			paint.SetXfermode(new PorterDuffXfermode(PorterDuff.Mode.SrcIn));
+			canvas.DrawBitmap(source, rect, rect, paint);
 
-			return _finalBitmap;
+			return roundedBitmap;
 		}
 
 		#endregion 
