@@ -458,7 +458,7 @@ namespace WeldeLia.Androids.Helpers
 		/// The first decode reads only the bounds; the second decodes pixels with the chosen sample
 		/// size. Returns null on any failure.
 		/// </summary>
-		public static async Task<Bitmap> DecodeFromByArrayAsync(byte[] data, int offset, int length, int _inSampleSize = 1,
+		public static async Task<Bitmap> DecodeFromByteArrayAsync(byte[] data, int offset, int length, int inSampleSize = 1,
 			int reqHeight = 1208, int reqWidth = 800)
 		{
 			try
@@ -485,9 +485,9 @@ namespace WeldeLia.Androids.Helpers
 					options.InSampleSize = CalculateSampleSize(options, reqHeight, reqWidth);
 				}
 				// An explicit sample size above 1 overrides both choices above.
-				if (_inSampleSize > 1)
+				if (inSampleSize > 1)
 				{
-					options.InSampleSize = _inSampleSize;
+					options.InSampleSize = inSampleSize;
 				}
 
 
@@ -503,7 +503,7 @@ namespace WeldeLia.Androids.Helpers
 			}
 		}
 
-		public static async Task<Bitmap> DecodeFromFileAsync(string fileName, int _inSampleSize = 1,
+		public static async Task<Bitmap> DecodeFromFileAsync(string fileName, int inSampleSize = 1,
 			int reqHeight = 1028, int reqWidth = 800)
 		{
 			try
@@ -530,9 +530,9 @@ namespace WeldeLia.Androids.Helpers
 				}
 				// Here the caller's value wins only when it is above 2, unlike the byte-array
 				// variant, which uses above 1.
-				if (_inSampleSize > 2)
+				if (inSampleSize > 2)
 				{
-					options.InSampleSize = _inSampleSize;
+					options.InSampleSize = inSampleSize;
 				}
 				options.InJustDecodeBounds = false;
 				var _bitmap = await BitmapFactory.DecodeFileAsync(fileName, options);
@@ -551,19 +551,19 @@ namespace WeldeLia.Androids.Helpers
 		/// Doubles the factor while both halved sides stay above the limits: 4000x3000 against
 		/// 1000x800 gives 2 and then 4, and stops there because 1000 is not above 1000.
 		/// </summary>
-		public static int CalculateSampleSize(BitmapFactory.Options options, int rHeight,
-			int rWidth)
+		public static int CalculateSampleSize(BitmapFactory.Options options, int reqHeight,
+			int reqWidth)
 		{
 			var height = options.OutHeight;
 			var width = options.OutWidth;
 			var inSampleSize = 1;
 
-			if (height > rHeight || width > rWidth)
+			if (height > reqHeight || width > reqWidth)
 			{
 				var halfHeight = height/2;
 				var halfWidth = width/2;
 
-				while ((halfHeight/inSampleSize) > rHeight && (halfWidth/inSampleSize) > rWidth)
+				while ((halfHeight/inSampleSize) > reqHeight && (halfWidth/inSampleSize) > reqWidth)
 				{
 					inSampleSize *= 2;
 				}
