@@ -401,9 +401,7 @@ namespace WeldeLia.Androids.Helpers
 				System.IO.Directory.CreateDirectory(documentsPath + "/" + folder);
 			}
 
-			var docFolder = System.IO.Path.Combine(documentsPath, folder);
-
-			return docFolder;//your personnal path
+			return System.IO.Path.Combine(documentsPath, folder);//your personnal path
 		}
 
 		#region Rounded Corner
@@ -493,9 +491,7 @@ namespace WeldeLia.Androids.Helpers
 
 
 				options.InJustDecodeBounds = false;
-				var _bitmap = await BitmapFactory.DecodeByteArrayAsync(data, offset, length, options);
-
-				return _bitmap;
+				return await BitmapFactory.DecodeByteArrayAsync(data, offset, length, options);
 			}
 			catch
 			{
@@ -535,9 +531,7 @@ namespace WeldeLia.Androids.Helpers
 					options.InSampleSize = inSampleSize;
 				}
 				options.InJustDecodeBounds = false;
-				var _bitmap = await BitmapFactory.DecodeFileAsync(fileName, options);
-
-				return _bitmap;
+				return await BitmapFactory.DecodeFileAsync(fileName, options);
 			}
 			catch
 			{
