@@ -32,11 +32,11 @@ namespace WeldeLia.Androids.Helpers
 				// stories. Both are made by rewriting the getTopStory method name in the URL, so
 				// the URL must contain "getTopStory" for either to take effect.
 				var urlSearch = (type == "0" ? url.Replace("getTopStory", "getNewStoryUpdate") : url.Replace("getTopStory", "getNewStory")).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString, false);
+					items = parser.ParseSoapXmlForHomeItems(response, false);
 				}
 
 				return items;
@@ -50,11 +50,11 @@ namespace WeldeLia.Androids.Helpers
 				List<StoryModel> items = null;
 
 				var urlSearch = url.Replace("[iIsFull]", iIsFull).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString, false);
+					items = parser.ParseSoapXmlForHomeItems(response, false);
 				}
 
 				return items;
@@ -69,11 +69,11 @@ namespace WeldeLia.Androids.Helpers
 				List<StoryTypeModel> items = null;
 
 				var urlSearch = url;
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlItemsForGetAllCategory(iString);
+					items = parser.ParseSoapXmlItemsForGetAllCategory(response);
 				}
 
 				return items;
@@ -88,11 +88,11 @@ namespace WeldeLia.Androids.Helpers
 				List<StoryModel> items = null;
 
 				var urlSearch = url.Replace("[SCategoryID]", sCategoryID).Replace("[SPageSize]", sPageSize).Replace("[SPage]", sPage);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlForHomeItems(iString, false);
+					items = parser.ParseSoapXmlForHomeItems(response, false);
 				}
 
 				return items;
@@ -112,11 +112,11 @@ namespace WeldeLia.Androids.Helpers
 				// gives "" and skips parsing. A null result from DownloadDataTaskAsync would throw
 				// on data.Length.
 				var data = await webClient.DownloadDataTaskAsync(urlSearch);
-				var iString = Encoding.UTF8.GetString(data, 0, data.Length);
+				var response = Encoding.UTF8.GetString(data, 0, data.Length);
 
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlItemsForGetDetailChapter(iString, false);
+					items = parser.ParseSoapXmlItemsForGetDetailChapter(response, false);
 				}
 
 				return items;
@@ -133,11 +133,11 @@ namespace WeldeLia.Androids.Helpers
 				// The NameK value is appended to the end of the URL rather than substituted for a
 				// placeholder, so url must end where the key belongs.
 				var urlSearch = url + sNameK;
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					item = parser.ParseSoapXmlItemsForGetDetailChapterByNamK(iString, false);
+					item = parser.ParseSoapXmlItemsForGetDetailChapterByNamK(response, false);
 				}
 
 				return item;
@@ -152,11 +152,11 @@ namespace WeldeLia.Androids.Helpers
 				List<StoryDetailModel> items = null;
 
 				var urlSearch = url.Replace("[MongoId]", mongoId);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlForDescriptionItems(iString, false);
+					items = parser.ParseSoapXmlForDescriptionItems(response, false);
 				}
 
 				return items;
@@ -275,11 +275,11 @@ namespace WeldeLia.Androids.Helpers
 			using (var parser = new XmlParser())
 			{
 				var urlSearch = url.Replace("[SStoryID]", sStoryID).Replace("[SUserID]", sUserID).Replace("[Status]", status);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					return parser.ParseSoapXmlForTheoDoiTruyen(iString, false);
+					return parser.ParseSoapXmlForTheoDoiTruyen(response, false);
 				}
 
 				return false;
@@ -298,11 +298,11 @@ namespace WeldeLia.Androids.Helpers
 				List<TruyenTheoDoiModel> items = null;
 
 				var urlSearch = url.Replace("[SUser]", sUser).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlForGetTruyenTheoDoi(iString, false);
+					items = parser.ParseSoapXmlForGetTruyenTheoDoi(response, false);
 				}
 
 				return items;
@@ -316,11 +316,11 @@ namespace WeldeLia.Androids.Helpers
 			{
 				// The story ID fills the [SCHotTruyen] placeholder.
 				var updateTheo = updateUrl.Replace("[SUserName]", sUserName).Replace("[SCHotTruyen]", sStoryID);
-				var iStringFollow = await webClient.DownloadStringTaskAsync(updateTheo);
+				var response = await webClient.DownloadStringTaskAsync(updateTheo);
 
-				if (!string.IsNullOrEmpty(iStringFollow))
+				if (!string.IsNullOrEmpty(response))
 				{
-					return parser.ParseSoapXmlForUpdateStatusFollowStory(iStringFollow, false);
+					return parser.ParseSoapXmlForUpdateStatusFollowStory(response, false);
 				}
 
 				return false;
@@ -481,11 +481,11 @@ namespace WeldeLia.Androids.Helpers
 				List<CommentModel> items = null;
 
 				var urlSearch = url.Replace("[SChapID]", sChapID).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlItemsForComment(iString, false);
+					items = parser.ParseSoapXmlItemsForComment(response, false);
 				}
 
 				return items;
@@ -497,7 +497,7 @@ namespace WeldeLia.Androids.Helpers
 			using (var webClient = new WebClientHelper())
 			using (var parser = new XmlParser())
 			{
-				string iString = null;
+				string result = null;
 
 				// A blank parent ID is sent as "0", which the request treats as a comment with no
 				// parent.
@@ -509,16 +509,16 @@ namespace WeldeLia.Androids.Helpers
 				// Every value is URL-encoded as it is substituted, so "&", "#" or "?" in a value
 				// reach the server as typed.
 				var urlReplacedSaved = postUrl.Replace("[SUserID]", Uri.EscapeDataString(sUserID)).Replace("[SIDPost]", Uri.EscapeDataString(sIDPost)).Replace("[SPostName]", Uri.EscapeDataString(sPostName)).Replace("[SUserName]", Uri.EscapeDataString(sUserName)).Replace("[SContent]", Uri.EscapeDataString(sContent)).Replace("[SIDParent]", Uri.EscapeDataString(sIDParent));
-				var temp = await webClient.DownloadStringTaskAsync(urlReplacedSaved);
+				var response = await webClient.DownloadStringTaskAsync(urlReplacedSaved);
 				
 				// Returns the raw server response unparsed. An empty string is passed through, and
 				// only null stays null.
-				if (temp != null)
+				if (response != null)
 				{
-					iString = temp;
+					result = response;
 				}
 
-				return iString;
+				return result;
 			}
 		}
 
@@ -531,11 +531,11 @@ namespace WeldeLia.Androids.Helpers
 
 				// The userID argument fills the [SUserName] placeholder.
 				var urlSearch = url.Replace("[SUserName]", userID).Replace("[iPage]", iPage).Replace("[iPageSize]", iPageSize);
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
 				
-				if (!string.IsNullOrEmpty(iString))
+				if (!string.IsNullOrEmpty(response))
 				{
-					items = parser.ParseSoapXmlItemsForGetNotificationByUser(iString, false);
+					items = parser.ParseSoapXmlItemsForGetNotificationByUser(response, false);
 				}
 
 				return items;
@@ -550,8 +550,8 @@ namespace WeldeLia.Androids.Helpers
 				List<StoryModel> items = null;
 
 				var urlSearch = url.Replace("[KeyWords]", Uri.EscapeDataString(keySearch));
-				var iString = await webClient.DownloadStringTaskAsync(urlSearch);
-				if (!string.IsNullOrEmpty(iString))
+				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				if (!string.IsNullOrEmpty(response))
 				{
 					// Matches when the upper-cased name or last-chapter title contains the key as
 					// typed, the key with accents stripped, or the key with spaces removed. For
@@ -559,7 +559,7 @@ namespace WeldeLia.Androids.Helpers
 					// "One Piece". Accent stripping applies only to the key, so an accented key
 					// still finds an unaccented title, but not the other way round. A null
 					// StoryName or StoryTitleLastChap in the parsed list throws here.
-					items = parser.ParseSoapXmlForHomeItems(iString, false).Where(m =>
+					items = parser.ParseSoapXmlForHomeItems(response, false).Where(m =>
 																	m.StoryName.ToUpper().Contains(keySearch.ToUpper())
 																	|| m.StoryName.ToUpper().Contains(RemoveDiacritics(keySearch.ToUpper()))
 																	|| m.StoryName.ToUpper().Contains(keySearch.ToUpper().Replace(" ", string.Empty))
