@@ -31,8 +31,8 @@ namespace WeldeLia.Androids.Helpers
 				// Type "0" requests recently updated stories and any other type requests new
 				// stories. Both are made by rewriting the getTopStory method name in the URL, so
 				// the URL must contain "getTopStory" for either to take effect.
-				var urlSearch = (type == "0" ? url.Replace("getTopStory", "getNewStoryUpdate") : url.Replace("getTopStory", "getNewStory")).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = (type == "0" ? url.Replace("getTopStory", "getNewStoryUpdate") : url.Replace("getTopStory", "getNewStory")).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -49,8 +49,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryModel> items = null;
 
-				var urlSearch = url.Replace("[iIsFull]", iIsFull).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[iIsFull]", iIsFull).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -68,8 +68,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryTypeModel> items = null;
 
-				var urlSearch = url;
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url;
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -87,8 +87,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryModel> items = null;
 
-				var urlSearch = url.Replace("[SCategoryID]", sCategoryID).Replace("[SPageSize]", sPageSize).Replace("[SPage]", sPage);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[SCategoryID]", sCategoryID).Replace("[SPageSize]", sPageSize).Replace("[SPage]", sPage);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -106,12 +106,12 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<ChapterDetailModel> items = null;
 
-				var urlSearch = url.Replace("[MongoId]", mongoId);
+				var requestUrl = url.Replace("[MongoId]", mongoId);
 				// The chapter body is fetched as raw bytes and decoded as UTF-8 explicitly,
 				// independent of how the string download would pick an encoding. An empty response
 				// gives "" and skips parsing. A null result from DownloadDataTaskAsync would throw
 				// on data.Length.
-				var data = await webClient.DownloadDataTaskAsync(urlSearch);
+				var data = await webClient.DownloadDataTaskAsync(requestUrl);
 				var response = Encoding.UTF8.GetString(data, 0, data.Length);
 
 				if (!string.IsNullOrEmpty(response))
@@ -132,8 +132,8 @@ namespace WeldeLia.Androids.Helpers
 
 				// The NameK value is appended to the end of the URL rather than substituted for a
 				// placeholder, so url must end where the key belongs.
-				var urlSearch = url + sNameK;
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url + sNameK;
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -151,8 +151,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryDetailModel> items = null;
 
-				var urlSearch = url.Replace("[MongoId]", mongoId);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[MongoId]", mongoId);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -274,8 +274,8 @@ namespace WeldeLia.Androids.Helpers
 			using (var webClient = new WebClientHelper())
 			using (var parser = new XmlParser())
 			{
-				var urlSearch = url.Replace("[SStoryID]", sStoryID).Replace("[SUserID]", sUserID).Replace("[Status]", status);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[SStoryID]", sStoryID).Replace("[SUserID]", sUserID).Replace("[Status]", status);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -297,8 +297,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<TruyenTheoDoiModel> items = null;
 
-				var urlSearch = url.Replace("[SUser]", sUser).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[SUser]", sUser).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -315,8 +315,8 @@ namespace WeldeLia.Androids.Helpers
 			using (var parser = new XmlParser())
 			{
 				// The story ID fills the [SCHotTruyen] placeholder.
-				var updateTheo = updateUrl.Replace("[SUserName]", sUserName).Replace("[SCHotTruyen]", sStoryID);
-				var response = await webClient.DownloadStringTaskAsync(updateTheo);
+				var requestUrl = updateUrl.Replace("[SUserName]", sUserName).Replace("[SCHotTruyen]", sStoryID);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -480,8 +480,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<CommentModel> items = null;
 
-				var urlSearch = url.Replace("[SChapID]", sChapID).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[SChapID]", sChapID).Replace("[iPageSize]", iPageSize).Replace("[iPage]", iPage);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -508,8 +508,8 @@ namespace WeldeLia.Androids.Helpers
 
 				// Every value is URL-encoded as it is substituted, so "&", "#" or "?" in a value
 				// reach the server as typed.
-				var urlReplacedSaved = postUrl.Replace("[SUserID]", Uri.EscapeDataString(sUserID)).Replace("[SIDPost]", Uri.EscapeDataString(sIDPost)).Replace("[SPostName]", Uri.EscapeDataString(sPostName)).Replace("[SUserName]", Uri.EscapeDataString(sUserName)).Replace("[SContent]", Uri.EscapeDataString(sContent)).Replace("[SIDParent]", Uri.EscapeDataString(sIDParent));
-				var response = await webClient.DownloadStringTaskAsync(urlReplacedSaved);
+				var requestUrl = postUrl.Replace("[SUserID]", Uri.EscapeDataString(sUserID)).Replace("[SIDPost]", Uri.EscapeDataString(sIDPost)).Replace("[SPostName]", Uri.EscapeDataString(sPostName)).Replace("[SUserName]", Uri.EscapeDataString(sUserName)).Replace("[SContent]", Uri.EscapeDataString(sContent)).Replace("[SIDParent]", Uri.EscapeDataString(sIDParent));
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				// Returns the raw server response unparsed. An empty string is passed through, and
 				// only null stays null.
@@ -530,8 +530,8 @@ namespace WeldeLia.Androids.Helpers
 				List<NotifyModel> items = null;
 
 				// The userID argument fills the [SUserName] placeholder.
-				var urlSearch = url.Replace("[SUserName]", userID).Replace("[iPage]", iPage).Replace("[iPageSize]", iPageSize);
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[SUserName]", userID).Replace("[iPage]", iPage).Replace("[iPageSize]", iPageSize);
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				
 				if (!string.IsNullOrEmpty(response))
 				{
@@ -549,8 +549,8 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryModel> items = null;
 
-				var urlSearch = url.Replace("[KeyWords]", Uri.EscapeDataString(keySearch));
-				var response = await webClient.DownloadStringTaskAsync(urlSearch);
+				var requestUrl = url.Replace("[KeyWords]", Uri.EscapeDataString(keySearch));
+				var response = await webClient.DownloadStringTaskAsync(requestUrl);
 				if (!string.IsNullOrEmpty(response))
 				{
 					// Matches when the upper-cased name or last-chapter title contains the key as
