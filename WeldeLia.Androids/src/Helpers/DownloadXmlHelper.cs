@@ -68,8 +68,7 @@ namespace WeldeLia.Androids.Helpers
 			{
 				List<StoryTypeModel> items = null;
 
-				var requestUrl = url;
-				var response = await webClient.DownloadStringTaskAsync(requestUrl);
+				var response = await webClient.DownloadStringTaskAsync(url);
 
 				if (!string.IsNullOrEmpty(response))
 				{
