@@ -354,7 +354,7 @@ namespace WeldeLia.Androids.Helpers
 		/// Returns true when the file does not exist, because there is nothing to remove, and
 		/// false when the file could not be read or saved.
 		/// </summary>
-		public bool RemoveItemForFollowStoryLocal(StoryModel gridItemsForHomePage)
+		public bool RemoveItemForFollowStoryLocal(StoryModel story)
 		{
 			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
 			try
@@ -364,7 +364,7 @@ namespace WeldeLia.Androids.Helpers
 
 					using (var parser = new XmlParser())
 					{
-						return parser.RemoveFromSoapXmlForFollowStory(followFile, gridItemsForHomePage);
+						return parser.RemoveFromSoapXmlForFollowStory(followFile, story);
 					}
 				}
 			}
@@ -376,7 +376,7 @@ namespace WeldeLia.Androids.Helpers
 			return true;
 		}
 
-		public bool SetItemForFollowStoryLocal(StoryModel storyModelItem)
+		public bool SetItemForFollowStoryLocal(StoryModel story)
 		{
 			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
 			try
@@ -392,7 +392,7 @@ namespace WeldeLia.Androids.Helpers
 
 				using (var parser = new XmlParser())
 				{
-					return parser.SetSoapXmlForFollowStory(followFile, storyModelItem);
+					return parser.SetSoapXmlForFollowStory(followFile, story);
 				}
 			}
 			catch
@@ -401,10 +401,10 @@ namespace WeldeLia.Androids.Helpers
 			}
 		}
 
-		public bool SetAllItemsForFollowStoryLocal(List<StoryModel> allStoryModelItemsForHomePage)
+		public bool SetAllItemsForFollowStoryLocal(List<StoryModel> stories)
 		{
 			// A null or empty list leaves the file untouched and still returns true.
-			if (allStoryModelItemsForHomePage != null && allStoryModelItemsForHomePage.Count > 0)
+			if (stories != null && stories.Count > 0)
 			{
 				var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
 
@@ -413,11 +413,11 @@ namespace WeldeLia.Androids.Helpers
 					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories>";
 					// The image base paths are taken from the first item only. This assumes every
 					// story in the list shares the same Small and Large image roots.
-					var xml3 = $"</ListStories><StoryLinkImageSmall>{SecurityElement.Escape(allStoryModelItemsForHomePage[0].StoryLinkImageSmall)}</StoryLinkImageSmall><StoryLinkImageLarge>{SecurityElement.Escape(allStoryModelItemsForHomePage[0].StoryLinkImageLarge)}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+					var xml3 = $"</ListStories><StoryLinkImageSmall>{SecurityElement.Escape(stories[0].StoryLinkImageSmall)}</StoryLinkImageSmall><StoryLinkImageLarge>{SecurityElement.Escape(stories[0].StoryLinkImageLarge)}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
 
 					var xml = xml2;
 
-					foreach (var story in allStoryModelItemsForHomePage)
+					foreach (var story in stories)
 					{
 						if (story.StoryName != null)
 						{
