@@ -386,8 +386,8 @@ namespace WeldeLia.Androids.Helpers
 				// placeholder inside ListStories.
 				if (!File.Exists(followFile))
 				{
-					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories><Story></Story></ListStories><StoryLinkImageSmall>http://admin.weldelia.example/Pictures/Truyen/Small</StoryLinkImageSmall><StoryLinkImageLarge>http://admin.weldelia.example/Pictures/Truyen/Large</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
-					File.WriteAllText(followFile, xml2, Encoding.UTF8);
+					var emptyFollowXml = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories><Story></Story></ListStories><StoryLinkImageSmall>http://admin.weldelia.example/Pictures/Truyen/Small</StoryLinkImageSmall><StoryLinkImageLarge>http://admin.weldelia.example/Pictures/Truyen/Large</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+					File.WriteAllText(followFile, emptyFollowXml, Encoding.UTF8);
 				}
 
 				using (var parser = new XmlParser())
@@ -410,12 +410,12 @@ namespace WeldeLia.Androids.Helpers
 
 				try
 				{
-					var xml2 = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories>";
+					var xmlHead = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\" xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"><soap:Body><getTopStoryResponse xmlns=\"http://tempuri.org/\"><getTopStoryResult><ListStories>";
 					// The image base paths are taken from the first item only. This assumes every
 					// story in the list shares the same Small and Large image roots.
-					var xml3 = $"</ListStories><StoryLinkImageSmall>{SecurityElement.Escape(stories[0].StoryLinkImageSmall)}</StoryLinkImageSmall><StoryLinkImageLarge>{SecurityElement.Escape(stories[0].StoryLinkImageLarge)}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
+					var xmlTail = $"</ListStories><StoryLinkImageSmall>{SecurityElement.Escape(stories[0].StoryLinkImageSmall)}</StoryLinkImageSmall><StoryLinkImageLarge>{SecurityElement.Escape(stories[0].StoryLinkImageLarge)}</StoryLinkImageLarge></getTopStoryResult></getTopStoryResponse></soap:Body></soap:Envelope>";
 
-					var xml = xml2;
+					var xml = xmlHead;
 
 					foreach (var story in stories)
 					{
@@ -459,7 +459,7 @@ namespace WeldeLia.Androids.Helpers
 						xml += $"<Story><MongoId>{SecurityElement.Escape(story.MongoId)}</MongoId><StoryName>{SecurityElement.Escape(story.StoryName)}</StoryName><StoryImage>{SecurityElement.Escape(story.StoryImage)}</StoryImage><StoryUpdateTime>{story.StoryUpdateTime}</StoryUpdateTime><IsFull>{(story.IsFull == true ? "1" : "0")}</IsFull><StoryTitleLastChap>{SecurityElement.Escape(story.StoryTitleLastChap)}</StoryTitleLastChap><LastChapterId>{SecurityElement.Escape(story.LastChapterId ?? "0")}</LastChapterId><NameKLastChap>{SecurityElement.Escape(story.NameKLastChap)}</NameKLastChap><StoryView>{story.StoryView ?? "0"}</StoryView></Story>";
 					}
 
-					xml += xml3;
+					xml += xmlTail;
 					// Overwrites the whole follow file with the given list, replacing any stories
 					// previously stored there.
 					System.IO.File.WriteAllText(followFile, xml, Encoding.UTF8);
