@@ -328,7 +328,7 @@ namespace WeldeLia.Androids.Helpers
 
 		public List<StoryModel> GetItemsForFollowStoryFromLocal()
 		{
-			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.FOLLOW_STORY_XML_FILE);
 
 			// Returns null both when the file is missing and when reading or parsing it fails, so
 			// callers cannot tell the two cases apart.
@@ -356,7 +356,7 @@ namespace WeldeLia.Androids.Helpers
 		/// </summary>
 		public bool RemoveItemForFollowStoryLocal(StoryModel story)
 		{
-			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.FOLLOW_STORY_XML_FILE);
 			try
 			{
 				if (File.Exists(followFile))
@@ -378,7 +378,7 @@ namespace WeldeLia.Androids.Helpers
 
 		public bool SetItemForFollowStoryLocal(StoryModel story)
 		{
-			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+			var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.FOLLOW_STORY_XML_FILE);
 			try
 			{
 				// Seeds the file with an envelope shaped like a getTopStory response, so the same
@@ -406,7 +406,7 @@ namespace WeldeLia.Androids.Helpers
 			// A null or empty list leaves the file untouched and still returns true.
 			if (stories != null && stories.Count > 0)
 			{
-				var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "FollowStory.xml");
+				var followFile = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.FOLLOW_STORY_XML_FILE);
 
 				try
 				{
