@@ -221,14 +221,14 @@ namespace WeldeLia.Androids
                                         dialog.Show();
                                         using (var btn1 = dialog.GetButton((int)DialogButtonType.Negative))
                                         {
-                                            btn1.SetBackgroundResource(2130837518);
+                                            btn1.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
                                             btn1.SetTextColor(Color.White);
                                             btn1.SetTextSize(ComplexUnitType.Dip, 16f);
                                             btn1.SetTypeface(null, TypefaceStyle.Normal);
                                         }
                                         using (var btn2 = dialog.GetButton((int)DialogButtonType.Positive))
                                         {
-                                            btn2.SetBackgroundResource(2130837518);
+                                            btn2.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
                                             btn2.SetTextColor(Color.White);
                                             btn2.SetTextSize(ComplexUnitType.Dip, 16f);
                                             btn2.SetTypeface(null, TypefaceStyle.Normal);
