@@ -26,11 +26,11 @@ namespace WeldeLia.Androids
         Activity context;
         public List<StoryDetailModel> StoryDetailItems;
 
-        public StoryDetailAdapter(Activity _context, List<StoryDetailModel> _lst)
+        public StoryDetailAdapter(Activity _context, List<StoryDetailModel> _storyDetailItems)
             : base()
         {
             this.context = _context;
-            this.StoryDetailItems = _lst;
+            this.StoryDetailItems = _storyDetailItems;
         }
 
         public override int Count
@@ -130,19 +130,19 @@ namespace WeldeLia.Androids
                     {
                         holder.IconTaiVe.Visibility = ViewStates.Invisible;
                         holder.ProgressBarDownload.Visibility = ViewStates.Visible;
-                        var CurrentValue = CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault()
+                        var currentValue = CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault()
                             .ProgressBarDownloading.Value;
                         // Any value strictly between 0 and 1 is shown as 0.99 on the new view, for
                         // example 0.42 becomes 0.99, while 0 and 1 are kept.
-                        if (CurrentValue != 0 && CurrentValue != 1)
+                        if (currentValue != 0 && currentValue != 1)
                         {
-                            CurrentValue = 0.99f;
+                            currentValue = 0.99f;
                         }
                         // The queue entry gets a fresh progress view built for this row's context,
                         // and that view is added to the row's container, so the queue item keeps a
                         // reference to what the row displays.
                         CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault().ProgressBarDownloading = new RadialProgressView(context, 0f, 1f, RadialProgressViewStyle.Tiny);
-                        CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault().ProgressBarDownloading.Value = CurrentValue;
+                        CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault().ProgressBarDownloading.Value = currentValue;
                         holder.ProgressBarDownload.AddView(CommonHelper.QueueStoryToDownloading.Where(x => x.MongoId == this[position].MongoId).FirstOrDefault().ProgressBarDownloading, ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent);
                     }
                     else
@@ -219,19 +219,19 @@ namespace WeldeLia.Androids
                                     using (var dialog = builder.Create())
                                     {
                                         dialog.Show();
-                                        using (var btn1 = dialog.GetButton((int)DialogButtonType.Negative))
+                                        using (var negativeButton = dialog.GetButton((int)DialogButtonType.Negative))
                                         {
-                                            btn1.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
-                                            btn1.SetTextColor(Color.White);
-                                            btn1.SetTextSize(ComplexUnitType.Dip, 16f);
-                                            btn1.SetTypeface(null, TypefaceStyle.Normal);
+                                            negativeButton.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
+                                            negativeButton.SetTextColor(Color.White);
+                                            negativeButton.SetTextSize(ComplexUnitType.Dip, 16f);
+                                            negativeButton.SetTypeface(null, TypefaceStyle.Normal);
                                         }
-                                        using (var btn2 = dialog.GetButton((int)DialogButtonType.Positive))
+                                        using (var positiveButton = dialog.GetButton((int)DialogButtonType.Positive))
                                         {
-                                            btn2.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
-                                            btn2.SetTextColor(Color.White);
-                                            btn2.SetTextSize(ComplexUnitType.Dip, 16f);
-                                            btn2.SetTypeface(null, TypefaceStyle.Normal);
+                                            positiveButton.SetBackgroundResource(Resource.Drawable.button_bg_resource_dialog);
+                                            positiveButton.SetTextColor(Color.White);
+                                            positiveButton.SetTextSize(ComplexUnitType.Dip, 16f);
+                                            positiveButton.SetTypeface(null, TypefaceStyle.Normal);
                                         }
                                     }
                                 }
