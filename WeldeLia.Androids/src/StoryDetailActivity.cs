@@ -648,12 +648,12 @@ namespace WeldeLia.Androids
 			try
 			{
 				//-- create followings file
-				var followingFilePath = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Histories");
+				var historiesFolderPath = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Histories");
 				using (var helper = new XmlParser())
 				{
 					// The history file path is Library/Histories/{storyId}.xml. Any exception
 					// returns null, which callers treat the same as "no history".
-					return helper.GetXmlForHistoryStories(followingFilePath + "/" + string.Format("{0}.xml", storyId));
+					return helper.GetXmlForHistoryStories(historiesFolderPath + "/" + string.Format("{0}.xml", storyId));
 				}
 			}
 			catch
