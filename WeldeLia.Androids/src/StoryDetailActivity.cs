@@ -146,7 +146,7 @@ namespace WeldeLia.Androids
 			{
 				base.OnCreate(bundle);
 
-				// Cached on CommonHelper so that ShowinterstitialAds can skip requesting ads when
+				// Cached on CommonHelper so that ShowInterstitialAds can skip requesting ads when
 				// offline.
 				CommonHelper.IsConnetedInternet = this.IsConnected;
 
@@ -301,7 +301,7 @@ namespace WeldeLia.Androids
 		/// <summary>
 		/// Shows the interstitial ads.
 		/// </summary>
-		private async void ShowinterstitialAds()
+		private async void ShowInterstitialAds()
 		{
 			try
 			{
@@ -597,7 +597,7 @@ namespace WeldeLia.Androids
 				base.OnResume();
 				// Runs on every resume, including the first one right after OnCreate, so the ad
 				// counter advances each time the screen returns to the foreground.
-				this.ShowinterstitialAds();
+				this.ShowInterstitialAds();
 
 				//-- set lại item 
 				if (this.btnReading_StoryDetail != null)
