@@ -562,8 +562,7 @@ namespace WeldeLia.Androids
 						this.Finish();
 						return true;
 					case Resource.Id.menu_settings:
-						string shareUrl = "http://www.comicreader.example";
-						shareUrl = string.Format("{0}{1}-{2}{3}", "http://comicreader.example/", this.storyNameKForSharing, this.menuIdForSharing, ".html");
+						string shareUrl = string.Format("{0}{1}-{2}{3}", "http://comicreader.example/", this.storyNameKForSharing, this.menuIdForSharing, ".html");
 
 						//-- share 
 						var shareIntent = new Intent(Intent.ActionSend);
