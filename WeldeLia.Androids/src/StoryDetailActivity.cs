@@ -444,10 +444,10 @@ namespace WeldeLia.Androids
 						if (this.FindViewById<ImageView>(Resource.Id.btnStoryDetail_Follow).Selected)
 						{
 							//-- Thông báo xác nhận
-							var result = await CommonHelper.ShowQuestionDialog(this, "Thông báo", "Bạn muốn bỏ theo dõi truyện này?");
+							var confirmed = await CommonHelper.ShowQuestionDialog(this, "Thông báo", "Bạn muốn bỏ theo dõi truyện này?");
 							// If the user cancels, nothing changes: the label, the selection and
 							// the saved list stay as they were.
-							if (!result)
+							if (!confirmed)
 							{
 								return;
 							}
@@ -479,17 +479,17 @@ namespace WeldeLia.Androids
 							//-- theo dõi
 							this.FindViewById<TextView>(Resource.Id.lblStoryDetail_Follow).Text = "Bỏ theo dõi";
 							this.FindViewById<ImageView>(Resource.Id.btnStoryDetail_Follow).Selected = true;
-							var model = new TruyenTheoDoiModel();
-							model.StoryMongoID = this.storyModel.MongoId;
-							model.StoryName = this.storyModel.StoryName;
-							model.StoryImage = this.storyModel.Image;
-							model.StoryChapterLasted = this.storyModel.UpdatedChapter;
-							model.StoryUrlDetailLasted = this.storyModel.StoryLastestChapterURL;
-							model.StoryUrlDetail = this.storyModel.StoryDetailURL;
+							var followedStory = new TruyenTheoDoiModel();
+							followedStory.StoryMongoID = this.storyModel.MongoId;
+							followedStory.StoryName = this.storyModel.StoryName;
+							followedStory.StoryImage = this.storyModel.Image;
+							followedStory.StoryChapterLasted = this.storyModel.UpdatedChapter;
+							followedStory.StoryUrlDetailLasted = this.storyModel.StoryLastestChapterURL;
+							followedStory.StoryUrlDetail = this.storyModel.StoryDetailURL;
 							// The new entry is appended without a duplicate check. The Selected
 							// state is what normally keeps this branch from running for a story
 							// that is already followed.
-							CommonHelper.FollowingStories.Add(model);
+							CommonHelper.FollowingStories.Add(followedStory);
 							this.SaveFollowingStories();
 
 							// Push notifications are only added for stories whose status is not
