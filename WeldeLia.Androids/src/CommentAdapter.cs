@@ -23,27 +23,27 @@ namespace WeldeLia.Androids
 	{
 		private Activity context;
 		private int dpValue = 44;
-		private float d = 1f; 
+		private float density = 1f; 
 		private int paddingLeft = 1;
-		private List<CommentModel> notifyItems;
+		private List<CommentModel> comments;
 		private string chapterId;
 		private string chapterName;
 		private string storyName;
-		public CommentAdapter (Activity _context, List<CommentModel> _lst,string _storyName,string _chapterId,string _chapterName)
+		public CommentAdapter (Activity _context, List<CommentModel> _comments,string _storyName,string _chapterId,string _chapterName)
 		{
 			context = _context;
-			notifyItems = _lst;
+			comments = _comments;
 			chapterId = _chapterId;
 			chapterName = _chapterName;
 			storyName = _storyName;
-			d =context.Resources.DisplayMetrics.Density;
+			density =context.Resources.DisplayMetrics.Density;
 			// The reply indent is 44 dp turned into pixels. For example, a density of 2.0 gives 88
 			// px.
-			paddingLeft = (int)(dpValue * d);
+			paddingLeft = (int)(dpValue * density);
 		}
 		public override int Count
 		{
-			get { return (notifyItems != null && notifyItems.Count >0)?notifyItems.Count:1; }
+			get { return (comments != null && comments.Count >0)?comments.Count:1; }
 		}
 
 		public override long GetItemId (int position)
@@ -68,7 +68,7 @@ namespace WeldeLia.Androids
 		{
 			get 
 			{  
-				return (notifyItems != null && notifyItems.Count > 0) ? notifyItems[index] : null; 
+				return (comments != null && comments.Count > 0) ? comments[index] : null; 
 			}
 		}
 		public override View GetView (int position, View convertView, ViewGroup parent)
@@ -80,7 +80,7 @@ namespace WeldeLia.Androids
 			CommentViewHolder holder  	= null;
 			View view 			= convertView;
 			try{
-				if(notifyItems != null && notifyItems.Count >0)
+				if(comments != null && comments.Count >0)
 				{
 					if (view != null)
 						holder = view.Tag as CommentViewHolder;
