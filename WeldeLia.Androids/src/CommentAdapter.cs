@@ -105,58 +105,58 @@ namespace WeldeLia.Androids
 					holder.UserName.Text 	= this[position].UserNameComment;
 					holder.UserLevel.Text 	= " - " + this[position].UserLevel;
 					holder.Content.Text 	= this[position].CommentContent;
-					List<Emotion> catchEmotion = new List<Emotion> ();
+					List<Emotion> foundEmotions = new List<Emotion> ();
 					// A few HTML entities are decoded and line breaks are stripped before
 					// emoticons are searched for.
-					var i = this[position].CommentContent.Replace ("<br/>", string.Empty).Replace ("&nbsp;", " ").Replace ("&amp;", "&").Replace ("&eacute;", "é").Replace ("&Eacute;", "É").Replace ("&quot;", "\"");
-					var i2 = i;
-					foreach (var i3 in ConstHelper.AllEmotions) {
+					var plainContent = this[position].CommentContent.Replace ("<br/>", string.Empty).Replace ("&nbsp;", " ").Replace ("&amp;", "&").Replace ("&eacute;", "é").Replace ("&Eacute;", "É").Replace ("&quot;", "\"");
+					var text = plainContent;
+					foreach (var emotion in ConstHelper.AllEmotions) {
 						// Each match has its second character replaced with '@' so that Contains
 						// moves on to the next occurrence. This means emoticon names must be at
 						// least two characters long.
-						while (i2.Contains (i3.Name)) {
-							int i4 = i2.IndexOf (i3.Name, StringComparison.OrdinalIgnoreCase);
-							if (i4 >= 0) {
-								catchEmotion.Add (new Emotion (i4, i3.Icon, i3.Name));
-								char[] chars = i2.ToCharArray ();
-								chars [i4 + 1] = '@';
-								i2 = new string (chars);
+						while (text.Contains (emotion.Name)) {
+							int matchIndex = text.IndexOf (emotion.Name, StringComparison.OrdinalIgnoreCase);
+							if (matchIndex >= 0) {
+								foundEmotions.Add (new Emotion (matchIndex, emotion.Icon, emotion.Name));
+								char[] chars = text.ToCharArray ();
+								chars [matchIndex + 1] = '@';
+								text = new string (chars);
 							}
 						}
 					}
-					i2 = i;
+					text = plainContent;
 					// Positions are sorted so that each removal moves only the matches after it.
-					catchEmotion = catchEmotion.OrderBy (x => x.Position).ToList ();
-					if (catchEmotion.Count > 0) {
-						for (int j = 0; j < catchEmotion.Count; j++) {
+					foundEmotions = foundEmotions.OrderBy (x => x.Position).ToList ();
+					if (foundEmotions.Count > 0) {
+						for (int j = 0; j < foundEmotions.Count; j++) {
 							// Each of the j earlier matches left one space behind.
-							catchEmotion [j].Position = catchEmotion [j].Position + (j);
-							if (catchEmotion [j].Position + catchEmotion [j].Name.Length < i2.Length) {
-								i2 = i2.Remove (catchEmotion [j].Position, catchEmotion [j].Name.Length);
+							foundEmotions [j].Position = foundEmotions [j].Position + (j);
+							if (foundEmotions [j].Position + foundEmotions [j].Name.Length < text.Length) {
+								text = text.Remove (foundEmotions [j].Position, foundEmotions [j].Name.Length);
 							} else {
-								i2 = i2.Remove (catchEmotion [j].Position, i2.Length - catchEmotion [j].Position);
+								text = text.Remove (foundEmotions [j].Position, text.Length - foundEmotions [j].Position);
 							}
 							// Each emoticon name becomes a single space, and that space later
 							// carries its ImageSpan.
-							i2 = i2.Insert (catchEmotion [j].Position, " ");
-							for (int k = j + 1; k < catchEmotion.Count; k++) {
-								catchEmotion [k].Position = catchEmotion [k].Position - catchEmotion [j].Name.Length;
-								if (catchEmotion [k].Position < 0) {
-									catchEmotion [k].Position = 0;
+							text = text.Insert (foundEmotions [j].Position, " ");
+							for (int k = j + 1; k < foundEmotions.Count; k++) {
+								foundEmotions [k].Position = foundEmotions [k].Position - foundEmotions [j].Name.Length;
+								if (foundEmotions [k].Position < 0) {
+									foundEmotions [k].Position = 0;
 								}
 							}
 						}
 					} 
 					// Pads the text so every span has a character to sit on when the text is empty
 					// or shorter than the number of emoticons.
-					if (string.IsNullOrEmpty (i2) || i2.Length < catchEmotion.Count) {
-						for (int m = 0; m < catchEmotion.Count; m++) {
-							i2 += " ";
+					if (string.IsNullOrEmpty (text) || text.Length < foundEmotions.Count) {
+						for (int m = 0; m < foundEmotions.Count; m++) {
+							text += " ";
 						}
 					}
 				
-					using (var spannable = new SpannableStringBuilder (i2)) {
-						foreach (var item in catchEmotion) {
+					using (var spannable = new SpannableStringBuilder (text)) {
+						foreach (var item in foundEmotions) {
 							using (var imgSpan = new ImageSpan (context, GetEmoFromResource (item.Icon))) {
 								spannable.SetSpan(imgSpan, item.Position,item.Position+1, SpanTypes.ExclusiveExclusive);
 								// Text without emoticons keeps the plain text set earlier. Setting
