@@ -168,27 +168,27 @@ namespace WeldeLia.Androids
 						}
 					}
 					holder.DatePost.Text = "- " + getDateTimeComment (this[position].CommentDatePost);
-					EventHandler buttonAnswerCLick = (sender, e) => {
+					EventHandler buttonAnswerClick = (sender, e) => {
 						if (CommonHelper.UserInfo != null) {
-							string i4;
+							string parentId;
 							// A reply to a top-level comment, whose parent is "0", uses that
 							// comment's id as parent. A reply to a reply reuses its parent, so
 							// threads stay one level deep.
 							if (this[position].IdCommentParent.Equals ("0", StringComparison.OrdinalIgnoreCase))
-								i4 = this[position].MongoId;
+								parentId = this[position].MongoId;
 							else
-								i4 = this[position].IdCommentParent;
-							using (var it = new Intent (context,typeof(PostCommentActivity))) {
-								it.PutExtra ("sIDPost",chapterId);
-								it.PutExtra ("sPostName", storyName + " " + chapterName);
-								it.PutExtra ("sIDParent", i4);
-								context.StartActivity (it);
+								parentId = this[position].IdCommentParent;
+							using (var intent = new Intent (context,typeof(PostCommentActivity))) {
+								intent.PutExtra ("sIDPost",chapterId);
+								intent.PutExtra ("sPostName", storyName + " " + chapterName);
+								intent.PutExtra ("sIDParent", parentId);
+								context.StartActivity (intent);
 							}
 						} else
 							ShowDialogWarning (context, "Chú ý", "Cần đăng nhập để có thể sử dụng chức năng viết bình luận.");
 					};
-					holder.Answer.Click -= buttonAnswerCLick;
-					holder.Answer.Click += buttonAnswerCLick;
+					holder.Answer.Click -= buttonAnswerClick;
+					holder.Answer.Click += buttonAnswerClick;
 				}
 				else{
 					if(view == null)
@@ -197,18 +197,18 @@ namespace WeldeLia.Androids
 					}
 					var layout = view.FindViewById<LinearLayout> (Resource.Id.relativeLayout1); 
 					layout.LayoutParameters.Height 	= parent.Height;
-					Button btn 						= view.FindViewById<Button> (Resource.Id.btnGetUsername);
+					Button btnFirstComment 						= view.FindViewById<Button> (Resource.Id.btnGetUsername);
 					// The empty placeholder invites a first comment. Login is checked only when
 					// the button is clicked.
-					btn.Text 						= "Chưa bóc tem, click để được bóc tem";
-					btn.Click 						+= (sender, e) => 
+					btnFirstComment.Text 						= "Chưa bóc tem, click để được bóc tem";
+					btnFirstComment.Click 						+= (sender, e) => 
 					{
 						if (CommonHelper.UserInfo != null) {
-							using (var it = new Intent (context,typeof(PostCommentActivity))) {
-								it.PutExtra ("sIDPost", chapterId);
-								it.PutExtra ("sPostName", storyName + " " + chapterName);
-								it.PutExtra ("sIDParent", "0");
-								context.StartActivity (it);
+							using (var intent = new Intent (context,typeof(PostCommentActivity))) {
+								intent.PutExtra ("sIDPost", chapterId);
+								intent.PutExtra ("sPostName", storyName + " " + chapterName);
+								intent.PutExtra ("sIDParent", "0");
+								context.StartActivity (intent);
 							}
 						}
 						else
