@@ -167,7 +167,7 @@ namespace WeldeLia.Androids
 							}
 						}
 					}
-					holder.DatePost.Text = "- " + getDateTimeComment (this[position].CommentDatePost);
+					holder.DatePost.Text = "- " + GetDateTimeComment (this[position].CommentDatePost);
 					EventHandler buttonAnswerClick = (sender, e) => {
 						if (CommonHelper.UserInfo != null) {
 							string parentId;
@@ -292,32 +292,32 @@ namespace WeldeLia.Androids
 		/// other days. Only the single changed field is subtracted, so 10:59 → 11:01 reads as "1
 		/// giờ trước".
 		/// </summary>
-		private string getDateTimeComment (DateTime date)
+		private string GetDateTimeComment (DateTime date)
 		{
-			string i = date.ToString ("HH:mm - dd/MM/yyyy");
+			string text = date.ToString ("HH:mm - dd/MM/yyyy");
 			if (date.Date == DateTime.Now.Date) 
 			{
 				if (date.Hour == DateTime.Now.Hour) 
 				{
 					if (DateTime.Now.Minute == date.Minute) 
 					{
-						i = (DateTime.Now.Second - date.Second) + " giây trước";
+						text = (DateTime.Now.Second - date.Second) + " giây trước";
 					} 
 					else 
 					{
-						i = (DateTime.Now.Minute - date.Minute) + " phút trước";
+						text = (DateTime.Now.Minute - date.Minute) + " phút trước";
 					}
 				} 
 				else 
 				{
-					i = (DateTime.Now.Hour - date.Hour) + " giờ trước";
+					text = (DateTime.Now.Hour - date.Hour) + " giờ trước";
 				}
 			} 
 			else 
 			{
-				i = "Lúc " + i;
+				text = "Lúc " + text;
 			}
-			return i;
+			return text;
 
 		}
 		private class CommentViewHolder: Java.Lang.Object
