@@ -78,12 +78,12 @@ namespace WeldeLia.Androids
 			// comment has no parent.
 			case Resource.Id.miBoockart:
 				if (CommonHelper.UserInfo != null) {
-					using (var it = new Intent (this,typeof(PostCommentActivity)))
+					using (var intent = new Intent (this,typeof(PostCommentActivity)))
 					{
-						it.PutExtra ("sIDPost", chapterId);
-						it.PutExtra ("sPostName", storyName + " " + chapterName);
-						it.PutExtra ("sIDParent", "0");
-						StartActivity (it);
+						intent.PutExtra ("sIDPost", chapterId);
+						intent.PutExtra ("sPostName", storyName + " " + chapterName);
+						intent.PutExtra ("sIDParent", "0");
+						StartActivity (intent);
 					}
 				}
 				else
@@ -163,10 +163,10 @@ namespace WeldeLia.Androids
 		{
 			// Fetches page 1, with up to 50 comments for this chapter; the service sends them
 			// newest first.
-			List<CommentModel> data = null;
+			List<CommentModel> comments = null;
 			try
 			{
-				data  = await new DownloadXmlHelper().BeginDownloadingItemsForComment(ConstHelper.UrlApiWeldeLiaGetListComment, chapterId, "50", "1");
+				comments  = await new DownloadXmlHelper().BeginDownloadingItemsForComment(ConstHelper.UrlApiWeldeLiaGetListComment, chapterId, "50", "1");
 			}
 			catch
 			{
@@ -176,7 +176,7 @@ namespace WeldeLia.Androids
 			RunOnUiThread(() =>
 			{
 				if (listview != null)
-					listview.Adapter = new CommentAdapter(this,data,storyName,chapterId,chapterName);
+					listview.Adapter = new CommentAdapter(this,comments,storyName,chapterId,chapterName);
 			});
 		}
 	}
