@@ -118,7 +118,7 @@ namespace WeldeLia.Androids
                 // value left by the previous screen.
                 ShowDialogSkipAds();
 
-                CommonHelper.IsConnetedInternet = IsConnected;
+                CommonHelper.IsConnectedInternet = IsConnected;
 
                 ActionBar.Hide();
 
@@ -1155,7 +1155,7 @@ namespace WeldeLia.Androids
             try
             {
                 // No banner is created offline or when the ad config is missing or turned off.
-                if (!CommonHelper.IsConnetedInternet)
+                if (!CommonHelper.IsConnectedInternet)
                     return;
 
                 if (CommonHelper.AdsModelWeldeLia == null || !CommonHelper.AdsModelWeldeLia.Display)
@@ -1206,7 +1206,7 @@ namespace WeldeLia.Androids
             if (countSkipAdsShow++ % 8 != 0)
                 return;
 
-            if (!CommonHelper.IsConnetedInternet)
+            if (!CommonHelper.IsConnectedInternet)
                 return;
 
             if (CommonHelper.AdsModelWeldeLia == null || !CommonHelper.AdsModelWeldeLia.Display)

@@ -37,7 +37,7 @@ namespace WeldeLia.Androids
 				Title = CST_TRUYEN_DA_HOAN_THANH;
 
 			var activeConnection = ((ConnectivityManager)GetSystemService(ConnectivityService)).ActiveNetworkInfo;
-			CommonHelper.IsConnetedInternet = activeConnection != null && activeConnection.IsConnected;
+			CommonHelper.IsConnectedInternet = activeConnection != null && activeConnection.IsConnected;
 			LoadLocalSettings();
 			await RestoreRememberedLogin();
 			await LoadVersionAndAds();
@@ -72,7 +72,7 @@ namespace WeldeLia.Androids
 				return;
 			using (var xmlParser = new XmlParser())
 			{
-				var saved = xmlParser.GetXmlForRememberInfoLogin(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.All_REMEMBER_INFO_LOGIN));
+				var saved = xmlParser.GetXmlForRememberInfoLogin(Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.ALL_REMEMBER_INFO_LOGIN));
 				if (saved == null || saved.StatusStayin != "1")
 					return;
 				try
@@ -120,7 +120,7 @@ namespace WeldeLia.Androids
 				{
 					CommonHelper.VersionModelWeldeLia = xmlParser.GetXmlForVersion(await webClient.DownloadStringTaskAsync(ConstHelper.UPDATE_VERSION));
 					var currentVersion = PackageManager.GetPackageInfo(PackageName, 0).VersionName;
-					CommonHelper.IsLastestVersion = !CommonHelper.VersionModelWeldeLia.isupdate || CommonHelper.VersionModelWeldeLia.version == currentVersion;
+					CommonHelper.IsLatestVersion = !CommonHelper.VersionModelWeldeLia.isupdate || CommonHelper.VersionModelWeldeLia.version == currentVersion;
 
 					var ads = xmlParser.GetXmlForAds(await webClient.DownloadStringTaskAsync(ConstHelper.ADMOBS_SERVICE));
 					CommonHelper.AdsModelWeldeLia = ads.FirstOrDefault() ?? CommonHelper.AdsModelWeldeLia;

@@ -155,13 +155,13 @@ namespace WeldeLia.Androids
 					layout.LayoutParameters.Height 	= (int)(heightScreen / 1.4f);
 					layout.LayoutParameters.Width	= widthScreen;
 					Button messageButton 						= view.FindViewById<Button> (Resource.Id.btnGetUsername);
-					if(CommonHelper.IsConnetedInternet)
+					if(CommonHelper.IsConnectedInternet)
 					{
 						if (CommonHelper.VersionModelWeldeLia != null) {
 							// With no connection, the wifi/3G/4G hint is shown. With no version
 							// info, or when on the latest version, the empty-list text is shown.
 							// Otherwise the update button is shown.
-							if (CommonHelper.IsLastestVersion) 
+							if (CommonHelper.IsLatestVersion) 
 							{
 							messageButton.Text = "Hiện tại không có truyện nào"; 
 							}

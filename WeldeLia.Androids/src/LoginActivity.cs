@@ -28,7 +28,7 @@ namespace WeldeLia.Androids
 
 		private static string InfoLoginPath
 		{
-			get { return Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.All_REMEMBER_INFO_LOGIN); }
+			get { return Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), ConstHelper.ALL_REMEMBER_INFO_LOGIN); }
 		}
 
 		protected override void OnCreate(Bundle bundle)

@@ -148,7 +148,7 @@ namespace WeldeLia.Androids
 
 				// Cached on CommonHelper so that ShowInterstitialAds can skip requesting ads when
 				// offline.
-				CommonHelper.IsConnetedInternet = this.IsConnected;
+				CommonHelper.IsConnectedInternet = this.IsConnected;
 
 				//-- get info 
 				using (var reader = new StringReader(this.Intent.GetStringExtra("STORY_MODEL")))
@@ -305,9 +305,9 @@ namespace WeldeLia.Androids
 		{
 			try
 			{
-				// IsConnetedInternet is only refreshed in OnCreate, so when this screen resumes it
+				// IsConnectedInternet is only refreshed in OnCreate, so when this screen resumes it
 				// still uses the value taken at creation.
-				if (!CommonHelper.IsConnetedInternet)
+				if (!CommonHelper.IsConnectedInternet)
 				{
 					return;
 				}

@@ -15,7 +15,7 @@ namespace WeldeLia.Tests
 		string AccountRow() => AndroidHost.Find<ExpandableListView>("lvExp").Rows.Single(r => r.Group == 0 && r.Child == 0)
 			.View.FindViewById<TextView>(WeldeLia.Resource.Id.childName).Text;
 
-		string InfoLogin() => File.ReadAllText(Path.Combine(Storage, "Library", ConstHelper.All_REMEMBER_INFO_LOGIN));
+		string InfoLogin() => File.ReadAllText(Path.Combine(Storage, "Library", ConstHelper.ALL_REMEMBER_INFO_LOGIN));
 
 		void LogIn(string name, string password, bool fromMenu = true)
 		{
@@ -87,7 +87,7 @@ namespace WeldeLia.Tests
 
 			Assert.IsType<LoginActivity>(AndroidHost.Current);
 			Assert.Null(CommonHelper.UserInfo);
-			Assert.False(File.Exists(Path.Combine(Storage, "Library", ConstHelper.All_REMEMBER_INFO_LOGIN)));
+			Assert.False(File.Exists(Path.Combine(Storage, "Library", ConstHelper.ALL_REMEMBER_INFO_LOGIN)));
 			Assert.Empty(AndroidHost.Crashes);
 		}
 

@@ -40,9 +40,9 @@ namespace WeldeLia.Androids.Helpers
 		public static bool IsTimeoutSession = false;
 		public static bool IsShowMessageFixVNPTNetwork = true;
 		public static bool IsShowSkipAds = true;
-		public static bool IsLastestVersion = true;
+		public static bool IsLatestVersion = true;
 		public static bool Is3GVNPT = false;
-		public static bool IsConnetedInternet = true;
+		public static bool IsConnectedInternet = true;
 		public static bool IsTabletDevice = false;
 		/// <summary>
 		/// Cleared by CancelDownloadsHandler; every download loop checks it before each item and

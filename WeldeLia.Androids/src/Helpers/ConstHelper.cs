@@ -34,7 +34,7 @@ namespace WeldeLia.Androids.Helpers
 		public const string FOLLOW_STORY_XML_FILE = "FollowStory.xml";
 		public const string BOOKMARK_STORIES = "BookmarkStory.xml";
 		public const string SETTING_GENERAL = "SettingGeneral.xml";
-		public const string All_REMEMBER_INFO_LOGIN = "InfoLogin.xml";
+		public const string ALL_REMEMBER_INFO_LOGIN = "InfoLogin.xml";
 		public const string MENU_CATEGORY = "MenuCategory.xml";
 
 		#region Services

@@ -136,7 +136,7 @@ namespace WeldeLia.Androids.Helpers
 				
 				if (!string.IsNullOrEmpty(response))
 				{
-					item = parser.ParseSoapXmlItemsForGetDetailChapterByNamK(response, false);
+					item = parser.ParseSoapXmlItemsForGetDetailChapterByNameK(response, false);
 				}
 
 				return item;

@@ -172,7 +172,7 @@ namespace WeldeLia.Androids.Helpers{
 		/// </summary>
 		/// <param name="data">Data.</param>
 		/// <param name="isXmlFile">Is xml file.</param>
-		public ChapterDetailModel ParseSoapXmlItemsForGetDetailChapterByNamK(string data, bool isXmlFile = true)
+		public ChapterDetailModel ParseSoapXmlItemsForGetDetailChapterByNameK(string data, bool isXmlFile = true)
 		{
 			try
 			{
