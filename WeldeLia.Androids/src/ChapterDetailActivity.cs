@@ -486,13 +486,13 @@ namespace WeldeLia.Androids
                                     {
                                         CommonHelper.BookmarkStories[bookmarkIndex].ChapterId = chapterId;
                                         CommonHelper.BookmarkStories[bookmarkIndex].ChapterName = chapterName;
-                                        CommonHelper.BookmarkStories[bookmarkIndex].BookmarRow = position;
+                                        CommonHelper.BookmarkStories[bookmarkIndex].BookmarkRow = position;
                                     }
                                     else
                                     {
-                                        // BookmarRow stores the first visible list or gallery
+                                        // BookmarkRow stores the first visible list or gallery
                                         // position at the moment of the click.
-                                        CommonHelper.BookmarkStories.Add(new Model.BookmarkModel { ChapterId = chapterId, StoryName = storyName, ChapterName = chapterName, StoryId = storyId, BookmarRow = position });
+                                        CommonHelper.BookmarkStories.Add(new Model.BookmarkModel { ChapterId = chapterId, StoryName = storyName, ChapterName = chapterName, StoryId = storyId, BookmarkRow = position });
                                     }
                                 }
                                 else
@@ -724,12 +724,12 @@ namespace WeldeLia.Androids
                 {
                     CommonHelper.CurrentHistoryStories[historyIndex].ChapterId = model.ChapterId;
                     CommonHelper.CurrentHistoryStories[historyIndex].ChapterName = model.ChapterName;
-                    CommonHelper.CurrentHistoryStories[historyIndex].BookmarRow = position;
+                    CommonHelper.CurrentHistoryStories[historyIndex].BookmarkRow = position;
                     CommonHelper.CurrentHistoryStories[historyIndex].LastUpdateDate = DateTime.Now;
                 }
                 else
                 {
-                    CommonHelper.CurrentHistoryStories.Add(new HistoryModel { ChapterId = model.ChapterId, StoryName = model.StoryName, ChapterName = model.ChapterName, StoryId = model.StoryId, BookmarRow = position, LastUpdateDate = DateTime.Now });
+                    CommonHelper.CurrentHistoryStories.Add(new HistoryModel { ChapterId = model.ChapterId, StoryName = model.StoryName, ChapterName = model.ChapterName, StoryId = model.StoryId, BookmarkRow = position, LastUpdateDate = DateTime.Now });
                 }
             }
             catch

@@ -130,7 +130,7 @@ namespace WeldeLia.Androids
 											// rowToScroll takes the bookmarked row, and
 											// isNeedCheckNotRead is false. The latest-chapter
 											// button sends true instead.
-											intent.PutExtra("rowToScroll",bookmark.BookmarRow);
+											intent.PutExtra("rowToScroll",bookmark.BookmarkRow);
 											intent.PutExtra("isNeedCheckNotRead",false);
 											context.StartActivity(intent);
 										}

@@ -50,7 +50,7 @@ namespace WeldeLia.Androids
 		{
 			if (isFollowing)
 			{
-				CommonHelper.FollowingStories.Add(new TruyenTheoDoiModel { StoryMongoID = story.MongoId, StoryName = story.StoryName, StoryImage = story.Image, StoryChapterLasted = story.UpdatedChapter, StoryUrlDetailLasted = story.StoryLastestChapterURL });
+				CommonHelper.FollowingStories.Add(new TruyenTheoDoiModel { StoryMongoID = story.MongoId, StoryName = story.StoryName, StoryImage = story.Image, StoryChapterLasted = story.UpdatedChapter, StoryUrlDetailLasted = story.StoryLatestChapterURL });
 				if (!story.IsFull)
 					CommonHelper.AddPushForFollowingStory(story.MongoId);
 			}

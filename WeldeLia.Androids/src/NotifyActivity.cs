@@ -87,7 +87,7 @@ namespace WeldeLia.Androids
 				var view = context.LayoutInflater.Inflate(Resource.Layout.NotifyListViewItem, parent, false);
 				view.FindViewById<TextView>(Resource.Id.txtViewUserName_Notify).Text = item.UserNameComment;
 				view.FindViewById<TextView>(Resource.Id.txtViewHeading_Notify).Text = item.Heading;
-				view.FindViewById<TextView>(Resource.Id.txtViewContent_Notify).Text = item.ContentNotifycation;
+				view.FindViewById<TextView>(Resource.Id.txtViewContent_Notify).Text = item.ContentNotification;
 				view.FindViewById<TextView>(Resource.Id.txtViewDateNotify_Notify).Text = item.DateCreate.ToString("HH:mm - dd/MM/yyyy");
 				view.FindViewById(Resource.Id.layoutListItem_Notify).SetBackgroundColor(item.IsRead ? Color.Transparent : Color.ParseColor("#FFE0B2"));
 				return view;

@@ -77,13 +77,13 @@ namespace WeldeLia.Androids
 				{
 					StoryName = Path.GetFileName(d),
 					StoryPath = d,
-					NumbeOfChapter = ChapterFolders(d).Count(),
+					NumberOfChapter = ChapterFolders(d).Count(),
 					ImageStoryPath = Directory.Exists(Path.Combine(d, STORY_IMAGE_FOLDER)) ? Directory.GetFiles(Path.Combine(d, STORY_IMAGE_FOLDER)).FirstOrDefault() : null
 				}).ToList();
 				FindViewById<ListView>(Resource.Id.listView_OfflineStory).Adapter = new OfflineAdapter<OfflineStoryModel>(this, stories, Resource.Layout.OfflineStoryListViewItem, (view, story) =>
 				{
 					view.FindViewById<TextView>(Resource.Id.txtViewStoryName_OfflineStory).Text = story.StoryName;
-					view.FindViewById<TextView>(Resource.Id.txtViewNumberOfChapters_OfflineStory).Text = story.NumbeOfChapter + " chương";
+					view.FindViewById<TextView>(Resource.Id.txtViewNumberOfChapters_OfflineStory).Text = story.NumberOfChapter + " chương";
 					var image = view.FindViewById<ImageView>(Resource.Id.imgViewStory_OfflineStory);
 					if (story.ImageStoryPath != null)
 						image.SetImageBitmap(BitmapFactory.DecodeFile(story.ImageStoryPath));

@@ -232,7 +232,7 @@ namespace WeldeLia.Androids
 												intent.PutExtra("storyId", historyItem.StoryId);
 												// Passes the saved row so the chapter screen can
 												// scroll back to where reading stopped.
-												intent.PutExtra("rowToScroll", historyItem.BookmarRow);
+												intent.PutExtra("rowToScroll", historyItem.BookmarkRow);
 												//-- vi doc truyen roài nên ko cần kiểm tra
 												intent.PutExtra("isNeedCheckNotRead", false);
 												this.StartActivity(intent);
@@ -484,7 +484,7 @@ namespace WeldeLia.Androids
 							followedStory.StoryName = this.storyModel.StoryName;
 							followedStory.StoryImage = this.storyModel.Image;
 							followedStory.StoryChapterLasted = this.storyModel.UpdatedChapter;
-							followedStory.StoryUrlDetailLasted = this.storyModel.StoryLastestChapterURL;
+							followedStory.StoryUrlDetailLasted = this.storyModel.StoryLatestChapterURL;
 							followedStory.StoryUrlDetail = this.storyModel.StoryDetailURL;
 							// The new entry is appended without a duplicate check. The Selected
 							// state is what normally keeps this branch from running for a story

@@ -160,7 +160,7 @@ namespace WeldeLia.Tests
 			var answer = "<ListNotification xmlns=\"http://tempuri.org/\"><Notification><UserName>Tom &amp; Jerry</UserName><DateCreate>2024-05-20T08:00:00</DateCreate>"
 				+ "<ContentNotifyCation>&lt;strong&gt;editor &amp;lt;3&lt;/strong&gt; đã trả lời&lt;a href=\"x?a=1&amp;amp;b=2\"&gt;Chương 1 &amp;amp; 2&lt;/a&gt;</ContentNotifyCation></Notification></ListNotification>";
 			var row = new XmlParser().ParseSoapXmlItemsForGetNotificationByUser(answer, false).Single();
-			Assert.Equal(("Tom & Jerry", "editor <3", " đã trả lời", "Chương 1 & 2"), (row.UserName, row.UserNameComment, row.Heading, row.ContentNotifycation));
+			Assert.Equal(("Tom & Jerry", "editor <3", " đã trả lời", "Chương 1 & 2"), (row.UserName, row.UserNameComment, row.Heading, row.ContentNotification));
 		}
 	}
 }

@@ -98,7 +98,7 @@ namespace WeldeLia.Tests
 			Assert.Equal(chapter.Title, AndroidHost.Find<TextView>("TitleDetail").Text);
 			Assert.Equal(2, AndroidHost.Find<Gallery>("chapter_detail_gallery").FirstVisiblePosition);
 			var saved = new XmlParser().GetXmlForBookmarkStories(Path.Combine(Storage, "Library", ConstHelper.BOOKMARK_STORIES));
-			Assert.Equal((story.Id, story.Name, chapter.Id, 2), saved.Select(b => (b.StoryId, b.StoryName, b.ChapterId, b.BookmarRow)).Single());
+			Assert.Equal((story.Id, story.Name, chapter.Id, 2), saved.Select(b => (b.StoryId, b.StoryName, b.ChapterId, b.BookmarkRow)).Single());
 			Assert.Empty(AndroidHost.Crashes);
 		}
 

@@ -43,7 +43,7 @@ namespace WeldeLia.Tests
 		public void StoryScreenListsChaptersStartsOrContinuesReadingAndShares()
 		{
 			new XmlParser().WriteXmlForHistoryStories(CommonHelper.GetPathPersonalFolder("Library/Histories") + "/s3.xml",
-				new List<HistoryModel> { new HistoryModel { StoryId = "s3", StoryName = "Hành Tinh Thứ Bảy", ChapterId = "c3b", ChapterName = "Chương 2: Rừng kim loại", BookmarRow = 2, LastUpdateDate = DateTime.Now } });
+				new List<HistoryModel> { new HistoryModel { StoryId = "s3", StoryName = "Hành Tinh Thứ Bảy", ChapterId = "c3b", ChapterName = "Chương 2: Rừng kim loại", BookmarkRow = 2, LastUpdateDate = DateTime.Now } });
 			Launch();
 			AndroidHost.Item("GridView", 1);
 

@@ -171,7 +171,7 @@ namespace WeldeLia.Androids.Helpers
 
 
 		/// <summary>
-		/// Only followed stories with IsShowActivityIndecator set are processed; each chapter is
+		/// Only followed stories with IsShowActivityIndicator set are processed; each chapter is
 		/// saved as "&lt;ChapNumber&gt;.jpg" under that story's MongoId folder.
 		/// </summary>
 		public static async Task<bool> DownloadAllImagesToOfflineFolderFromQueue()
@@ -181,7 +181,7 @@ namespace WeldeLia.Androids.Helpers
 				var downloadXmlHelper = new DownloadXmlHelper();
 				foreach (var truyenTheoDoiModel in CommonHelper.FollowingStories)
 				{
-					if (!truyenTheoDoiModel.IsShowActivityIndecator)
+					if (!truyenTheoDoiModel.IsShowActivityIndicator)
 						continue;
 
 					if (IsDownloading == false)

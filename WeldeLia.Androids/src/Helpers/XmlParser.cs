@@ -1078,7 +1078,7 @@ namespace WeldeLia.Androids.Helpers{
                             UserName = xNode["UserName"] != null ? xNode["UserName"].InnerText : string.Empty,
                             DateCreate = xNode["DateCreate"] != null ? Convert.ToDateTime(xNode["DateCreate"].InnerText) : DateTime.Now,
                             Heading = tempHeadingContent,
-                            ContentNotifycation = xNode["ContentNotifyCation"] != null && xNode["ContentNotifyCation"]["a"] != null ? xNode["ContentNotifyCation"]["a"].InnerText : string.Empty,
+                            ContentNotification = xNode["ContentNotifyCation"] != null && xNode["ContentNotifyCation"]["a"] != null ? xNode["ContentNotifyCation"]["a"].InnerText : string.Empty,
                             IsRead = xNode["IsRead"] != null && xNode["IsRead"].InnerText == "1" ? true : false,
                             UserNameComment = xNode["ContentNotifyCation"] != null && xNode["ContentNotifyCation"]["strong"] != null ? xNode["ContentNotifyCation"]["strong"].InnerText : string.Empty
                         });
@@ -1170,7 +1170,7 @@ namespace WeldeLia.Androids.Helpers{
                 {
                     foreach (BookmarkModel item in infos)
                     {
-                        storeXmlContent += "<bookmark xmlns=\"http://weldelia.com/\"><StoryId>" + SecurityElement.Escape(item.StoryId) + "</StoryId><StoryName>" + SecurityElement.Escape(item.StoryName) + "</StoryName><ChapterName>" + SecurityElement.Escape(item.ChapterName) + "</ChapterName><ChapterId>" + SecurityElement.Escape(item.ChapterId) + "</ChapterId><BookmarRow>" + item.BookmarRow + "</BookmarRow></bookmark>";
+                        storeXmlContent += "<bookmark xmlns=\"http://weldelia.com/\"><StoryId>" + SecurityElement.Escape(item.StoryId) + "</StoryId><StoryName>" + SecurityElement.Escape(item.StoryName) + "</StoryName><ChapterName>" + SecurityElement.Escape(item.ChapterName) + "</ChapterName><ChapterId>" + SecurityElement.Escape(item.ChapterId) + "</ChapterId><BookmarRow>" + item.BookmarkRow + "</BookmarRow></bookmark>";
                     }
 
                     storeXmlContent += "</allbookmark>";
@@ -1223,7 +1223,7 @@ namespace WeldeLia.Androids.Helpers{
                                 StoryName = xNode["StoryName"] != null ? xNode["StoryName"].InnerText : "Weldelia",
                                 ChapterId = xNode["ChapterId"] != null ? xNode["ChapterId"].InnerText : "Weldelia",
                                 ChapterName = xNode["ChapterName"] != null ? xNode["ChapterName"].InnerText : "Weldelia",
-                                BookmarRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0
+                                BookmarkRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0
                             });
                         }
 
@@ -1482,7 +1482,7 @@ namespace WeldeLia.Androids.Helpers{
                                                 "<StoryName>" + (String.IsNullOrEmpty(item.StoryName) ? "Weldelia" : SecurityElement.Escape(item.StoryName)) + "</StoryName>" +
                                                 "<ChapterName>" + (String.IsNullOrEmpty(item.ChapterName) ? "Weldelia" : SecurityElement.Escape(item.ChapterName)) + "</ChapterName>" +
                                                 "<ChapterId>" + (String.IsNullOrEmpty(item.ChapterId) ? "Weldelia" : SecurityElement.Escape(item.ChapterId)) + "</ChapterId>" +
-                                                "<BookmarRow>" + item.BookmarRow + "</BookmarRow>" +
+                                                "<BookmarRow>" + item.BookmarkRow + "</BookmarRow>" +
 												"<LastUpdateDate>" + item.LastUpdateDate + "</LastUpdateDate>" +
                                             "</history>";
                     }
@@ -1537,7 +1537,7 @@ namespace WeldeLia.Androids.Helpers{
                                 StoryName = xNode["StoryName"] != null ? xNode["StoryName"].InnerText : "Weldelia",
                                 ChapterId = xNode["ChapterId"] != null ? xNode["ChapterId"].InnerText : "Weldelia",
                                 ChapterName = xNode["ChapterName"] != null ? xNode["ChapterName"].InnerText : "Weldelia",
-                                BookmarRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0,
+                                BookmarkRow = xNode["BookmarRow"] != null ? Convert.ToInt32(xNode["BookmarRow"].InnerText) : 0,
                                 LastUpdateDate = xNode["LastUpdateDate"] != null ? Convert.ToDateTime(xNode["LastUpdateDate"].InnerText) : DateTime.MinValue
                             });
                         }

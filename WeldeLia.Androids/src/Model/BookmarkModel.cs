@@ -13,6 +13,6 @@ namespace WeldeLia.Androids.Model
 		public string StoryName { get; set; }
 		public string ChapterId { get; set; }
 		public string ChapterName { get; set; }
-		public int BookmarRow { get; set; }
+		public int BookmarkRow { get; set; }
 	}
 }

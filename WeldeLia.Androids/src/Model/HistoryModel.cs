@@ -15,7 +15,7 @@ namespace WeldeLia.Androids.Model
 		public string StoryName { get; set; }
 		public string ChapterId { get; set; }
 		public string ChapterName { get; set; }
-		public int BookmarRow { get; set; }
+		public int BookmarkRow { get; set; }
 		public DateTime LastUpdateDate { get; set; }
 	}
 }

@@ -15,7 +15,7 @@ namespace WeldeLia.Androids.Model
 		public string UserName { get; set; }
 		public DateTime DateCreate { get; set; }
 		public string Heading { get; set; }
-		public string ContentNotifycation { get; set; }
+		public string ContentNotification { get; set; }
 		public bool IsRead { get; set; }
 		public string UserNameComment { get; set; }
 	}

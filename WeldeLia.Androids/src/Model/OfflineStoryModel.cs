@@ -30,10 +30,10 @@ namespace WeldeLia.Androids.Model
         public string StoryName { get; set; }
 
         /// <summary>
-        /// Gets or sets the NumbeOf chapter.
+        /// Gets or sets the number of chapters.
         /// </summary>
-        /// <value>The NumbeOf chapter.</value>
-        public int NumbeOfChapter { get; set; }
+        /// <value>The number of chapters.</value>
+        public int NumberOfChapter { get; set; }
 
         /// <summary>
         /// Gets or sets the story's path off line.

@@ -11,7 +11,7 @@ namespace WeldeLia.Androids.Model
 		/// <summary>
 		/// A public field, not a property, so bindings that read properties do not see it.
 		/// </summary>
-		public bool IsShowActivityIndecator = true;
+		public bool IsShowActivityIndicator = true;
 
 		public StoryModel()
 		{
@@ -41,7 +41,7 @@ namespace WeldeLia.Androids.Model
 		[XmlIgnore] public string Name { get { return StoryName; } set { StoryName = value; } }
 		[XmlIgnore] public string Image { get { return StoryImage; } set { StoryImage = value; } }
 		[XmlIgnore] public string UpdatedChapter { get { return StoryTitleLastChap; } set { StoryTitleLastChap = value; } }
-		[XmlIgnore] public string StoryLastestChapterURL { get { return NameKLastChap; } set { NameKLastChap = value; } }
+		[XmlIgnore] public string StoryLatestChapterURL { get { return NameKLastChap; } set { NameKLastChap = value; } }
 		[XmlIgnore] public string StoryDetailURL { get { return MongoId; } set { MongoId = value; } }
 		[XmlIgnore] public string Status { get { return IsFull ? "Đã hoàn thành" : "Đang tiến hành"; } }
 

@@ -12,7 +12,7 @@ namespace WeldeLia.Androids.Model
 		/// Stories with this set are taken by CommonHelper's offline download loop. A public field,
 		/// not a property, as on StoryModel.
 		/// </summary>
-		public bool IsShowActivityIndecator = true;
+		public bool IsShowActivityIndicator = true;
 
 		public TruyenTheoDoiModel ()
 		{
