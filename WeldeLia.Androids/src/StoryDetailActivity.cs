@@ -646,7 +646,7 @@ namespace WeldeLia.Androids
 		{
 			try
 			{
-				//-- create followings file
+				//-- read the story's history file
 				var historiesFolderPath = Path.Combine(CommonHelper.GetPathPersonalFolder("Library"), "Histories");
 				using (var helper = new XmlParser())
 				{
