@@ -197,7 +197,7 @@ namespace WeldeLia.Androids
                         }
                         else
                         {
-                            Toast.MakeText(this, string.Format("Không thể xem được bình luận khi đọc offline"), ToastLength.Short).Show();
+                            Toast.MakeText(this, "Không thể xem được bình luận khi đọc offline", ToastLength.Short).Show();
                         }
                     }
                     catch
@@ -510,7 +510,7 @@ namespace WeldeLia.Androids
                             {
                                 // Bookmarks need chapterId and storyId, which are only set on the
                                 // online path.
-                                Toast.MakeText(this, string.Format("Không thể đánh dấu trang khi đọc offline"), ToastLength.Short).Show();
+                                Toast.MakeText(this, "Không thể đánh dấu trang khi đọc offline", ToastLength.Short).Show();
                             }
                         }
                         catch
@@ -1229,7 +1229,7 @@ namespace WeldeLia.Androids
                         // set.
                         dialog.RequestWindowFeature((int)WindowFeatures.NoTitle);
                         dialog.SetContentView(Resource.Layout.skip_ads_layout);
-                        (dialog.FindViewById<LinearLayout>(Resource.Id.bannerForSkipAds)).AddView(skipAdsBanner);
+                        dialog.FindViewById<LinearLayout>(Resource.Id.bannerForSkipAds).AddView(skipAdsBanner);
                         dialog.FindViewById<ImageButton>(Resource.Id.skipAds).Click += (o, args) =>
                         {
                             try

@@ -464,7 +464,7 @@ namespace SlidingMenu
                                         break;//Cài đặt
                                     case 21:
                                         // Kiểm tra phiên bản
-                                        string versionTitle = string.Format("Ham truyện");
+                                        string versionTitle = "Ham truyện";
                                         string versionMessage = string.Format("Ứng dụng Ham truyện phiên bản {0}. Bản quyền thuộc về weldelia.vn, Fenvotra © 2015.", GetCurrentVersionApp());
                                         ShowDialogWarning(Activity, versionTitle, versionMessage);
                                         break;//Kiểm tra phiên bản
@@ -608,7 +608,7 @@ namespace SlidingMenu
                     {
                         headerViewHolder.Image.SetImageResource(Resource.Drawable.banner11);
                         headerViewHolder.Image.SetPadding(0, 66, 0, 0);
-                        headerViewHolder.Header.SetMinHeight(0); ;
+                        headerViewHolder.Header.SetMinHeight(0);
                         headerViewHolder.Header.Text = string.Empty;
                     }
                     else
